@@ -1,0 +1,21 @@
+using OpenTK.GLControl;
+
+namespace SpriteEditor
+{
+	internal class AdvancedGLControl : GLControl
+	{
+		private const float BASIC_DPI = 96f;
+
+		public float DpiScale => DeviceDpi / BASIC_DPI;
+
+		public int DpiRound(float value) => Brabenia.RoundI(value * DpiScale);
+
+		/// <summary>
+		/// Every instance registers itself with GLPaint on construction.
+		/// </summary>
+		public AdvancedGLControl()
+		{
+			GLPaint.AddGLControl(this);
+		}
+	}
+}

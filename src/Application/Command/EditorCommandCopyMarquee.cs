@@ -1,0 +1,25 @@
+using SpriteEditor.Domain;
+
+namespace SpriteEditor.Application.Command {
+    /// <summary>
+    /// Copies the selected pixels; a clipboard failure is swallowed and leaves nothing copied.
+    /// </summary>
+    internal class EditorCommandCopyMarquee : IEditorCommand {
+        private ClipboardService clipboard;
+
+        public EditorCommandCopyMarquee(ClipboardService clipboard) {
+            this.clipboard = clipboard;
+        }
+
+        public void Execute(EditorCommandArgs args) {
+            if (args.CurrentCanvas == null) {
+                return;
+            }
+            
+            try {
+                clipboard.CopyMarquee(args.CurrentCanvas);
+            } catch {
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using SpriteEditor.Domain;
+
+namespace SpriteEditor.Application.Command {
+    /// <summary>
+    /// Copies the selected sprites; a clipboard failure is swallowed and leaves nothing copied.
+    /// </summary>
+    internal class EditorCommandCopySprites : IEditorCommand {
+        private ClipboardService clipboard;
+
+        public EditorCommandCopySprites(ClipboardService clipboard) {
+            this.clipboard = clipboard;
+        }
+
+        public void Execute(EditorCommandArgs args) {
+            if (args.CurrentCanvas == null) {
+                return;
+            }
+            
+            try {
+                clipboard.CopySprites(args.CurrentCanvas);
+            } catch {
+            }
+        }
+    }
+}

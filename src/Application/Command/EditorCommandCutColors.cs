@@ -1,0 +1,15 @@
+namespace SpriteEditor.Application.Command {
+    /// <summary>
+    /// Copy must run before delete so the colors are still there to copy.
+    /// </summary>
+    internal class EditorCommandCutColors : IEditorCommand {
+        public EditorCommandCutColors() {
+        }
+        
+        public void Execute(EditorCommandArgs args) {
+            // The delete still runs if the copy failed, because copy swallows its own errors.
+            args.Commands[SpriteEditor.Domain.Command.CmdName.CopyColors].Execute(args);
+            args.Commands[SpriteEditor.Domain.Command.CmdName.DeleteColors].Execute(args);
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace SpriteEditor.Application.Command {
+    /// <summary>
+    /// Copy runs first while the frames still exist; the delete follows even if the copy failed.
+    /// </summary>
+    internal class EditorCommandCutFrames : IEditorCommand {
+        public EditorCommandCutFrames() {
+        }
+
+        public void Execute(EditorCommandArgs args) {
+            args.Commands[SpriteEditor.Domain.Command.CmdName.CopyFrames].Execute(args);
+            args.Commands[SpriteEditor.Domain.Command.CmdName.DeleteFrames].Execute(args);
+        }
+    }
+}

@@ -1,0 +1,15 @@
+namespace SpriteEditor.Application.Command {
+    /// <summary>
+    /// Copy runs first while the selected pixels still exist; the delete follows even if the copy
+    /// failed.
+    /// </summary>
+    internal class EditorCommandCutMarquee : IEditorCommand {
+        public EditorCommandCutMarquee() {
+        }
+
+        public void Execute(EditorCommandArgs args) {
+            args.Commands[SpriteEditor.Domain.Command.CmdName.CopyMarquee].Execute(args);
+            args.Commands[SpriteEditor.Domain.Command.CmdName.DeleteMarquee].Execute(args);
+        }
+    }
+}

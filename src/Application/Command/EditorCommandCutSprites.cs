@@ -1,0 +1,14 @@
+namespace SpriteEditor.Application.Command {
+    /// <summary>
+    /// Copy runs first while the sprites still exist; the delete follows even if the copy failed.
+    /// </summary>
+    internal class EditorCommandCutSprites : IEditorCommand {
+        public EditorCommandCutSprites() {
+        }
+
+        public void Execute(EditorCommandArgs args) {
+            args.Commands[SpriteEditor.Domain.Command.CmdName.CopySprites].Execute(args);
+            args.Commands[SpriteEditor.Domain.Command.CmdName.DeleteSprites].Execute(args);
+        }
+    }
+}

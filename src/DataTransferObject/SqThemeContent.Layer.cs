@@ -1,0 +1,47 @@
+namespace SpriteEditor.DataTransferObject
+{
+    /// <summary>
+    /// Layer rows add a Clipping color and seven icons to the usual body styles. All setters are
+    /// private, so values are fixed once constructed.
+    /// </summary>
+    internal class SqThemeContentLayerListItem
+    {
+        public SqStyleReactiveBox Body { get; private set; } = new SqStyleReactiveBox();
+        public SqStyleReactiveBox BodyChecked { get; private set; } = new SqStyleReactiveBox();
+        public BrabeniaColor Checkmark { get; private set; } = BrabeniaColor.Black;
+        public BrabeniaColor Clipping { get; private set; } = BrabeniaColor.Black;
+
+        /// <summary>
+        /// The icons have no default. The parameterless constructor leaves all seven null, and only
+        /// the box styles and the two colors start populated.
+        /// </summary>
+        public IReadOnlyGuiImage32 IconSelected { get; private set; }
+        public IReadOnlyGuiImage32 IconVisible { get; private set; }
+        public IReadOnlyGuiImage32 IconInvisible { get; private set; }
+        public IReadOnlyGuiImage32 IconFolderClosed { get; private set; }
+        public IReadOnlyGuiImage32 IconFolderOpen { get; private set; }
+        public IReadOnlyGuiImage32 IconLockTransparent { get; private set; }
+        public IReadOnlyGuiImage32 IconPaper { get; private set; }
+
+        /// <summary>
+        /// Readers of an instance built this way must tolerate null icons.
+        /// </summary>
+        public SqThemeContentLayerListItem() { }
+        public SqThemeContentLayerListItem(SqStyleReactiveBox body, SqStyleReactiveBox bodyChecked, BrabeniaColor checkmark, BrabeniaColor clipping,
+            IReadOnlyGuiImage32 iconSelected, IReadOnlyGuiImage32 iconVisible, IReadOnlyGuiImage32 iconInvisible, IReadOnlyGuiImage32 iconFolderClosed, IReadOnlyGuiImage32 iconFolderOpen, IReadOnlyGuiImage32 iconLockTransparent, IReadOnlyGuiImage32 iconPaper)
+        {
+            Body = body;
+            BodyChecked = bodyChecked;
+            Checkmark = checkmark;
+            Clipping = clipping;
+
+            IconSelected = iconSelected;
+            IconVisible = iconVisible;
+            IconInvisible = iconInvisible;
+            IconFolderClosed = iconFolderClosed;
+            IconFolderOpen = iconFolderOpen;
+            IconLockTransparent = iconLockTransparent;
+            IconPaper = iconPaper;
+        }
+    }
+}
