@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-using Nz = Nz_Mk2;
 
 /// <summary>
 /// This holds the resolved state colours and the outline path, so each paint stage uses the same

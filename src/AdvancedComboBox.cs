@@ -4,7 +4,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Nz = Nz_Mk2;
 
 /// <summary>
 /// サイズ変更に対応し、DPIスケーリングもうまくいく改造コンボボックスです。

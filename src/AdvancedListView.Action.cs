@@ -1,4 +1,4 @@
-using OpenTK.Mathematics;
+using OpenTK;
 using System;
 
 namespace SpriteEditor

@@ -1,5 +1,4 @@
 using SpriteEditor.DataTransferObject;
-using SpriteEditor.Misc;
 using SpriteEditor.Resources;
 using SpriteEditor.ViewModel;
 using System.Windows.Forms;

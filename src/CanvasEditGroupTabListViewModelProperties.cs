@@ -1,5 +1,4 @@
 using OpenTK.GLControl;
-using SpriteEditor.UiStateManager;
 
 namespace SpriteEditor;
 

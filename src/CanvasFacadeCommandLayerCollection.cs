@@ -1,4 +1,3 @@
-using Nucleus.Model;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using Nucleus.Model;
 using System.Linq;
 
 namespace SpriteEditor {

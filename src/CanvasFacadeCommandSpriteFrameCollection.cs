@@ -1,4 +1,3 @@
-using Nucleus.Model;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;

@@ -1,5 +1,3 @@
-using Nerd.Collections.Generic;
-using DorriVio.Graphics.OpenGL;
 using OpenTK.GLControl;
 using System.Numerics;
 

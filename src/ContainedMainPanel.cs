@@ -1,8 +1,6 @@
 using System.Drawing;
-using SpriteEditor.Window.Panels;
 using SpriteEditor.ViewModel;
 using System.Windows.Forms;
-using SpriteEditor.Resource;
 using SpriteEditor.DataTransferObject;
 using SpriteEditor.Windows;
 

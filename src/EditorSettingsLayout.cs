@@ -1,4 +1,3 @@
-using SpriteEditor.File.Theme;
 using System;
 using System.Collections.Generic;
 using System.Linq;

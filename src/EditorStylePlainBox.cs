@@ -1,4 +1,3 @@
-using BelmeBex;
 
 namespace SpriteEditor;
 

@@ -1,4 +1,3 @@
-using SpriteEditor.Peripheral;
 using SpriteEditor.ViewModel;
 using System;
 using System.Drawing;

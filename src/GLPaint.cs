@@ -1,4 +1,3 @@
-using Cyletec.Torii;
 using OpenTK.Graphics.OpenGL;
 using OpenTK.GLControl;
 using System;

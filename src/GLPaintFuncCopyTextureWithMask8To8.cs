@@ -31,7 +31,7 @@ internal class GLPaintFuncCopyTextureWithMask8To8 : GLPaintFunc
         // Blending by source alpha lets the program leave pixels it marks transparent untouched in
         // the target.
         GL.Enable(EnableCap.Blend);
-        GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+        GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
         
         program.SetSourceTextures(src, mask);
         

@@ -27,7 +27,7 @@ internal class GLPaintFuncDrawDashedLineStrip32 : GLPaintFunc
         
         GL.UseProgram(program.Id);
         GL.Enable(EnableCap.Blend);
-        GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+        GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
         
         program.SetColor(colorA, colorB);
         

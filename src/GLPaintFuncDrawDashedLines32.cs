@@ -28,7 +28,7 @@ internal class GLPaintFuncDrawDashedLines32 : GLPaintFunc
         GL.UseProgram(program.Id);
         // Alpha blending lets translucent dash colours mix with the 32-bit surface.
         GL.Enable(EnableCap.Blend);
-        GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+        GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
         
         program.SetColor(colorA, colorB);
         

@@ -25,7 +25,7 @@ namespace SpriteEditor
             GL.BindVertexArray(vao.Id);
             GL.UseProgram(program.Id);
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             // The rectangle size goes to the shader so it can tell the outline from inside and
             // outside within the quad.

@@ -26,7 +26,7 @@ internal class GLPaintFuncDrawTexture32To32 : GLPaintFunc {
 		GL.UseProgram (this.program.Id);
 		GL.Enable (EnableCap.Blend);
 		// Source factor One means the shader output is treated as premultiplied by alpha.
-		GL.BlendFunc (BlendingFactor.One, BlendingFactor.OneMinusSrcAlpha);
+		GL.BlendFunc(BlendingFactorSrc.One, BlendingFactorDest.OneMinusSrcAlpha);
 		this.program.SetData (src, option.Alpha);
 		GL.DrawElements (BeginMode.Triangles, this.vao.EboCount, DrawElementsType.UnsignedInt, 0);
 	}

@@ -42,7 +42,7 @@ internal class GLPaintFuncDrawTexture8To32 : GLPaintFunc {
 		GL.Enable (EnableCap.Blend);
 		// Straight alpha blending is used here, unlike the premultiplied One factor used for
 		// 32-bit draws.
-		GL.BlendFunc (BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+		GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 		if (alpha == 1f) {
 			this.program.SetPalette (palette);
 			this.program.SetSourceTexture (src);

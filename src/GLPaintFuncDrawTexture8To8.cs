@@ -27,7 +27,7 @@ internal class GLPaintFuncDrawTexture8To8 : GLPaintFunc
         
         GL.UseProgram(program8to8.Id);
         GL.Enable(EnableCap.Blend);
-        GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+        GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
         
         program8to8.SetSourceTexture(src);
         

@@ -26,7 +26,7 @@ internal class GLPaintFuncDrawTextureAdjustColor32To32 : GLPaintFunc {
 		GL.UseProgram (this.program.Id);
 		GL.Enable (EnableCap.Blend);
 		// Source factor One means the shader output is taken as already premultiplied.
-		GL.BlendFunc (BlendingFactor.One, BlendingFactor.OneMinusSrcAlpha);
+		GL.BlendFunc(BlendingFactorSrc.One, BlendingFactorDest.OneMinusSrcAlpha);
 		this.program.SetData (src, option.Alpha, r, g, b);
 		GL.DrawElements (BeginMode.Triangles, this.vao.EboCount, DrawElementsType.UnsignedInt, 0);
 	}

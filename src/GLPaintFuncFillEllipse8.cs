@@ -24,7 +24,7 @@ namespace SpriteEditor
             GL.BindVertexArray(vao.Id);
             GL.UseProgram(program.Id);
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             // The shader picks the ellipse out of the quad; pixels outside it are left as they
             // were.

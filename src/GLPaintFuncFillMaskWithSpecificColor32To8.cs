@@ -28,7 +28,7 @@ internal class GLPaintFuncFillMaskWithSpecificColor32To8 : GLPaintFunc {
 		GL.Enable (EnableCap.Blend);
 		// Standard alpha blending lets the shader output alpha control which pixels receive the
 		// index.
-		GL.BlendFunc (BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+		GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 		this.program.SetColor (color);
 		this.program.SetMaskTexture (mask);
 		this.program.SetMaskColor (maskColor);

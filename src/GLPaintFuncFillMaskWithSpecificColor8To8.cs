@@ -29,7 +29,7 @@ internal class GLPaintFuncFillMaskWithSpecificColor8To8 : GLPaintFunc
         // Alpha blending keeps target pixels the program leaves transparent, so only the masked
         // area changes.
         GL.Enable(EnableCap.Blend);
-        GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+        GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
         
         program.SetColor(color);
         program.SetMaskTexture(mask);

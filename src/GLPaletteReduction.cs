@@ -3,7 +3,6 @@ namespace SpriteEditor;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using SpriteEditor.Gui;
 
 /// <summary>
 /// Builds a palette by median-cut style splitting: start with one group holding every distinct

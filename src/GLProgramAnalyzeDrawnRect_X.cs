@@ -1,4 +1,4 @@
-using OpenTK.Mathematics;
+using OpenTK;
 using static OpenTK.Graphics.OpenGL.GL;
 
 namespace SpriteEditor;

@@ -1,5 +1,5 @@
 using OpenTK.Graphics.OpenGL;
-using OpenTK.Mathematics;
+using OpenTK;
 using System.Drawing.Imaging;
 
 namespace SpriteEditor
@@ -194,7 +194,7 @@ namespace SpriteEditor
             GL.CopyTexImage2D(
                 TextureTarget.Texture2D,
                 0,
-                InternalFormat.Rgba,
+                PixelInternalFormat.Rgba,
                 rect.X, rect.Y,
                 rect.Width, rect.Height,
                 0);

@@ -139,7 +139,7 @@ namespace SpriteEditor
             GL.CopyTexImage2D(
                 TextureTarget.Texture2D,
                 0,
-                InternalFormat.R8,
+                PixelInternalFormat.R8,
                 rect.X, rect.Y,
                 rect.Width, rect.Height,
                 0);

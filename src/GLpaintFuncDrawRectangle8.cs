@@ -24,7 +24,7 @@ namespace SpriteEditor
             GL.UseProgram(program.Id);
             // Unlike the 32-bit version, blending is always on here.
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             program.SetColor(color);
             GL.DrawElements(BeginMode.Triangles, vao.EboCount, DrawElementsType.UnsignedInt, 0);

@@ -37,7 +37,7 @@ namespace SpriteEditor
             // Blending lets partly covered mask pixels mix into what is already in the target
             // instead of overwriting it.
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             program.SetColor(color);
             program.SetMaskTexture(mask);

@@ -35,7 +35,7 @@ namespace SpriteEditor
             GL.BindVertexArray(vao.Id);
             GL.UseProgram(program.Id);
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             // The colour and the mask are both set on the program before the draw call that uses
             // them.

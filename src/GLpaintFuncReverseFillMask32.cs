@@ -38,7 +38,7 @@ namespace SpriteEditor
             // Blending lets a translucent colour darken or tint the unmasked area rather than
             // replace it.
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             program.SetData(color, mask);
 

@@ -33,7 +33,7 @@ namespace SpriteEditor
             GL.BindVertexArray(vao.Id);
             GL.UseProgram(program.Id);
             GL.Enable(EnableCap.Blend);
-            GL.BlendFunc(BlendingFactor.SrcAlpha, BlendingFactor.OneMinusSrcAlpha);
+            GL.BlendFunc(BlendingFactorSrc.SrcAlpha, BlendingFactorDest.OneMinusSrcAlpha);
 
             // The colour and the mask are bound together before the draw, so the shader sees both.
             program.SetData(color, mask);

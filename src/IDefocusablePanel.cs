@@ -1,4 +1,3 @@
-using SpriteEditor.Utils.OperationAgent;
 
 namespace SpriteEditor;
 

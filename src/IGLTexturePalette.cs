@@ -1,4 +1,3 @@
-using SpriteEditor.GLFacade;
 
 namespace SpriteEditor;
 

@@ -1,4 +1,3 @@
-using SpriteEditor.PaintArea.Canvas;
 using System.Collections.Generic;
 
 namespace SpriteEditor

@@ -1,4 +1,3 @@
-using SpriteEditor.PaintArea.Canvas;
 
 
 namespace SpriteEditor

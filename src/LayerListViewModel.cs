@@ -1,6 +1,5 @@
 #nullable enable
 
-using Ixratix.CSharp.Toolkit;
 
 namespace SpriteEditor
 {

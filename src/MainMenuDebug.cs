@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using CsOperation;
 using SpriteEditor.ViewModel;
 
 namespace SpriteEditor {

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using SpriteEditor.Domain.Command;
 using SpriteEditor.Resources;
-using SpriteEditor.View.Binding;
 using SpriteEditor.ViewModel;
 
 namespace SpriteEditor

@@ -1,7 +1,6 @@
 using SpriteEditor.Application;
 using SpriteEditor.Application.Command;
 using SpriteEditor.DataTransferObject;
-using SpriteEditor.File.Setting;
 using SpriteEditor.ViewModel;
 
 namespace SpriteEditor

@@ -2,7 +2,6 @@ using SpriteEditor.Application;
 using SpriteEditor.Application.Command;
 using SpriteEditor.DataTransferObject;
 using SpriteEditor.Domain.Command;
-using SpriteEditor.Service.Import;
 using SpriteEditor.ViewModel;
 
 namespace SpriteEditor

@@ -1,5 +1,4 @@
 using SpriteEditor.Windows;
-using SpriteEditor.Window.Panels;
 using SpriteEditor.ViewModel;
 using System.Collections.Generic;
 using System.Drawing;

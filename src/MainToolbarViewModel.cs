@@ -1,5 +1,3 @@
-using SpriteEditor.Service.Image;
-using SpriteEditor.File.Setting;
 using SpriteEditor.ViewModel;
 
 namespace SpriteEditor

@@ -1,4 +1,3 @@
-using Nztk;
 using System.Drawing;
 using System.Runtime.InteropServices;
 using Drawing = System.Drawing;

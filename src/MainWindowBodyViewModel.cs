@@ -1,7 +1,6 @@
 using System.Drawing;
 using SpriteEditor.Application;
 using SpriteEditor.Application.Command;
-using SpriteEditor.Application.Command.Shortcut;
 using SpriteEditor.ViewModel;
 
 namespace SpriteEditor

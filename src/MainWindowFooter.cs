@@ -2,17 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
-using CsOperation;
-using CsOperation.SiterFile;
 using SpriteEditor.DataTransferObject;
 using SpriteEditor.Domain.Command;
-using SpriteEditor.Gui;
-using SpriteEditor.GuiCore;
 using SpriteEditor.Resources;
-using SpriteEditor.Resources.Pictures;
 using SpriteEditor.ViewModel;
 using SpriteEditor.Windows;
-using SqWinApp.Gui.Style;
 using Text = SpriteEditor.Resources.Text;
 
 namespace SpriteEditor {

@@ -1,13 +1,9 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using CsOperation;
 using SpriteEditor.Domain.Command;
-using SpriteEditor.Gui;
 using SpriteEditor.Resources;
-using SpriteEditor.Resources.Pictures;
 using SpriteEditor.ViewModel;
-using SqWinApp.Gui.Style;
 using Text = SpriteEditor.Resources.Text;
 
 namespace SpriteEditor {

@@ -1,6 +1,5 @@
 #nullable enable
 using SpriteEditor.Resources;
-using SpriteEditor.View.WinForms;
 using System.Drawing;
 
 namespace SpriteEditor

@@ -1,4 +1,3 @@
-using Nztk;
 
 namespace SpriteEditor;
 

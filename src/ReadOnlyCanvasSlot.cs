@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using SqPaint;
 using NzSize = System.Drawing.Size;
 using NzPoint = System.Drawing.Point;
 using NzPointF = System.Drawing.PointF;

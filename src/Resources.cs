@@ -5,9 +5,9 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 
-class Resources
+class ResourceManager
 {
-	private static readonly Assembly assembly = typeof(Resources).Assembly;
+	private static readonly Assembly assembly = typeof(ResourceManager).Assembly;
 
 	/// <summary>
 	/// Resource names are prefixed with "SpriteEditor.Resources.". Every getter returns null when

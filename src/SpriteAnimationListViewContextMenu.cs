@@ -1,4 +1,3 @@
-using System.Runtime.InteropServices.JavaScript;
 using System.Windows.Forms;
 using SpriteEditor.ViewModel;
 using SpriteEditor.Resources;

@@ -1,4 +1,3 @@
-using SqCirno;
 
 namespace SpriteEditor
 {

@@ -1,4 +1,3 @@
-using BrabeniaApplicationFramework;
 
 namespace SpriteEditor
 {

@@ -1,5 +1,4 @@
 #nullable enable
-using SpriteEditor.View.WinForms;
 using SpriteEditor.ViewModel;
 using System.Drawing;
 

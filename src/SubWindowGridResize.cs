@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using SpriteEditor.ViewModel;
 using SpriteEditor.Resources;
-using WindowsGUI;
 
 namespace SpriteEditor {
 

@@ -2,9 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using SpriteEditor.DataTransferObject;
-using SpriteEditor.Resource;
-using SpriteEditor.Theme2.DataTransferObject;
-using SpriteEditor.View.Converter;
 using SpriteEditor.ViewModel;
 using SpriteEditor.Windows;
 

@@ -1,4 +1,3 @@
-using BrabeniaUtils;
 
 namespace SpriteEditor;
 

@@ -1,5 +1,3 @@
-using BrabeniaUtils;
-using BrabeniaUtils.BrabeniaWinForms;
 using SpriteEditor;
 
 namespace SpriteEditor;

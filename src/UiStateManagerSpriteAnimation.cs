@@ -1,4 +1,3 @@
-using BrabeniaUtils;
 using System.Drawing;
 
 namespace SpriteEditor;

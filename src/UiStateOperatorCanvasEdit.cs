@@ -1,4 +1,3 @@
-using SpriteEditor.UiStateManager;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,7 +1,4 @@
 using OpenTK;
-using OpenTK.Windowing.Common;
-using OpenTK.Windowing.Desktop;
-using OpenTK.Windowing.GraphicsLibraryFramework;
 using System;
 using System.Linq;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using SpriteEditor.GUI;
 
 namespace SpriteEditor;
 

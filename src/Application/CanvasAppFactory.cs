@@ -1,6 +1,5 @@
 using SpriteEditor.Domain;
 using SpriteEditor.Common;
-using SpriteEditor.Domain.CanvasDraw;
 using SpriteEditor.Domain.Settings;
 using SpriteEditor.Infrastructure;
 using System.ComponentModel.DataAnnotations;

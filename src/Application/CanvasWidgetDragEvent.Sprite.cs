@@ -1,7 +1,7 @@
 namespace SpriteEditor.Application
 {
     using System.Drawing;
-    using Domain.Event;
+    using Domain.CanvasBoard;
 
     /// <summary>
     /// Places one sprite frame at the press point. Move, end, cancel and tick do nothing.

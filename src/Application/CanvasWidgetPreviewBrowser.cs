@@ -1,4 +1,3 @@
-using OpenTK.Windowing.Common;
 
 namespace SpriteEditor.Application;
 

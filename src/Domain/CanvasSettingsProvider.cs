@@ -1,7 +1,6 @@
 using SpriteEditor.Domain.Settings;
 using SpriteEditor.DataTransferObject;
 using SpriteEditor.Resources;
-using WindowsGUI;
 
 namespace SpriteEditor.Domain
 {

@@ -1,6 +1,5 @@
 using SpriteEditor.Domain.Dialog;
 using SpriteEditor.Domain.Settings;
-using WindowsGUI;
 
 namespace SpriteEditor.Infrastructure
 {

@@ -1,6 +1,5 @@
 using SpriteEditor.Domain.Dialog;
 using SpriteEditor.ViewModel;
-using WindowsGUI;
 
 namespace SpriteEditor.Windows
 {

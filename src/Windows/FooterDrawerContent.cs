@@ -1,4 +1,3 @@
-using WindowsGUI;
 
 namespace SpriteEditor.Windows
 {

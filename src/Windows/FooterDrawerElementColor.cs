@@ -1,5 +1,4 @@
 using SpriteEditor.DataTransferObject;
-using WindowsGUI;
 
 namespace SpriteEditor.Windows
 {

@@ -1,6 +1,5 @@
 using SpriteEditor.Infrastructure;
 using System.Runtime.InteropServices;
-using WindowsGUI;
 
 namespace SpriteEditor.Windows
 {

@@ -1,7 +1,6 @@
 using SpriteEditor.DataTransferObject;
 using SpriteEditor.Resources;
 using SpriteEditor.ViewModel;
-using WindowsGUI;
 
 namespace SpriteEditor.Windows
 {

@@ -1,5 +1,4 @@
 using SpriteEditor.ViewModel;
-using WindowsGUI;
 
 namespace SpriteEditor.Windows
 {

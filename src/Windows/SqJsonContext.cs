@@ -1,4 +1,3 @@
-using SpriteEditor.Components;
 using SpriteEditor.Domain;
 using SpriteEditor.Domain.Settings;
 using System.Collections.Generic;

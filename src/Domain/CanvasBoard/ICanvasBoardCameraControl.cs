@@ -1,4 +1,3 @@
-using SpriteEditor.Domain.Config;
 
 namespace SpriteEditor.Domain.CanvasBoard;
 

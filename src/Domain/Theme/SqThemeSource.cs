@@ -1,4 +1,3 @@
-using SpriteEditor.Res;
 using BrabeniaColor = SpriteEditor.Base.Brabenia.BrabeniaColor;
 using Brabenia = SpriteEditor.Base.Brabenia;
 
