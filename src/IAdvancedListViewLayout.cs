@@ -1,0 +1,16 @@
+namespace SpriteEditor
+{
+	/// <summary>
+	/// Places the items of a list view and reports the size of the content they cover.
+	/// </summary>
+	internal interface IAdvancedListViewLayout
+	{
+		Padding Padding { get; set; }
+		Size ContentSize { get; }
+
+		event Action EvRefreshed;
+		event Action EvContentSizeChanged;
+
+		void Layout(Size panelSize);
+	}
+}
