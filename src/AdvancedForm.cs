@@ -24,7 +24,7 @@ namespace SpriteEditor
 		public Point DpiPoint(float x, float y) { return new Point(DpiRound(x), DpiRound(y)); }
 		public Size DpiSize(float w, float h) { return new Size(Brabenia.RoundI(w * DpiScale), Brabenia.RoundI(h * DpiScale)); }
 		public Size DpiSize(SizeF size) { return new Size(DpiRound(size.Width), DpiRound(size.Height)); }
-		public Padding DpiPadding(float left, float top, float right, float bottom)
+		public Padding DpiPadding(float left = 0, float top = 0, float right = 0, float bottom = 0)
 		{ return new Padding(DpiRound(left), DpiRound(top), DpiRound(right), DpiRound(bottom)); }
 		public Padding DpiPadding(float all) { return new Padding(DpiRound(all)); }
 		public Rectangle DpiRect(float x, float y, float w, float h)

@@ -46,7 +46,7 @@ namespace SpriteEditor
         /// <summary>
         /// Components must be set before padding exists, because changing padding lays out again.
         /// </summary>
-        public ControlGroupAlignHorizontal(IGroupableComponent[] components)
+        public ControlGroupAlignHorizontal(params IGroupableComponent[] components)
         {
             ResetComponents(components);
 

@@ -46,7 +46,7 @@ namespace SpriteEditor
 
         // 要素が全て収まったときの縦幅
         public int ContentHeight => Padding.Vertical + (components.Length - 1) * DpiRound(Gap) + components.Sum(c => c.Height + c.Margin.Vertical);
-        public ControlGroupAlignVertical(IGroupableComponent[] components)
+        public ControlGroupAlignVertical(params IGroupableComponent[] components)
         {
             this.components = components;
             stretchRates = new float[components.Length];

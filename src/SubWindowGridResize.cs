@@ -51,7 +51,7 @@ namespace SpriteEditor {
 			this.groupSize.Inputs[1].EvValueChanged += onValueChanged;
 			this.groupSize.Inputs[1].EvEnterKeyPressed += onOkClicked;
 
-			this.groupFooter = new ControlGroupFooter2Buttons(escape: true);
+			this.groupFooter = new ControlGroupFooter2Buttons(buttonRight: true);
 			this.groupFooter.Button0.EvClicked += onOkClicked;
 			this.groupFooter.Button1.EvClicked += onCancelClicked;
 

@@ -56,7 +56,7 @@ namespace SpriteEditor {
 			this.menu.Select(index != -1 ? index : 0, forceEvent: true);
 			this.menu.EvSelectedIndexChanged += this.onMenuSelectedIndexChanged;
 
-			this.groupFooter = new ControlGroupFooter1Button(escape: true);
+			this.groupFooter = new ControlGroupFooter1Button(buttonRight: true);
 			this.groupFooter.Button.EvClicked += this.onCloseClicked;
 
 			this.group = new ControlGroupAlignVertical(new IGroupableComponent[] { this.menu, this.groupFooter });

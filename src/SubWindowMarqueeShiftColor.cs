@@ -43,7 +43,7 @@ namespace SpriteEditor {
 			// Enter in the field acts like the OK button.
 			this.groupShift.InputBox.EvEnterKeyPressed += this.onOkClicked;
 
-			this.groupFooter = new ControlGroupFooter2Buttons(escape: true);
+			this.groupFooter = new ControlGroupFooter2Buttons(buttonRight: true);
 			this.groupFooter.Button0.EvClicked += this.onOkClicked;
 			this.groupFooter.Button1.EvClicked += this.onCancelClicked;
 
