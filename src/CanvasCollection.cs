@@ -64,7 +64,7 @@ internal class CanvasCollection
 
     public bool IsOpen(FilePath path)
     {
-        return canvases.Values.Any(x => x.Path == path);
+        return canvases.Values.Any(x => x.FilePath == path);
     }
 
     private void onSettingsUpdated()

@@ -1,0 +1,82 @@
+namespace SpriteEditor;
+
+/// <summary>
+/// Selection on the palette: Mask[i] selects palette index Location + i. While floating, Colors are
+/// shown over the palette at the selected indexes instead of the real colours there.
+/// </summary>
+internal class CanvasPaletteMarquee : IReadOnlyPaletteMarquee
+{
+    public event Action EvUpdated = () => { };
+    public event Action EvFloatedUp = () => { };
+
+    public bool Enabled => Mask != null;
+    public bool IsFloating { get; private set; }
+    public int Location { get; private set; }
+    public bool[] Mask { get; private set; } = null!;
+    public NztkColor[] Colors { get; private set; } = Array.Empty<NztkColor>();
+
+    public CanvasPaletteMarquee()
+    {
+        Mask = null!;
+    }
+
+    public bool IsIndexSelected(int index)
+    {
+        if (Mask == null) return false;
+        int i = index - Location;
+        return i >= 0 && i < Mask.Length && Mask[i];
+    }
+
+    /// <summary>
+    /// Sets the selection; null disables it. Floating colours are dropped.
+    /// </summary>
+    public void Set(bool[]? mask, int location)
+    {
+        Mask = mask!;
+        Location = location;
+        IsFloating = false;
+        Colors = Array.Empty<NztkColor>();
+        EvUpdated();
+    }
+
+    public void SetLocation(int location)
+    {
+        Location = location;
+        EvUpdated();
+    }
+
+    /// <summary>
+    /// Makes the selection float with colors, one for each mask entry.
+    /// </summary>
+    public void Float(NztkColor[] colors)
+    {
+        bool was = IsFloating;
+        Colors = colors;
+        IsFloating = true;
+        if (!was) EvFloatedUp();
+        EvUpdated();
+    }
+
+    /// <summary>
+    /// Ends floating and keeps the selection.
+    /// </summary>
+    public void Unfloat()
+    {
+        IsFloating = false;
+        Colors = Array.Empty<NztkColor>();
+        EvUpdated();
+    }
+
+    public (bool[]? mask, int location, bool isFloating, NztkColor[] colors) Save() => (Mask, Location, IsFloating, Colors);
+
+    public void Restore((bool[]? mask, int location, bool isFloating, NztkColor[] colors) s)
+    {
+        bool was = IsFloating;
+        Mask = s.mask!;
+        Location = s.location;
+        IsFloating = s.isFloating;
+        Colors = s.colors;
+        if (!was && IsFloating) EvFloatedUp();
+        EvUpdated();
+    }
+}
