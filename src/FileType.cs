@@ -1,0 +1,13 @@
+namespace SpriteEditor;
+
+/// <summary>
+/// The entries a file dialog can offer, each becoming one filter.
+/// </summary>
+internal enum FileType {
+    AllSupportedFormats,
+    Canvas,
+    Png,
+    Jpg,
+    Bmp,
+    AllFiles,
+}
