@@ -1,12 +1,15 @@
 namespace SpriteEditor;
 
 /// <summary>
-/// The radius shared by the four corners of a rounded rectangle, in pixels.
+/// Radius of the rounded corners of a control, the same at all four corners. Zero gives square
+/// corners.
 /// </summary>
-internal readonly struct CornerRadius {
-    public readonly float Radius;
+internal readonly struct CornerRadius
+{
+    public float Radius { get; }
 
-    public CornerRadius(float radius) {
+    public CornerRadius(float radius)
+    {
         Radius = radius;
     }
 }

@@ -3,10 +3,12 @@ using System.Diagnostics;
 namespace SpriteEditor;
 
 /// <summary>
-/// Diagnostic output for development; nothing is shown to the user.
+/// Development-time logging; messages go to the debug output only.
 /// </summary>
-public static class DebugTools {
-    public static void Log(string message) {
+internal static class DebugTools
+{
+    public static void Log(string message)
+    {
         Debug.WriteLine(message);
     }
 }
