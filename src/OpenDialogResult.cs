@@ -1,3 +1,6 @@
+// The program's dialogs (Domain.Dialog) use the same result under its Sq name.
+global using SqOpenDialogResult = SpriteEditor.OpenDialogResult;
+
 namespace SpriteEditor
 {
     /// <summary>
@@ -6,9 +9,10 @@ namespace SpriteEditor
     internal struct OpenDialogResult
     {
         public readonly bool Success;
-        public readonly string FilePath;
+        public readonly FilePath FilePath;
+        public bool IsOK => Success;
 
-        public OpenDialogResult(bool success, string filePath)
+        public OpenDialogResult(bool success, FilePath filePath)
         {
             Success = success;
             FilePath = filePath;
