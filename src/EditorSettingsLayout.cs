@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace SpriteEditor
+namespace SpriteEditor.Domain.Settings
 {
     /// <summary>
     /// Serialized editor layout; defaults keep every panel non-null when a saved file omits them.

@@ -3,7 +3,7 @@ namespace SpriteEditor;
 /// <summary>
 /// コンテナの種類
 /// </summary>
-internal enum SubWindowContainerType {
+public enum EditorPanelType {
     /// <summary>
     /// Dockable sub-window types; None means no container.
     /// </summary>
@@ -17,4 +17,5 @@ internal enum SubWindowContainerType {
     SpriteAnimation,
     SpritePlayer,
     Preview,
+    CanvasEdit,
 }
