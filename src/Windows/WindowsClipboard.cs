@@ -4,6 +4,8 @@ using System.Windows.Forms;
 
 namespace SpriteEditor.Windows
 {
+    using ClipboardContentType = SpriteEditor.Infrastructure.ClipboardContentType;
+
     // Windowsのクリップボード操作用クラス
     class WindowsClipboard : IClipboard
     {
