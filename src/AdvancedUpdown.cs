@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
+using Timer = System.Windows.Forms.Timer;
 
 namespace SpriteEditor
 {

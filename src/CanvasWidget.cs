@@ -1,5 +1,6 @@
 using OpenTK.GLControl;
 using System.Numerics;
+using SpriteEditor.Domain.CanvasBoard;
 
 
 namespace SpriteEditor;

@@ -1,4 +1,5 @@
 using SpriteEditor.Application;
+using SpriteEditor.Domain.CanvasBoard;
 
 namespace SpriteEditor;
 

@@ -182,7 +182,7 @@ namespace SpriteEditor
 		//開く
 		public bool OpenCanvasWithDialog()
 		{
-			Dialogs.OpenDialogResult result = this.uiStateManager.Dialog.ShowOpenDialog(
+			OpenDialogResult result = this.uiStateManager.Dialog.ShowOpenDialog(
 					 FileType.AllSupportedFormats, FileType.Canvas
 					,FileType.Png, FileType.Jpg, FileType.Bmp
 					,FileType.AllFiles
@@ -355,7 +355,7 @@ namespace SpriteEditor
 		public bool SaveAs(ICanvas canvas)
 		{
 			FileType[] types = new FileType[] { FileType.Canvas, FileType.Png, FileType.Jpg, FileType.Bmp };
-			Dialogs.SaveDialogResult result;
+			SaveDialogResult result;
 			if (canvas.HasBeenSaved)
 			{
 				result = this.uiStateManager.Dialog.ShowSaveDialog(types, getFileType(canvas.FilePath.FullPath), canvas.FilePath.DirectoryPath, canvas.FilePath.FileBaseName);
@@ -508,7 +508,7 @@ namespace SpriteEditor
 				if (scale == 1f)
 				{
 					//画像書き出しに必ず成功するように読込済テクスチャをそのまま使用
-					return this.io.Image.Save(filePath, tx) == Io.ImageFileSaveStatus.Success;
+					return this.io.Image.Save(filePath, tx) == ImageFileSaveStatus.Success;
 				}
 				else//任意倍率にて書き出す場合、書き出す倍率を適用した別テクスチャを作成しそれを書き出し
 				{
@@ -519,7 +519,7 @@ namespace SpriteEditor
 					{
 						GLPaint.SetTarget32(tempTexture);
 						GLPaint.CopyTexture32To32(tx, new Rectangle(0, 0, exportWidth, exportHeight), new Rectangle(0, 0, tx.Width, tx.Height));
-						return this.io.Image.Save(filePath, tempTexture) == Io.ImageFileSaveStatus.Success;
+						return this.io.Image.Save(filePath, tempTexture) == ImageFileSaveStatus.Success;
 					}
 				}
 			}

@@ -1,3 +1,5 @@
+using SpriteEditor.Domain.CanvasBoard;
+
 namespace SpriteEditor;
 
 /// <summary>

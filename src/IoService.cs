@@ -6,7 +6,7 @@ namespace SpriteEditor
 	class IoService
 	{
 		//画像IO
-		public IImageIoService Image { get; private set; } = new Io.ImageIoServiceDummy();
+		public IImageIoService Image { get; private set; } = new ImageIoServiceDummy();
 
 		public IoService()
 		{

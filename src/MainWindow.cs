@@ -69,12 +69,12 @@ internal class MainWindow : AdvancedForm
         isLoaded = true;
         // This handler removes itself, so Activate runs only once, after the messages queued by
         // showing the form have been handled.
-        Application.Idle += onApplicationIdle;
+        System.Windows.Forms.Application.Idle += onApplicationIdle;
     }
 
     private void onApplicationIdle(object? sender, EventArgs e)
     {
-        Application.Idle -= onApplicationIdle;
+        System.Windows.Forms.Application.Idle -= onApplicationIdle;
         Activate();
     }
 

@@ -115,11 +115,11 @@ internal class ModalWindowEditorSettingsCanvasControls : AdvancedPanel, IDefocus
     public void Init()
     {
         var t = vm.OriginalRightClickInDrawingTools;
-        if (t == Settings.DrawingRightToolType.Eraser)
+        if (t == Domain.Settings.DrawingRightToolType.Eraser)
         {
             groupInDrawingTools.ComboBox.SelectedIndex = 0;
         }
-        else if (t == Settings.DrawingRightToolType.Eyedropper)
+        else if (t == Domain.Settings.DrawingRightToolType.Eyedropper)
         {
             groupInDrawingTools.ComboBox.SelectedIndex = 1;
         }
@@ -158,8 +158,8 @@ internal class ModalWindowEditorSettingsCanvasControls : AdvancedPanel, IDefocus
         // leaves the setting as it is.
         switch (groupInDrawingTools.ComboBox.SelectedIndex)
         {
-            case 0: vm.SetRightClickInDrawingTools(Settings.DrawingRightToolType.Eraser); break;
-            case 1: vm.SetRightClickInDrawingTools(Settings.DrawingRightToolType.Eyedropper); break;
+            case 0: vm.SetRightClickInDrawingTools(Domain.Settings.DrawingRightToolType.Eraser); break;
+            case 1: vm.SetRightClickInDrawingTools(Domain.Settings.DrawingRightToolType.Eyedropper); break;
         }
     }
 

@@ -4,7 +4,6 @@ namespace SpriteEditor.Application
     using Domain;
     using Infrastructure;
     using Common;
-    using Command = Application.Command;
 
     internal class AppFactory
     {

@@ -31,7 +31,7 @@ namespace SpriteEditor.Windows
         {
             base.OnLoad(e);
 
-            Application.Idle += onApplicationIdle;
+            System.Windows.Forms.Application.Idle += onApplicationIdle;
             IsLoaded = true;
         }
         protected override void Dispose(bool disposing)
@@ -46,7 +46,7 @@ namespace SpriteEditor.Windows
         /// </summary>
         private void onApplicationIdle(object? sender, EventArgs e)
         {
-            Application.Idle -= onApplicationIdle;
+            System.Windows.Forms.Application.Idle -= onApplicationIdle;
             Activate();
         }
 
