@@ -17,5 +17,9 @@ namespace SpriteEditor
             Success = success;
             FilePath = filePath;
         }
+
+        public OpenDialogResult(bool success, string filePath) : this(success, new FilePath(filePath))
+        {
+        }
     }
 }
