@@ -91,7 +91,7 @@ internal class GLPaletteReduction {
 		var colors = pal.Select (x => x.GetAverageColor ())
 			.Where (x => x.A > 0)
 			.OrderBy (x => {
-				var (h, s, _, a) = x.ToHSV ();
+				var (a, h, s, _) = x.ToHSV ();
 				// Sort key puts hue first, then alpha, then saturation.
 				return h * 65536 + a * 256 + s;
 			})

@@ -103,10 +103,10 @@ public static partial class Brabenia
         }
 
         /// <summary>
-        /// Hue, saturation, value and alpha, each from 0 to 1. Greys have hue 0, black has
-        /// saturation 0.
+        /// Alpha, hue, saturation and value, each from 0 to 1, in the order FromAHSV takes them.
+        /// Greys have hue 0, black has saturation 0.
         /// </summary>
-        public (float H, float S, float V, float A) ToHSV()
+        public (float A, float H, float S, float V) ToHSV()
         {
             float r = NormalizedR, g = NormalizedG, b = NormalizedB;
             float max = Math.Max(r, Math.Max(g, b));
@@ -122,7 +122,7 @@ public static partial class Brabenia
                 if (h < 0) h += 1;
             }
             float s = max > 0 ? delta / max : 0;
-            return (h, s, max, NormalizedA);
+            return (NormalizedA, h, s, max);
         }
 
         public bool Equals(BrabeniaColor other)
