@@ -1,0 +1,47 @@
+using OpenTK.Graphics.OpenGL;
+using static OpenTK.Graphics.OpenGL.GL;
+
+namespace SpriteEditor;
+
+internal class GLProgramDrawTexture8To8 : GLProgram
+{
+    public GLProgramDrawTexture8To8()
+    {
+        string vs = @"
+                #version 330 core
+
+                layout (location = 0) in vec3 at_pos;
+                layout (location = 1) in vec2 at_txCoords;
+                out vec2 frag_txCoords;
+
+                void main() {
+                    gl_Position = vec4(at_pos, 1.0);
+                    frag_txCoords = at_txCoords;
+                }";
+
+        // Index 0 is the transparent colour: it gets alpha 0, so blending keeps the target pixel.
+        // Every other index is written with alpha 1.
+        string fs = @"
+                #version 330 core
+
+                in vec2 frag_txCoords;
+                out vec4 out_color;
+                uniform sampler2D u_tx;
+
+                void main() {
+                    float index = texture(u_tx, frag_txCoords).r;
+                    int i = int(round(index * 255.0));
+                    out_color = vec4(index, 0.0, 0.0, i == 0 ? 0.0 : 1.0);
+                }";
+
+        SetCodes(vs, fs);
+    }
+
+    public void SetSourceTexture(IReadOnlyGLTexture8 tx)
+    {
+        ActiveTexture(TextureUnit.Texture0);
+        BindTexture(TextureTarget.Texture2D, tx.Id);
+
+        Uniform1(GetUniformLocation(programId, "u_tx"), 0);
+    }
+}

@@ -1,0 +1,52 @@
+using OpenTK.Graphics.OpenGL;
+using static OpenTK.Graphics.OpenGL.GL;
+
+namespace SpriteEditor;
+
+internal class GLProgramFillMask8 : GLProgram
+{
+    public GLProgramFillMask8()
+    {
+        string vs = @"
+                #version 330 core
+
+                layout (location = 0) in vec3 at_pos;
+                layout (location = 1) in vec2 at_txCoords;
+                out vec2 frag_txCoords;
+
+                void main() {
+                    gl_Position = vec4(at_pos, 1.0);
+                    frag_txCoords = at_txCoords;
+                }";
+
+        // The index is written with alpha 1 where the mask is set (any nonzero value) and alpha 0
+        // elsewhere, so blending leaves the unmasked pixels as they were.
+        string fs = @"
+                #version 330 core
+
+                in vec2 frag_txCoords;
+                out vec4 out_color;
+                uniform sampler2D u_mask;
+                uniform float u_color;
+
+                void main() {
+                    float masked = texture(u_mask, frag_txCoords).r > 0.0 ? 1.0 : 0.0;
+                    out_color = vec4(u_color, 0.0, 0.0, masked);
+                }";
+
+        SetCodes(vs, fs);
+    }
+
+    public void SetColor(byte color)
+    {
+        Uniform1(GetUniformLocation(programId, "u_color"), color / 255f);
+    }
+
+    public void SetMaskTexture(IReadOnlyGLTexture8 mask)
+    {
+        ActiveTexture(TextureUnit.Texture0);
+        BindTexture(TextureTarget.Texture2D, mask.Id);
+
+        Uniform1(GetUniformLocation(programId, "u_mask"), 0);
+    }
+}
