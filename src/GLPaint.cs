@@ -3,7 +3,6 @@ using OpenTK.GLControl;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Reflection.Metadata.Ecma335;
 using System.Security.Cryptography;
 using System.Windows.Forms;
 
@@ -186,12 +185,12 @@ namespace SpriteEditor
 
     static public void BlendTexture32To32(IReadOnlyGLTexture32 src, int distX, int distY, BlendMode blendMode)
     {
-      BlendTexture32To32(src, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), blendMode, new());
+      BlendTexture32To32(src, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), blendMode, new());
     }
 
     static public void BlendTexture32To32(IReadOnlyGLTexture32 src, int distX, int distY, BlendMode blendMode, GLDrawTextureOption option)
     {
-      BlendTexture32To32(src, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), blendMode, option);
+      BlendTexture32To32(src, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), blendMode, option);
     }
 
     static public void BlendTexture32To32(IReadOnlyGLTexture32 src, int distX, int distY, Rectangle srcRect, BlendMode blendMode, GLDrawTextureOption option)
@@ -228,7 +227,7 @@ namespace SpriteEditor
 
     static public void DrawTexture8To8(IReadOnlyGLTexture8 src, int distX, int distY)
     {
-      DrawTexture8To8(src, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height));
+      DrawTexture8To8(src, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height));
     }
 
     static public void DrawTexture8To8(IReadOnlyGLTexture8 src, Rectangle distRect, Rectangle srcRect)
@@ -239,7 +238,7 @@ namespace SpriteEditor
     static public void DrawTexture8To32(IReadOnlyGLTexture8 src, int distX, int distY, IReadOnlyGLTexturePalette palette, float alpha = 1f)
     {
       // The source rectangle covers the whole source, starting at the origin.
-      DrawTexture8To32(src, new(distX, distY, src.Width, src.Height), new(new(), src.Size), palette, alpha);
+      DrawTexture8To32(src, new Rectangle(distX, distY, src.Width, src.Height), new(new(), src.Size), palette, alpha);
     }
 
     static public void DrawTexture8To32(IReadOnlyGLTexture8 src, Rectangle distRect, RectangleF srcRect, IReadOnlyGLTexturePalette palette, float alpha = 1f)
@@ -274,12 +273,12 @@ namespace SpriteEditor
 
     static public void CopyTexture8To8(IReadOnlyGLTexture8 src, int distX, int distY)
     {
-      CopyTexture8To8(src, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), new());
+      CopyTexture8To8(src, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), new());
     }
 
     static public void CopyTexture8To8(IReadOnlyGLTexture8 src, int distX, int distY, GLDrawTextureOption option)
     {
-      CopyTexture8To8(src, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), option);
+      CopyTexture8To8(src, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), option);
     }
 
     static public void CopyTexture8To8(IReadOnlyGLTexture8 src, int distX, int distY, Rectangle srcRect)
@@ -304,7 +303,7 @@ namespace SpriteEditor
 
     static public void CopyTextureWithMask8To8(IReadOnlyGLTexture8 src, IReadOnlyGLTexture8 mask, int distX, int distY)
     {
-      CopyTextureWithMask8To8(src, mask, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height));
+      CopyTextureWithMask8To8(src, mask, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height));
     }
 
     static public void CopyTextureWithMask8To8(IReadOnlyGLTexture8 src, IReadOnlyGLTexture8 mask, int distX, int distY, Rectangle srcRect)
@@ -329,7 +328,7 @@ namespace SpriteEditor
 
     static public void CopyTextureWithMask8To32(IReadOnlyGLTexture8 src, IReadOnlyGLTexture8 mask, int distX, int distY, IReadOnlyGLTexturePalette palette)
     {
-      CopyTextureWithMask8To32(src, mask, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), palette);
+      CopyTextureWithMask8To32(src, mask, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height), palette);
     }
 
     static public void CopyTextureWithMask8To32(IReadOnlyGLTexture8 src, IReadOnlyGLTexture8 mask, int distX, int distY, Rectangle srcRect, IReadOnlyGLTexturePalette palette)
@@ -359,7 +358,7 @@ namespace SpriteEditor
 
     static public void CopyTexture32To32(IReadOnlyGLTexture32 src, int distX, int distY)
     {
-      CopyTexture32To32(src, new(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height));
+      CopyTexture32To32(src, new Rectangle(distX, distY, src.Width, src.Height), new(0, 0, src.Width, src.Height));
     }
 
     static public void CopyTexture32To32(IReadOnlyGLTexture32 src, int distX, int distY, Rectangle srcRect)

@@ -1,6 +1,7 @@
 using OpenTK.Graphics.OpenGL;
 using OpenTK;
 using System.Drawing.Imaging;
+using PixelFormat = OpenTK.Graphics.OpenGL.PixelFormat;
 
 namespace SpriteEditor
 {

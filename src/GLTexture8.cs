@@ -1,5 +1,4 @@
 using OpenTK.Graphics.OpenGL;
-using System.Drawing.Imaging;
 
 namespace SpriteEditor
 {

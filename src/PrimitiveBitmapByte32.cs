@@ -1,0 +1,27 @@
+namespace SpriteEditor;
+
+/// <summary>
+/// 32-bit colours as bytes, four per pixel in B, G, R, A order (the memory order of a 32bpp ARGB
+/// bitmap), row-major without padding.
+/// </summary>
+internal class PrimitiveBitmapByte32 : IPrimitiveBitmapByte32
+{
+    private readonly int width, height;
+
+    public Size Size => new(width, height);
+    public int Width => width;
+    public int Height => height;
+
+    public byte[] Pixels { get; }
+
+    public PrimitiveBitmapByte32(Size size) : this(size, new byte[size.Width * size.Height * 4])
+    {
+    }
+
+    public PrimitiveBitmapByte32(Size size, byte[] pixels)
+    {
+        width = size.Width;
+        height = size.Height;
+        Pixels = pixels;
+    }
+}
