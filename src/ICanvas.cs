@@ -173,15 +173,12 @@ internal interface ICanvas : IDisposable {
     /// directly.
     /// </summary>
     CanvasFacadeCommand Cmd { get; }
-    CanvasFacadeFrameImage FrameImage { get; }
     CanvasFacadeTemporaryImage TemporaryImage { get; }
     /// <summary>
     /// Kept next to TemporaryImage, so both temporary image facades are reachable while code still
     /// uses either one.
     /// </summary>
     oldCanvasFacadeTemporaryImage oldTemporaryImage { get; }
-    CanvasFacadeInput Input { get; }
-    CanvasFacadeOutput Output { get; }
 
     //--------Setup--------
     void Refresh();
