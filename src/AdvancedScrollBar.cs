@@ -56,6 +56,7 @@ internal class AdvancedScrollBar : AdvancedPanel
         set
         {
             style = value;
+            BackColor = style.Back.ToColor();
             Invalidate();
         }
     }
