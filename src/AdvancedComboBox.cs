@@ -197,11 +197,11 @@ internal class AdvancedComboBox : AdvancedButton
         var g = e.Graphics;
         using (var pen = new Pen(args.Style.Text.ToColor()))
         {
-            g.DrawLines(pen,
+            g.DrawLines(pen, new[] {
                 new PointF(Width - 14f * DpiScale, Height / 2 - 2f * DpiScale),
                 new PointF(Width - 10f * DpiScale, Height / 2 + 2f * DpiScale),
                 new PointF(Width -  6f * DpiScale, Height / 2 - 2f * DpiScale)
-            );
+            });
         }
 
         // A negative or out-of-range index draws no text.
