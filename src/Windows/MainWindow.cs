@@ -11,6 +11,10 @@ namespace SpriteEditor.Windows
         public event Action? EvClipboardChanged;
         public bool IsLoaded { get; private set; } = false;
 
+        // The first GL control becomes the main context that GLPaint.Init needs; zero size keeps
+        // it out of sight and out of the layout.
+        private AdvancedGLControlForCanvas mainGlDummy = new() { Size = Size.Empty };
+
         private const int WM_CLIPBOARDUPDATE = 0x031D;
         [DllImport("user32.dll", SetLastError = true)]
         private static extern bool AddClipboardFormatListener(IntPtr hwnd);
@@ -25,11 +29,15 @@ namespace SpriteEditor.Windows
             // Reading Handle forces the window handle to be created, so the listener can be
             // registered from the constructor.
             AddClipboardFormatListener(Handle);
+            Controls.Add(mainGlDummy);
         }
 
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
+            if(!GLPaint.IsInitialized) {
+                GLPaint.Init();
+            }
 
             Application.Idle += onApplicationIdle;
             IsLoaded = true;

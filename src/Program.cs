@@ -1,0 +1,68 @@
+using SpriteEditor.Infrastructure;
+using SpriteEditor.ViewModel;
+using SpriteEditor.Windows;
+
+namespace SpriteEditor;
+
+/// <summary>
+/// The program's start: builds the platform services, the view models and the main window, then
+/// runs the message loop. The command-line arguments are files to open.
+/// </summary>
+static class Program
+{
+	[STAThread]
+	static void Main(string[] args)
+	{
+		System.Windows.Forms.Application.EnableVisualStyles();
+		System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
+
+		var handler = Start(args);
+		System.Windows.Forms.Application.Run(handler.Form);
+	}
+
+	/// <summary>
+	/// Everything Main does before the message loop. The main window is shown and the files named
+	/// in the arguments are open when this returns.
+	/// </summary>
+	public static MainWindowHandler Start(string[] args)
+	{
+		var imageStorage = new WindowsImageStorage();
+		var settingsStorage = new WindowsSettingsStorage();
+		var canvasStorage = new WindowsCanvasStorage();
+		var clipboard = new WindowsClipboard();
+		var dialog = new WindowsDialog();
+		var errorDialog = new WindowsErrorDialog();
+		var openDialog = new WindowsOpenDialog();
+		var saveDialog = new WindowsSaveDialog();
+		var modalWindow = new WindowsModalWindow();
+		var subWindow = new WindowsSubWindow();
+		var textRenderer = new WindowsTextRenderer();
+		var di = new DiContainer(imageStorage, settingsStorage, canvasStorage, clipboard, dialog, errorDialog, openDialog, saveDialog, modalWindow, subWindow, textRenderer);
+
+		var evm = new EditorViewModel(new EditorLaunchArgs(args), di);
+		dialog.SetFactory(evm.SubWindowViewModelFactory);
+		errorDialog.SetFactory(evm.SubWindowViewModelFactory);
+		openDialog.SetFactory(evm.SubWindowViewModelFactory);
+		saveDialog.SetFactory(evm.SubWindowViewModelFactory);
+		modalWindow.SetFactory(evm.SubWindowViewModelFactory);
+		subWindow.SetFactory(evm.SubWindowViewModelFactory);
+
+		var form = new MainWindow();
+		modalWindow.SetParent(form);
+		subWindow.SetParent(form);
+		clipboard.SetForm(form);
+		textRenderer.SetForm(form);
+
+		var header = new MainWindowHeader(evm.ViewModels.Header);
+		var body = new MainWindowBody(evm, new UiStateService());
+		var footer = new MainWindowFooter(evm.ViewModels.Footer);
+		form.Controls.Add(header);
+		form.Controls.Add(body.Panel);
+		form.Controls.Add(footer);
+
+		var handler = new MainWindowHandler(evm.ViewModels.MainWindow, form, header, body, footer);
+		handler.Start();
+		evm.StartEditor();
+		return handler;
+	}
+}
