@@ -49,7 +49,7 @@ namespace SpriteEditor
         {
             // The resource name is built from the language id. For example, id "en" gives
             // "languages.en.json".
-            string? jsonString = Resources.GetJson($"languages.{languageId}.json");
+            string? jsonString = ResourceManager.GetJson($"languages.{languageId}.json");
             JsonSerializerOptions options = getOptions();
 
             if (jsonString != null)

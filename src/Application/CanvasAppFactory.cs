@@ -2,7 +2,6 @@ using SpriteEditor.Domain;
 using SpriteEditor.Common;
 using SpriteEditor.Domain.Settings;
 using SpriteEditor.Infrastructure;
-using System.ComponentModel.DataAnnotations;
 using System.Windows.Forms;
 
 
