@@ -24,10 +24,10 @@ namespace SpriteEditor.DataTransferObject
         public readonly SqStyleReactiveBox TitleBar = new SqStyleReactiveBox();
 
         public SqThemeContentPanelWindow() { }
-        public SqThemeContentPanelWindow(SqStylePlainBox body, SqStyleReactiveBox titleBar)
+        public SqThemeContentPanelWindow(SqStylePlainBox panel, SqStyleReactiveBox titlebar)
         {
-            Body = body;
-            TitleBar = titleBar;
+            Body = panel;
+            TitleBar = titlebar;
         }
     }
 }

@@ -17,13 +17,13 @@ namespace SpriteEditor.DataTransferObject
         public IReadOnlyGuiImage32 IconLinked { get; private set; }
 
         public SqThemeContentFrameListItem() { }
-        public SqThemeContentFrameListItem(SqStyleReactiveBox body, SqStyleReactiveBox bodyChecked, BrabeniaColor checkmark, IReadOnlyGuiImage32 iconSelected, IReadOnlyGuiImage32 iconLinked)
+        public SqThemeContentFrameListItem(SqStyleReactiveBox stndrd, SqStyleReactiveBox chk, BrabeniaColor text, IReadOnlyGuiImage32 icon_select, IReadOnlyGuiImage32 icon_link)
         {
-            Body = body;
-            BodyChecked = bodyChecked;
-            Checkmark = checkmark;
-            IconSelected = iconSelected;
-            IconLinked = iconLinked;
+            Body = stndrd;
+            BodyChecked = chk;
+            Checkmark = text;
+            IconSelected = icon_select;
+            IconLinked = icon_link;
         }
     }
 }

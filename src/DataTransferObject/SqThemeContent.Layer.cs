@@ -27,21 +27,21 @@ namespace SpriteEditor.DataTransferObject
         /// Readers of an instance built this way must tolerate null icons.
         /// </summary>
         public SqThemeContentLayerListItem() { }
-        public SqThemeContentLayerListItem(SqStyleReactiveBox body, SqStyleReactiveBox bodyChecked, BrabeniaColor checkmark, BrabeniaColor clipping,
-            IReadOnlyGuiImage32 iconSelected, IReadOnlyGuiImage32 iconVisible, IReadOnlyGuiImage32 iconInvisible, IReadOnlyGuiImage32 iconFolderClosed, IReadOnlyGuiImage32 iconFolderOpen, IReadOnlyGuiImage32 iconLockTransparent, IReadOnlyGuiImage32 iconPaper)
+        public SqThemeContentLayerListItem(SqStyleReactiveBox stndrd, SqStyleReactiveBox chk, BrabeniaColor text, BrabeniaColor textSub,
+            IReadOnlyGuiImage32 icon_select, IReadOnlyGuiImage32 icon_visible, IReadOnlyGuiImage32 icon_hidden, IReadOnlyGuiImage32 icon_folderClose, IReadOnlyGuiImage32 icon_folderOpen, IReadOnlyGuiImage32 icon_lockTransparent, IReadOnlyGuiImage32 icon_blankLayer)
         {
-            Body = body;
-            BodyChecked = bodyChecked;
-            Checkmark = checkmark;
-            Clipping = clipping;
+            Body = stndrd;
+            BodyChecked = chk;
+            Checkmark = text;
+            Clipping = textSub;
 
-            IconSelected = iconSelected;
-            IconVisible = iconVisible;
-            IconInvisible = iconInvisible;
-            IconFolderClosed = iconFolderClosed;
-            IconFolderOpen = iconFolderOpen;
-            IconLockTransparent = iconLockTransparent;
-            IconPaper = iconPaper;
+            IconSelected = icon_select;
+            IconVisible = icon_visible;
+            IconInvisible = icon_hidden;
+            IconFolderClosed = icon_folderClose;
+            IconFolderOpen = icon_folderOpen;
+            IconLockTransparent = icon_lockTransparent;
+            IconPaper = icon_blankLayer;
         }
     }
 }
