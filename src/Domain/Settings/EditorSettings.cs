@@ -222,6 +222,16 @@ public class EditorSettingsCanvasEdit
     }
     private int backgroundPatternSize = 8;
 
+    /// <summary>
+    /// Whether drawing and moving snap to the grid while the grid is shown.
+    /// </summary>
+    public bool GridSnap
+    {
+        get => gridSnap;
+        set { if (value != gridSnap) { gridSnap = value; EvGridSnapChanged?.Invoke(); } }
+    }
+    private bool gridSnap = false;
+
     public event Action? EvUndoLimitChanged;
     public event Action? EvDrawingRightToolChanged;
     public event Action? EvScrollBarsConnectedChanged;
@@ -231,6 +241,7 @@ public class EditorSettingsCanvasEdit
     public event Action? EvIsZoomIgnoredChanged;
     public event Action? EvAutoSwitchOnGridVisibilityChanged;
     public event Action? EvBackgroundPatternSizeChanged;
+    public event Action? EvGridSnapChanged;
 
     public DrawingRightToolType GetDrawingRightTool() => new(RightClickInDrawingTools);
     public void SetDrawingRightTool(DrawingRightToolType type) => RightClickInDrawingTools = type.Name;
@@ -390,7 +401,18 @@ public class EditorSettingsSpriteAnimation
     }
     private SpriteThumbnailSizeType thumbnailSize = SpriteThumbnailSizeType.Medium;
 
+    /// <summary>
+    /// Whether the sprite player panel is shown while a sprite-animated canvas is open.
+    /// </summary>
+    public bool PlayerEnabled
+    {
+        get => playerEnabled;
+        set { if (value != playerEnabled) { playerEnabled = value; EvPlayerEnabledChanged?.Invoke(); } }
+    }
+    private bool playerEnabled = false;
+
     public event Action? EvThumbnailSizeChanged;
+    public event Action? EvPlayerEnabledChanged;
 
     /// <summary>
     /// Unscaled thumbnail size in the sprite list.
