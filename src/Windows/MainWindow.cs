@@ -39,7 +39,7 @@ namespace SpriteEditor.Windows
                 GLPaint.Init();
             }
 
-            Application.Idle += onApplicationIdle;
+            System.Windows.Forms.Application.Idle += onApplicationIdle;
             IsLoaded = true;
         }
         protected override void Dispose(bool disposing)
@@ -54,7 +54,7 @@ namespace SpriteEditor.Windows
         /// </summary>
         private void onApplicationIdle(object? sender, EventArgs e)
         {
-            Application.Idle -= onApplicationIdle;
+            System.Windows.Forms.Application.Idle -= onApplicationIdle;
             Activate();
         }
 
