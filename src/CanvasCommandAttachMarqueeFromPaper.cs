@@ -45,7 +45,9 @@ internal class CanvasCommandAttachMarqueeFromPaper : ICanvasCommand
             var lifted = new GLTexture8(mask.Size);
             GLPaint.SaveTarget("_canvas_command");
             GLPaint.SetTarget8(lifted);
-            GLPaint.CopyTextureWithMask8To8(baseImage.Texture, mask, maskRect, inBase);
+            // The pixels under the marquee rectangle are copied, then those outside the mask cleared.
+            GLPaint.CopyTexture8To8(baseImage.Texture, maskRect, inBase);
+            GLPaint.ReverseFillMask8(mask, maskRect, maskRect, 0);
             GLPaint.SetTarget8(baseImage.Texture);
             GLPaint.FillMask8(mask, inBase, maskRect, 0);
             GLPaint.RestoreTarget("_canvas_command");

@@ -36,7 +36,8 @@ internal class CanvasCommandRearrangePalette : ICanvasCommand
         for (int i = 0; i < old.Length; i++)
             colors[m[i]] = old[i];
         palette.SetRealColors(colors, 0);
-        lc.RearrangeAllPaperPalette(new RearrangementObject(m));
+        using (var remap = new RearrangementObject(m))
+            lc.RearrangeAllPaperPalette(remap);
         ps.MainColorIndex = m[ps.MainColorIndex];
         ps.SubColorIndex = m[ps.SubColorIndex];
     }

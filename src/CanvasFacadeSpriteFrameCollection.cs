@@ -14,10 +14,16 @@ internal class CanvasFacadeSpriteFrameCollection
     public event Action EvThumbnailsResized = () => { };
 
     private readonly SpriteFrameCollection sfc;
+    private readonly CanvasModels models;
+    /// <summary>
+    /// Thumbnails by sprite ID, made when first asked for after each rebuild of the canvas.
+    /// </summary>
+    private readonly Dictionary<int, GuiImage32> thumbnails = new();
 
     public CanvasFacadeSpriteFrameCollection(ICanvas canvas, CanvasModels models)
     {
         sfc = models.SpriteFrameCollection;
+        this.models = models;
         sfc.EvFirstSpriteAdded += () => EvFirstSpriteAdded();
         sfc.EvEmptied += () => EvEmptied();
         sfc.EvAdded += (id, i) => EvAdded(id, i);
@@ -25,8 +31,8 @@ internal class CanvasFacadeSpriteFrameCollection
         sfc.EvRearranged += () => EvRearranged();
         sfc.EvThumbnailsResized += () => EvThumbnailsResized();
         // Thumbnails are cut from the frames' roots, so they change whenever the canvas is rebuilt.
-        canvas.EvRefreshed += c => EvThumbnailsRefreshed();
-        models.Settings.EvChanged += () => EvThumbnailsResized();
+        canvas.EvRefreshed += c => { clearThumbnails(); EvThumbnailsRefreshed(); };
+        models.Settings.EvChanged += () => { clearThumbnails(); EvThumbnailsResized(); };
     }
 
     public int Count => sfc.Sprites.Count;
@@ -37,4 +43,42 @@ internal class CanvasFacadeSpriteFrameCollection
     public Point GetSpriteLocationByID(int id) => sfc.Sprites[sfc.IndexOfID(id)].Location;
     public int GetSpriteBindingRootLayerIdByIndex(int index) => sfc.Sprites[index].RootLayerID;
     public int GetSpriteBindingRootLayerIdByID(int id) => sfc.Sprites[sfc.IndexOfID(id)].RootLayerID;
+
+    /// <summary>
+    /// The sprite's part of its root, fitted into the thumbnail size with its proportions kept.
+    /// </summary>
+    public IReadOnlyGuiImage32 GetSpriteThumbnailByIndex(int index)
+    {
+        var sprite = sfc.Sprites[index];
+        if (thumbnails.TryGetValue(sprite.ID, out var cached)) return cached;
+
+        var lc = models.LayerCollection;
+        int rootID = lc.ContainsRootLayer(sprite.RootLayerID) ? sprite.RootLayerID : models.LayerSelector.CurrentRoot?.Hash ?? -1;
+        var size = models.Settings.SpriteThumbnailSize;
+        using var texture = new GLTexture32(size);
+        if (rootID != -1 && sfc.Size.Width > 0 && sfc.Size.Height > 0)
+        {
+            float scale = Math.Min((float)size.Width / sfc.Size.Width, (float)size.Height / sfc.Size.Height);
+            int w = Math.Max(1, (int)(sfc.Size.Width * scale));
+            int h = Math.Max(1, (int)(sfc.Size.Height * scale));
+            var dist = new Rectangle((size.Width - w) / 2, (size.Height - h) / 2, w, h);
+            GLPaint.SaveTarget("_canvas_sprite_thumbnail");
+            GLPaint.SetTarget32(texture);
+            GLPaint.Clear32();
+            GLPaint.DrawTexture32To32(lc.GetViewTexture(rootID), dist, new RectangleF(sprite.Location, sfc.Size));
+            GLPaint.RestoreTarget("_canvas_sprite_thumbnail");
+        }
+        var image = new GuiImage32(texture);
+        thumbnails[sprite.ID] = image;
+        return image;
+    }
+
+    /// <summary>
+    /// Old thumbnails are only forgotten, not disposed: views may still show them until they ask
+    /// for the new ones.
+    /// </summary>
+    private void clearThumbnails()
+    {
+        thumbnails.Clear();
+    }
 }

@@ -91,6 +91,12 @@ namespace SpriteEditor
 
 		public void ClearCheckedLayers() => SetCheckedLayers(Array.Empty<int>());
 
+		public void AddCheckedLayer(int layerHash) => SetCheckedLayers(checkedLayers.Append(layerHash).Distinct().ToArray());
+
+		public void RemoveCheckedLayer(int layerHash) => SetCheckedLayers(checkedLayers.Where(x => x != layerHash).ToArray());
+
+		public bool IsCurrentOrChecked(int layerHash) => layerHash == currentLayer || checkedLayers.Contains(layerHash);
+
 		/// <summary>
 		/// Leaves out layers whose ancestor is also in the set, so a checked folder stands for its
 		/// contents. The result follows tree order within this root.
