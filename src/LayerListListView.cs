@@ -96,7 +96,7 @@ internal class LayerListListView : ScrollablePanel, IDefocusablePanel
     /// is lost. Focus and z-order are set on each item before Reset, so the first paint after Reset
     /// is already right.
     /// </summary>
-    private void onVmListUpdated(LayerListItemInformation[] infos)
+    private void onVmListUpdated(SpriteEditor.DataTransferObject.LayerListItemInformation[] infos)
     {
         var list = new System.Collections.Generic.List<LayerListListViewItem>();
 
@@ -115,7 +115,7 @@ internal class LayerListListView : ScrollablePanel, IDefocusablePanel
     /// Looks the item up by Hash with First, so the hash must already be in the collection; an
     /// unknown hash throws.
     /// </summary>
-    private void onVmItemUpdated(LayerListItemInformation info)
+    private void onVmItemUpdated(SpriteEditor.DataTransferObject.LayerListItemInformation info)
     {
         var item = collection.ToArray().First(x => x.Hash == info.Hash);
         // This is read before SetInfo overwrites the state, so the list scrolls only when an item

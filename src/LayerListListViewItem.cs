@@ -21,7 +21,7 @@ internal class LayerListListViewItem : IAdvancedListViewItem
     private AdvancedListViewItemMouseEventButton eventIcon;
     private AdvancedListViewItemMouseEventMultiSelectMenu eventMenu;
 
-    private LayerListItemInformation info;
+    private SpriteEditor.DataTransferObject.LayerListItemInformation info;
 
     public AdvancedListViewItemStateBase StateBase { get; } = new AdvancedListViewItemStateBase();
     public AdvancedListViewItemStateMultiSelect StateSelect { get; } = new AdvancedListViewItemStateMultiSelect();
@@ -46,7 +46,7 @@ internal class LayerListListViewItem : IAdvancedListViewItem
 
     public SpriteEditor.DataTransferObject.SqThemeContentLayerListItem Style { get; set; } = new();
 
-    public LayerListListViewItem(LayerListItemInformation info, float dpiScale, System.Drawing.Font font)
+    public LayerListListViewItem(SpriteEditor.DataTransferObject.LayerListItemInformation info, float dpiScale, System.Drawing.Font font)
     {
         this.info = info;
         Hash = info.Hash;
@@ -130,7 +130,7 @@ internal class LayerListListViewItem : IAdvancedListViewItem
         ActionBase.Refreshed();
     }
 
-    public void SetInfo(LayerListItemInformation info)
+    public void SetInfo(SpriteEditor.DataTransferObject.LayerListItemInformation info)
     {
         this.info = info;
 

@@ -19,9 +19,9 @@ namespace SpriteEditor
         public event Action EvRefreshed = () => { };
 
         /// <summary>無効化時に重ねる色</summary>
-        public BrabeniaColor BaseColor { get; set; } = null!;
+        public BrabeniaColor BaseColor { get; set; }
         /// <summary>移動先カーソルの色</summary>
-        public BrabeniaColor CursorColor { get; set; } = null!;
+        public BrabeniaColor CursorColor { get; set; }
 
         /// <summary>コンストラクタ</summary>
         public LayerListListViewPainter(LayerListListViewItemCollection items, LayerListListViewMoveToPointer moveToPointer)

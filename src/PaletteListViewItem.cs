@@ -159,6 +159,6 @@ internal class PaletteListViewItem : IAdvancedListViewItem {
 	}
 
 	private void paintColor (Graphics g, Rectangle rect) {
-		GeneralPainter.ColorSample (g, rect, this.pattern!, this.StatePalette.Color, this.StatePalette.RGBVisible);
+		GeneralPainter.ColorSample (g, rect, this.pattern!.Value, this.StatePalette.Color, this.StatePalette.RGBVisible);
 	}
 }

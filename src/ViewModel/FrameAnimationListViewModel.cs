@@ -24,8 +24,8 @@ namespace SpriteEditor.ViewModel
         Application.FrameListAppService list;
         Application.FrameSelectionAppService selection;
 
-        public event Action<FrameAnimationItemInformation[]> EvListUpdated;
-        public event Action<FrameAnimationItemInformation> EvItemUpdated;
+        public event Action<SpriteEditor.DataTransferObject.FrameAnimationItemInformation[]> EvListUpdated;
+        public event Action<SpriteEditor.DataTransferObject.FrameAnimationItemInformation> EvItemUpdated;
 
         public BindingObject<bool> Enabled = new();
 

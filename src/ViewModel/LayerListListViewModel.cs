@@ -27,8 +27,8 @@ namespace SpriteEditor.ViewModel
         Application.LayerSelectionAppService selection;
         Application.LayerOperationAppService operation;
 
-        public event Action<LayerListItemInformation[]> EvListUpdated;
-        public event Action<LayerListItemInformation> EvItemUpdated;
+        public event Action<SpriteEditor.DataTransferObject.LayerListItemInformation[]> EvListUpdated;
+        public event Action<SpriteEditor.DataTransferObject.LayerListItemInformation> EvItemUpdated;
 
         public readonly BindingObject<bool> Enabled = new();
 
