@@ -12,7 +12,9 @@ namespace SpriteEditor.Windows
         private const string FOLDER_PATH = "user_data";
 
         // settings.jsonファイルのパス
-        private const string FILE_PATH = FOLDER_PATH + @"\settings.json";
+        // Path.Combine gives user_data\settings.json on Windows; under Mono, File.Exists does not
+        // map a backslash path even with MONO_IOMAP=all, so the separator comes from the system.
+        private static readonly string FILE_PATH = System.IO.Path.Combine(FOLDER_PATH, "settings.json");
 
         public bool CanLoad()
         {
