@@ -50,21 +50,23 @@ internal static class GeneralPainter
         g.SmoothingMode = smoothing;
     }
 
-    public static void ColorSample(Graphics g, Rectangle rect, SqStyleDuoColor pattern, BrabeniaColor color, bool rgbVisible)
+    public static void ColorSample(Graphics g, Rectangle rect, SqStyleDuoColor? pattern, BrabeniaColor color, bool rgbVisible)
     {
         ColorSample(g, (RectangleF)rect, pattern, color, rgbVisible);
     }
 
     /// <summary>
     /// Paints the two-colour transparency pattern, then the colour over it with its own alpha. When
-    /// rgbVisible is false (the transparent palette entry) only the pattern is shown.
+    /// rgbVisible is false (the transparent palette entry) only the pattern is shown. A missing
+    /// pattern paints as the default pair, which is fully transparent.
     /// </summary>
-    public static void ColorSample(Graphics g, RectangleF rect, SqStyleDuoColor pattern, BrabeniaColor color, bool rgbVisible)
+    public static void ColorSample(Graphics g, RectangleF rect, SqStyleDuoColor? pattern, BrabeniaColor color, bool rgbVisible)
     {
         var clip = g.Clip;
         g.SetClip(rect, CombineMode.Intersect);
-        using (var brushA = new SolidBrush(pattern.A.ToColor()))
-        using (var brushB = new SolidBrush(pattern.B.ToColor()))
+        var (colorA, colorB) = pattern.GetValueOrDefault();
+        using (var brushA = new SolidBrush(colorA.ToColor()))
+        using (var brushB = new SolidBrush(colorB.ToColor()))
         {
             int columns = (int)Math.Ceiling(rect.Width / PATTERN_CELL);
             int rows = (int)Math.Ceiling(rect.Height / PATTERN_CELL);
