@@ -83,7 +83,7 @@ internal class LayoutDataGenerator
         {
             EditorPanelType.FrameAnimation => animationType == CanvasAnimationType.Frame,
             EditorPanelType.SpriteAnimation => animationType == CanvasAnimationType.Sprite,
-            EditorPanelType.SpritePlayer => animationType == CanvasAnimationType.Sprite && settings.SpriteAnimation.PlayerEnabled,
+            EditorPanelType.SpritePlayer => animationType == CanvasAnimationType.Sprite && settings.SpriteAnimation.PlayerVisible,
             EditorPanelType.Preview => preset.IsPreviewVisible,
             _ => true,
         };

@@ -404,15 +404,15 @@ public class EditorSettingsSpriteAnimation
     /// <summary>
     /// Whether the sprite player panel is shown while a sprite-animated canvas is open.
     /// </summary>
-    public bool PlayerEnabled
+    public bool PlayerVisible
     {
-        get => playerEnabled;
-        set { if (value != playerEnabled) { playerEnabled = value; EvPlayerEnabledChanged?.Invoke(); } }
+        get => playerVisible;
+        set { if (value != playerVisible) { playerVisible = value; EvPlayerVisibleChanged?.Invoke(); } }
     }
-    private bool playerEnabled = false;
+    private bool playerVisible = false;
 
     public event Action? EvThumbnailSizeChanged;
-    public event Action? EvPlayerEnabledChanged;
+    public event Action? EvPlayerVisibleChanged;
 
     /// <summary>
     /// Unscaled thumbnail size in the sprite list.
