@@ -60,7 +60,7 @@ internal static class IntermediateDataGenerator {
         med.FormatType = IntermediateDataFormatType.Image;
         med.Size = image.Size;
 
-        var palette = GLPaint.GeneratePalette(image);
+        using var palette = GLPaint.GeneratePalette(image);
         byte[] pixels;
         using (var tx32 = new GLTexture32(image.Bitmap))
         using (var tx8 = GLPaint.GetTexture8From32(tx32, palette)) {
@@ -199,8 +199,7 @@ internal static class IntermediateDataGenerator {
         var size = med.Marquee != null ? med.Marquee.Size : med.Size;
         var offset = med.Marquee != null ? med.Marquee.Location : Point.Empty;
 
-        var palette = new GLTexturePalette();
-        palette.SetColors(med.Palette);
+        using var palette = new GLTexturePalette(med.Palette);
         GLPaint.SaveTarget("_intermediate");
         using var target = new GLTexture32(size);
         GLPaint.SetTarget32(target);
