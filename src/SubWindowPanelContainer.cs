@@ -22,8 +22,8 @@ internal class SubWindowPanelContainer : AdvancedForm
     private bool isActivated = false;
 
     const int WM_NCHITTEST = 0x84;
-    const int HTCLIENT = 1;
-    const int HTLEFT = 10, HTRIGHT = 11, HTTOP = 12, HTTOPLEFT = 13, HTTOPRIGHT = 14, HTBOTTOM = 15, HTBOTTOMLEFT = 16, HTBOTTOMRIGHT = 17;
+    const nint HTCLIENT = 1;
+    const nint HTLEFT = 10, HTRIGHT = 11, HTTOP = 12, HTTOPLEFT = 13, HTTOPRIGHT = 14, HTBOTTOM = 15, HTBOTTOMLEFT = 16, HTBOTTOMRIGHT = 17;
     const int HTCAPTION = 0x2;
     [DllImport("user32.dll")]
     static extern bool ReleaseCapture();

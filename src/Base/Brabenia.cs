@@ -22,7 +22,7 @@ public static partial class Brabenia
     /// <summary>
     /// Rounds to the nearest integer; halves go away from zero.
     /// </summary>
-    public static int RoundI(float value)
+    public static int RoundI(this float value)
     {
         return (int)Math.Round(value, MidpointRounding.AwayFromZero);
     }

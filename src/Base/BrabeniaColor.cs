@@ -49,11 +49,6 @@ public static partial class Brabenia
             return new BrabeniaColor(toByte(a), toByte(r), toByte(g), toByte(b));
         }
 
-        public static BrabeniaColor FromARGB(byte a, byte r, byte g, byte b)
-        {
-            return new BrabeniaColor(a, r, g, b);
-        }
-
         public static BrabeniaColor FromColor(Color color)
         {
             return new BrabeniaColor(color.A, color.R, color.G, color.B);
