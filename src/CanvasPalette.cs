@@ -59,7 +59,8 @@ internal class CanvasPalette : IDisposable
     {
         real[index] = color;
         EvRealColorChanged(index, color);
-        updateSurface();
+        texture.SetColor(index, GetSurfaceColor(index));
+        EvSurfaceColorChanged(index, GetSurfaceColor(index));
     }
 
     /// <summary>

@@ -12,13 +12,11 @@ internal class CanvasPaletteMarquee : IReadOnlyPaletteMarquee
     public bool Enabled => Mask != null;
     public bool IsFloating { get; private set; }
     public int Location { get; private set; }
+    /// <summary>
+    /// Null while disabled.
+    /// </summary>
     public bool[] Mask { get; private set; } = null!;
     public NztkColor[] Colors { get; private set; } = Array.Empty<NztkColor>();
-
-    public CanvasPaletteMarquee()
-    {
-        Mask = null!;
-    }
 
     public bool IsIndexSelected(int index)
     {
