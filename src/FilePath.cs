@@ -13,10 +13,15 @@ internal struct FilePath : IEquatable<FilePath> {
         FullPath = fullPath;
     }
 
-    public string DirectoryPath => Path.GetDirectoryName(FullPath) ?? "";
-    public string FileName => Path.GetFileName(FullPath);
-    public string FileBaseName => Path.GetFileNameWithoutExtension(FullPath);
-    public string Extension => Path.GetExtension(FullPath).TrimStart('.');
+    /// <summary>
+    /// Empty for an empty path, such as that of a canvas never saved.
+    /// </summary>
+    public string DirectoryPath => path == "" ? "" : Path.GetDirectoryName(path) ?? "";
+    public string FileName => Path.GetFileName(path);
+    public string FileBaseName => Path.GetFileNameWithoutExtension(path);
+    public string Extension => Path.GetExtension(path).TrimStart('.');
+
+    private string path => FullPath ?? "";
 
     public void SetDirectoryPath(string directoryPath) {
         FullPath = Path.Combine(directoryPath, FileName);
@@ -27,7 +32,7 @@ internal struct FilePath : IEquatable<FilePath> {
     }
 
     public void SetExtension(string extension) {
-        FullPath = Path.ChangeExtension(FullPath, extension);
+        FullPath = Path.ChangeExtension(path, extension);
     }
 
     public bool Equals(FilePath other) => FullPath == other.FullPath;
