@@ -28,8 +28,6 @@ namespace OpenTK.GLControl
         /// </summary>
         public GLControl? SharedContext { get; set; }
 
-        public bool IsContextCreated => context != null;
-
         /// <summary>
         /// Makes this control's context current on the calling thread. The context is created on the
         /// first call, which also creates the window handle.
