@@ -59,8 +59,13 @@ internal class CanvasTemporaryImage : IDisposable
         LastEditRect = Rectangle.Empty;
     }
 
+    /// <summary>
+    /// Edit rectangles are kept within the buffer, so they can be cut out of it directly.
+    /// </summary>
     private void edited(Rectangle rect)
     {
+        rect = Rectangle.Intersect(rect, new Rectangle(Point.Empty, buffer.Size));
+        if (rect.Width <= 0 || rect.Height <= 0) return;
         LastEditRect = rect;
         TotalEditRect = TotalEditRect.IsEmpty ? rect : Rectangle.Union(TotalEditRect, rect);
     }
