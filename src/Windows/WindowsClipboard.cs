@@ -114,7 +114,9 @@ namespace SpriteEditor.Windows
             dataObject.SetData(formatString, binary);
 
             // 標準形式
-            dataObject.SetImage(image.Bitmap);
+            // A copy goes in, as the caller may dispose its image while the clipboard still
+            // serves it (Mono reads the data object only when another client asks).
+            dataObject.SetImage(new System.Drawing.Bitmap(image.Bitmap));
 
             // データオブジェクトをクリップボードに設定
             Clipboard.SetDataObject(dataObject, true);
