@@ -14,7 +14,7 @@ namespace SpriteEditor.Application.Command {
         public void Execute(EditorCommandArgs args) {
             // A different active mode blocks the toggle, so the add-sprite mode never replaces
             // another mode.
-            if (context.Mode == EditorModeType.None) {
+            if (context.Mode == EditorModeType.Normal) {
                 context.ActivateMode(EditorModeType.AddSprite);
             } else if (context.Mode == EditorModeType.AddSprite) {
                 context.DeactivateMode();
