@@ -568,18 +568,6 @@ namespace SpriteEditor
     }
 
     /// <summary>
-    /// One palette slot. Index is the slot position. IsMainColor and IsSubColor are separate flags.
-    /// </summary>
-    internal struct PaletteListItemInformation
-    {
-        public int Index;
-        public NztkColor Color;
-        public bool IsMainColor;
-        public bool IsSubColor;
-        public bool Selected;
-    }
-
-    /// <summary>
     /// Enabled flags for the palette panel. Cursor, MarqueeSlide and MarqueeFloat line up with
     /// UiStatePaletteToolType.
     /// </summary>

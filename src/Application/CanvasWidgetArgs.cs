@@ -2,7 +2,6 @@ namespace SpriteEditor.Application
 {
     using Domain;
     using Infrastructure;
-    using Helper = Application.Helper;
 
     /// <summary>
     /// Bundle handed to canvas widget handlers. The shortcut properties read through Services and

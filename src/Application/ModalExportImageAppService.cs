@@ -47,6 +47,49 @@ namespace SpriteEditor.Application {
       return null;
     }
 
+    /// <summary>
+    /// Writes the current frame's image at the given scale. Returns false, after telling the user
+    /// why, when the path is invalid, its folder is missing, an overwrite is declined or the write
+    /// fails. A file chosen in the path dialog was already confirmed there and is overwritten
+    /// without asking again.
+    /// </summary>
+    public bool Execute(FilePath filePath, float scale) {
+      if(!Brabenia.IsValidFilePath(filePath.FullPath)) {
+        dialog.ShowError(SqDialogButtonType.OK, Text.Error_FileSaveInvalidFilePath);
+        return false;
+      }
+      if(!Directory.Exists(filePath.DirectoryPath)) {
+        dialog.ShowError(SqDialogButtonType.OK, Text.Error_ExportDstNotFound);
+        return false;
+      }
+      if(File.Exists(filePath.FullPath) && filePath.FullPath != overwritePermissionFilePath.FullPath) {
+        if(dialog.Show(SqDialogButtonType.OKCancel, Text.Alert_FileSaveOverwrite) != SqDialogResult.Yes) return false;
+      }
+
+      canvas.SetupExportImageProcess();
+      var tex = canvas.ViewTexture;
+      try {
+        // At scale 1 the view texture is saved directly, without a copy.
+        if(scale == 1f) {
+          storage.Save(tex, filePath);
+        } else {
+          // Destination sizes are at least 1 pixel, e.g. a width of 3 at scale 0.2 gives 1.
+          int dstw = Brabenia.Max(1, Brabenia.RoundI(tex.Width * scale));
+          int dsth = Brabenia.Max(1, Brabenia.RoundI(tex.Height * scale));
+          using(var dst = new GLTexture32(new Size(dstw, dsth))) {
+            GLPaint.SetTarget32(dst);
+            GLPaint.CopyTexture32To32(tex, new Rectangle(0, 0, dstw, dsth), new Rectangle(0, 0, tex.Width, tex.Height));
+            storage.Save(dst, filePath);
+          }
+        }
+      } catch {
+        dialog.ShowError(SqDialogButtonType.OK, Text.Error_FileSaveFailed);
+        return false;
+      }
+      canvas.FinalizeExportImageProcess(filePath, scale);
+      return true;
+    }
+
     private FilePath getInitialPath() {
       // The last export path is preferred over the canvas file path.
       FilePath filePath = canvas.ExportImagePath ?? canvas.FilePath;

@@ -20,13 +20,21 @@ internal class CanvasTransparencyGridService : IDisposable {
         // Textures cannot be made before GL is ready, so the texture is also built on GL's
         // initialisation and the call below may do nothing.
         GLPaint.EvInitialized += updateTexture;
-        settings.EvChanged += onSettingsChanged;
+        settings.Palette.EvBgPatternChanged += updateTexture;
+        settings.CanvasEdit.EvBackgroundPatternSizeChanged += onSizeChanged;
+        settings.CanvasEdit.EvMatchBackgroundToGridChanged += onSizeChanged;
+        settings.CanvasEdit.EvAutoSwitchOnGridVisibilityChanged += onSizeChanged;
+        settings.CanvasEdit.EvIsZoomIgnoredChanged += onSizeChanged;
         updateTexture();
     }
 
     public void Dispose() {
         GLPaint.EvInitialized -= updateTexture;
-        settings.EvChanged -= onSettingsChanged;
+        settings.Palette.EvBgPatternChanged -= updateTexture;
+        settings.CanvasEdit.EvBackgroundPatternSizeChanged -= onSizeChanged;
+        settings.CanvasEdit.EvMatchBackgroundToGridChanged -= onSizeChanged;
+        settings.CanvasEdit.EvAutoSwitchOnGridVisibilityChanged -= onSizeChanged;
+        settings.CanvasEdit.EvIsZoomIgnoredChanged -= onSizeChanged;
         texture?.Dispose();
     }
 
@@ -58,8 +66,8 @@ internal class CanvasTransparencyGridService : IDisposable {
         return settings.CanvasEdit.MatchBackgroundToGrid;
     }
 
-    private void onSettingsChanged() {
-        updateTexture();
+    private void onSizeChanged() {
+        EvChanged?.Invoke();
     }
 
     private void updateTexture() {
@@ -71,9 +79,10 @@ internal class CanvasTransparencyGridService : IDisposable {
         GLPaint.SaveTarget( "transparency_grid" );
         GLPaint.SetTarget32( texture );
         // Colour A fills the tile, then B covers (1,0) and (0,1); repeating gives the checker.
-        GLPaint.FillRect32( 0, 0, 2, 2, settings.Palette.BgPatternA, false );
-        GLPaint.FillRect32( 1, 0, 1, 1, settings.Palette.BgPatternB, false );
-        GLPaint.FillRect32( 0, 1, 1, 1, settings.Palette.BgPatternB, false );
+        var pattern = settings.Palette.GetBgPattern();
+        GLPaint.FillRect32( 0, 0, 2, 2, pattern.A, false );
+        GLPaint.FillRect32( 1, 0, 1, 1, pattern.B, false );
+        GLPaint.FillRect32( 0, 1, 1, 1, pattern.B, false );
         GLPaint.RestoreTarget( "transparency_grid" );
         EvChanged?.Invoke();
     }

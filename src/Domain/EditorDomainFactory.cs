@@ -35,7 +35,7 @@ internal class EditorDomainFactory {
         PaletteState = new PaletteState();
         CurrentTool = new CurrentTool();
         Launch = new EditorLaunch( args );
-        Theme = new SqTheme( Settings );
+        Theme = new SqTheme( Enum.TryParse( Settings.Main.Theme, true, out ThemeId themeId ) ? themeId : ThemeId.Light );
     }
 
     /// <summary>
