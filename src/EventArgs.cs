@@ -3,19 +3,6 @@ using System;
 namespace SpriteEditor
 {
     /// <summary>
-    /// Kind of data on the clipboard. Other is the first member and so the default value.
-    /// </summary>
-    internal enum ClipboardContentType
-    {
-        Other,
-        Image,
-        Palette,
-        Frames,
-        Layers,
-        Sprites,
-    }
-
-    /// <summary>
     /// Mouse button that started an action. None is the default value, meaning no button.
     /// </summary>
     internal enum DeviceButtonType
@@ -36,19 +23,6 @@ namespace SpriteEditor
         None,
         Cursor,
         RectSize
-    }
-
-    /// <summary>
-    /// One row in the frame list. Hash identifies the frame. Selected and Checked are separate
-    /// states.
-    /// </summary>
-    internal struct FrameAnimationItemInformation
-    {
-        public int Hash;
-        public string FrameName;
-        public bool IsLinked;
-        public bool Selected;
-        public bool Checked;
     }
 
     /// <summary>
@@ -147,38 +121,6 @@ namespace SpriteEditor
         None,
         Success,
         Failed,
-    }
-
-    /// <summary>
-    /// One row in the layer list. Depth is the nesting level under folders. FolderIsOpen matters
-    /// for folder types, and BlendMode holds display text.
-    /// </summary>
-    internal struct LayerListItemInformation
-    {
-        public int Hash;
-        public LayerType Type;
-        public int Depth;
-        public string LayerName;
-        public bool Visible;
-        public float Alpha;
-        public string BlendMode;
-        public bool Clipping;
-        public bool FolderIsOpen;
-        public bool PaperIsTransparentLocked;
-        public bool Selected;
-        public bool Checked;
-        public int IconId;
-    }
-
-    /// <summary>
-    /// Where a dragged layer is dropped relative to a target. Into places it inside a folder.
-    /// </summary>
-    internal enum LayerListMoveToPosition
-    {
-        None,
-        Before,
-        After,
-        Into,
     }
 
     /// <summary>

@@ -11,7 +11,7 @@ internal class SqMouseEventArgs
 {
     public Point Location { get; }
     public SqButtonType Button { get; }
-    public Keys ModifierKeys { get; }
+    public Keys ModifierKeys { get; private set; }
     public int Delta { get; }
 
     public SqMouseEventArgs(Point location, SqButtonType button, Keys modifierKeys, int delta)
@@ -21,4 +21,10 @@ internal class SqMouseEventArgs
         ModifierKeys = modifierKeys;
         Delta = delta;
     }
+
+    /// <summary>
+    /// A modifier key pressed or released while the pointer rests takes effect on the last pointer
+    /// event, so hover feedback can follow the key without the mouse moving.
+    /// </summary>
+    public void UpdateModifierKeys(EditorKeyEventArgs e) => ModifierKeys = e.Modifiers;
 }

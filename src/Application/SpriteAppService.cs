@@ -110,7 +110,7 @@ namespace SpriteEditor.Application
         {
             var c = slot.Canvas;
             if (c == null) return;
-            c.SpriteFrameSelector.SetCurrentIndex(index);
+            c.SpriteFrameSelector.SetCurrentByIndex(index);
             c.SpriteFrameSelector.SetCheckedSpriteIndexes([]);
         }
 

@@ -2,8 +2,6 @@ using SpriteEditor.Infrastructure;
 
 namespace SpriteEditor.Domain;
 
-using ClipboardContentType = SpriteEditor.Infrastructure.ClipboardContentType;
-
 /// <summary>
 /// Copies canvas content to the system clipboard and reads it back as copy objects. Each kind is
 /// stored as the canvas binary format of its intermediate data; layers also carry a plain image so

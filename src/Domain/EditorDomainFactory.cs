@@ -28,7 +28,7 @@ internal class EditorDomainFactory {
 
         var canvasSettings = new CanvasSettingsProvider( Settings );
         CanvasRegistry = new CanvasRegistry( canvasSettings );
-        CanvasGenerator = new CanvasGenerator( canvasSettings );
+        CanvasGenerator = new CanvasGenerator();
 
         Context = new EditorContext();
         CommandAvailability = new CommandAvailability();
