@@ -1,4 +1,5 @@
 using SpriteEditor.DataTransferObject;
+using SpriteEditor.ViewModel;
 
 namespace SpriteEditor.Application
 {
