@@ -24,6 +24,7 @@ internal class GLProgramAnalyzeDrawnRect_X : GLProgram
 
         // Samples the four source texel centres around this output texel. With nothing drawn it
         // writes left at the full width and right 0, so min and max reduce past them.
+        // Centres past the texture, in the padding up to the square, count as not drawn.
         string fs = @"
                 #version 330 core
                 
@@ -38,10 +39,10 @@ internal class GLProgramAnalyzeDrawnRect_X : GLProgram
                     float y1 = frag_txCoords.y - u_halfCoords.y;
                     float x2 = frag_txCoords.x + u_halfCoords.x;
                     float y2 = frag_txCoords.y + u_halfCoords.y;
-                    bool lt = texture(u_tx, vec2(x1, y1)).r > 0;
-                    bool rt = texture(u_tx, vec2(x2, y1)).r > 0;
-                    bool lb = texture(u_tx, vec2(x1, y2)).r > 0;
-                    bool rb = texture(u_tx, vec2(x2, y2)).r > 0;
+                    bool lt = x1 < 1.0 && y1 < 1.0 && texture(u_tx, vec2(x1, y1)).r > 0;
+                    bool rt = x2 < 1.0 && y1 < 1.0 && texture(u_tx, vec2(x2, y1)).r > 0;
+                    bool lb = x1 < 1.0 && y2 < 1.0 && texture(u_tx, vec2(x1, y2)).r > 0;
+                    bool rb = x2 < 1.0 && y2 < 1.0 && texture(u_tx, vec2(x2, y2)).r > 0;
                     bool l = lt || lb;
                     bool r = rt || rb;
                     int left  = int(floor((l ? x1 : (r ? x2 : 1.0)) * u_txSize.x));

@@ -24,6 +24,7 @@ internal class GLProgramAnalyzeDrawnRect_Y : GLProgram
 
         // Row twin of the X shader: a drawn texel in the top pair sets top, in the bottom pair
         // bottom. Empty blocks write top at full height and bottom 0.
+        // Centres past the texture, in the padding up to the square, count as not drawn.
         string fs = @"
                 #version 330 core
                 
@@ -38,10 +39,10 @@ internal class GLProgramAnalyzeDrawnRect_Y : GLProgram
                     float y1 = frag_txCoords.y - u_halfCoords.y;
                     float x2 = frag_txCoords.x + u_halfCoords.x;
                     float y2 = frag_txCoords.y + u_halfCoords.y;
-                    bool lt = texture(u_tx, vec2(x1, y1)).r > 0;
-                    bool rt = texture(u_tx, vec2(x2, y1)).r > 0;
-                    bool lb = texture(u_tx, vec2(x1, y2)).r > 0;
-                    bool rb = texture(u_tx, vec2(x2, y2)).r > 0;
+                    bool lt = x1 < 1.0 && y1 < 1.0 && texture(u_tx, vec2(x1, y1)).r > 0;
+                    bool rt = x2 < 1.0 && y1 < 1.0 && texture(u_tx, vec2(x2, y1)).r > 0;
+                    bool lb = x1 < 1.0 && y2 < 1.0 && texture(u_tx, vec2(x1, y2)).r > 0;
+                    bool rb = x2 < 1.0 && y2 < 1.0 && texture(u_tx, vec2(x2, y2)).r > 0;
                     bool t = lt || rt;
                     bool b = lb || rb;
                     int top    = int(floor((t ? y1 : (b ? y2 : 1.0)) * u_txSize.y));
