@@ -47,7 +47,7 @@ internal class AdvancedButton : Button, IDefocusable, IGroupableComponent
     //==============================================================
 
     /// <summary>コンポーネントのピクセル単位を変更するDPIスケール値。</summary>
-    public float DpiScale => DeviceDpi / 96f;
+    public float DpiScale => WindowsGUI.GetDpiScale();
     /// <summary>スケーリングして整数値にします。</summary>
     public int DpiRound(float value) => Nztk.RoundI(value * DpiScale);
     /// <summary>スケーリングを行って返します。</summary>

@@ -36,7 +36,7 @@ internal class AdvancedCheckBox : CheckBox, IDefocusable, IGroupableComponent
     }
     
     /// <summary>コンポーネントのピクセル単位を変更するDPIスケール値。</summary>
-    public float DpiScale => DeviceDpi / BASIC_DPI;
+    public float DpiScale => WindowsGUI.GetDpiScale();
     /// <summary>スケーリングして整数値にします。</summary>
     public int DpiRound(float value) => Nztk.RoundI(value * DpiScale);
     

@@ -6,7 +6,7 @@ namespace SpriteEditor
 	{
 		private const float BASIC_DPI = 96f;
 
-		public float DpiScale => DeviceDpi / BASIC_DPI;
+		public float DpiScale => WindowsGUI.GetDpiScale();
 
 		public int DpiRound(float value) => Brabenia.RoundI(value * DpiScale);
 

@@ -10,7 +10,7 @@ namespace SpriteEditor
         /// <summary>
         /// 96 DPI is scale 1.0; at 144 DPI the scale is 1.5, so DpiRound(10) gives 15.
         /// </summary>
-        public float DpiScale => DeviceDpi / 96f;
+        public float DpiScale => WindowsGUI.GetDpiScale();
         public int DpiRound(float value) => Nztk.RoundI(value * DpiScale);
         public Point DpiPoint(float x, float y) => new Point(Nztk.RoundI(x * DpiScale), Nztk.RoundI(y * DpiScale));
         public Size DpiSize(float w, float h) => new Size(Nztk.RoundI(w * DpiScale), Nztk.RoundI(h * DpiScale));

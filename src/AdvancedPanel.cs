@@ -12,7 +12,7 @@ namespace SpriteEditor
 		//============================================================
 		//		プロパティ
 		//============================================================
-		public float DpiScale => DeviceDpi / BASIC_DPI;
+		public float DpiScale => WindowsGUI.GetDpiScale();
 
 		//============================================================
 		//		DPI変化に対応する関数

@@ -65,7 +65,7 @@ namespace SpriteEditor
             {
                 // The scale is taken from the control that is about to show the tip, and onDraw
                 // then uses it, so Popup must run before Draw.
-                dpiScale = e.AssociatedControl.DeviceDpi / 96f;
+                dpiScale = WindowsGUI.GetDpiScale();
                 string text = GetToolTip(e.AssociatedControl);
                 if (text != null)
                 {

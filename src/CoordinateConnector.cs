@@ -22,7 +22,7 @@ namespace SpriteEditor
         /// Equals 1 at 96 DPI; coordinate values are multiplied by it to get pixels, and pixels are
         /// divided by it to get coordinates.
         /// </summary>
-        private float dpiScale => control.DeviceDpi / BASIC_DPI; 
+        private float dpiScale => WindowsGUI.GetDpiScale(); 
 
         public CoordinateConnectorForControl(Control control)
         {
@@ -96,7 +96,7 @@ namespace SpriteEditor
         public IRectangleCoordinateSizeOnly Coord => coord;
         private Form form;
         private bool isFixing; // 座標とコントロールの位置を相互に修正していることを表すフラグ
-        private float dpiScale => form.DeviceDpi / BASIC_DPI; 
+        private float dpiScale => WindowsGUI.GetDpiScale(); 
 
         public CoordinateConnectorForForm(Form form)
         {
@@ -140,7 +140,7 @@ namespace SpriteEditor
         public IRectangleCoordinate Coord => coord;
         private VirtualPanel panel;
         private bool isFixing; // 座標とコントロールの位置を相互に修正していることを表すフラグ
-        private float dpiScale => panel.DeviceDpi / BASIC_DPI; 
+        private float dpiScale => WindowsGUI.GetDpiScale(); 
 
         public CoordinateConnectorForVirtual(VirtualPanel panel)
         {
