@@ -2,7 +2,7 @@ using System;
 
 namespace SpriteEditor;
 
-partial class ClipboardService
+class ClipboardService
 {
 	public ClipboardServiceSpriteCopy Sprite = new();
 	public ClipboardServicePaletteCopy Palette = new();
