@@ -118,10 +118,10 @@ namespace SpriteEditor
 		/// </summary>
 		private void drawShape(Rectangle rect)
 		{
-			if (ToolType == Tools.fill_rectangle) { tempCtx.FillRectangle(rect); }
-			else if (ToolType == Tools.draw_rectangle) { tempCtx.DrawRectangle(rect, LineWidth); }
-			else if (ToolType == Tools.fill_ellipse) { tempCtx.FillEllipse(rect); }
-			else if (ToolType == Tools.draw_ellipse) { tempCtx.DrawEllipse(rect, LineWidth); }
+			if (ToolType == Tools.FillRectangle) { tempCtx.FillRectangle(rect); }
+			else if (ToolType == Tools.DrawRectangle) { tempCtx.DrawRectangle(rect, LineWidth); }
+			else if (ToolType == Tools.FillEllipse) { tempCtx.FillEllipse(rect); }
+			else if (ToolType == Tools.DrawEllipse) { tempCtx.DrawEllipse(rect, LineWidth); }
 		}
 		#endregion
 	}

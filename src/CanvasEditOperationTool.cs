@@ -31,65 +31,65 @@ namespace SpriteEditor
 
 			// Draw
 			operations.Add(
-				Tools.pen,
+				Tools.Pen,
 				new CanvasEditToolOperationPen(args)
 			);
 			operations.Add(
-				Tools.eraser,
+				Tools.Eraser,
 				new CanvasEditToolOperationEraser(args)
 			);
 			operations.Add(
-				Tools.line,
+				Tools.Line,
 				new CanvasEditToolOperationLine(args)
 			);
 			operations.Add(
-				Tools.draw_rectangle,
+				Tools.DrawRectangle,
 				new CanvasEditToolOperationDrawRectangle(args)
 			);
 			operations.Add(
-				Tools.fill_rectangle,
+				Tools.FillRectangle,
 				new CanvasEditToolOperationFillRectangle(args)
 			);
 			operations.Add(
-				Tools.draw_ellipse,
+				Tools.DrawEllipse,
 				new CanvasEditToolOperationDrawEllipse(args)
 			);
 			operations.Add(
-				Tools.fill_ellipse,
+				Tools.FillEllipse,
 				new CanvasEditToolOperationFillEllipse(args)
 			);
 			operations.Add(
-				Tools.bucket,
+				Tools.Bucket,
 				new CanvasEditToolOperationBucket(args)
 			);
 			// Select
 			operations.Add(
-				Tools.rectangular_marquee,
+				Tools.RectangularMarquee,
 				new CanvasEditToolOperationRectangularMarquee(args)
 			);
 			operations.Add(
-				Tools.magic_wand,
+				Tools.MagicWand,
 				new CanvasEditToolOperationMagicWand(args)
 			);
 			operations.Add(
-				Tools.marquee_pen,
+				Tools.MarqueePen,
 				new CanvasEditToolOperationMarqueePen(args)
 			);
 			// Utility
 			operations.Add(
-				Tools.move,
+				Tools.Move,
 				new CanvasEditToolOperationMove(args)
 			);
 			operations.Add(
-				Tools.hand,
+				Tools.Hand,
 				new CanvasEditToolOperationHand(args)
 			);
 			operations.Add(
-				Tools.zoom,
+				Tools.Zoom,
 				new CanvasEditToolOperationZoom(args)
 			);
 			operations.Add(
-				Tools.eyedropper,
+				Tools.Eyedropper,
 				new CanvasEditToolOperationEyedropper(args)
 			);
 

@@ -72,11 +72,11 @@ namespace SpriteEditor
 			idle.ColorType = CanvasEditDrawColorType.MainColor;
 
 			shape.LineWidth = toolOption.LineWidth;
-			shape.ToolType = Tools.draw_ellipse;
+			shape.ToolType = Tools.DrawEllipse;
 			shape.ColorType = CanvasEditDrawColorType.MainColor;
 
 			shapeSub.LineWidth = toolOption.LineWidth;
-			shapeSub.ToolType = Tools.draw_ellipse;
+			shapeSub.ToolType = Tools.DrawEllipse;
 			// The same shape with the same width, drawn in transparency, so it erases an ellipse
 			// outline.
 			shapeSub.ColorType = CanvasEditDrawColorType.Transparent;

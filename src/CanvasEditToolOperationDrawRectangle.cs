@@ -68,11 +68,11 @@ namespace SpriteEditor
 			idle.CursorType = GuiCursorType.Draw;
 
 			shape.LineWidth = toolOption.LineWidth;
-			shape.ToolType = Tools.draw_rectangle;
+			shape.ToolType = Tools.DrawRectangle;
 			shape.ColorType = CanvasEditDrawColorType.MainColor;
 
 			shapeSub.LineWidth = toolOption.LineWidth;
-			shapeSub.ToolType = Tools.draw_rectangle;
+			shapeSub.ToolType = Tools.DrawRectangle;
 			// Transparent colour makes the right button erase a rectangle outline of the same
 			// width.
 			shapeSub.ColorType = CanvasEditDrawColorType.Transparent;

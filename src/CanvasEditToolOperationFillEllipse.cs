@@ -66,10 +66,10 @@ namespace SpriteEditor
 		{
 			idle.CursorType = GuiCursorType.Draw;
 
-			shape.ToolType = Tools.fill_ellipse;
+			shape.ToolType = Tools.FillEllipse;
 			shape.ColorType = CanvasEditDrawColorType.MainColor;
 
-			shapeSub.ToolType = Tools.fill_ellipse;
+			shapeSub.ToolType = Tools.FillEllipse;
 			// The right variant fills the ellipse with transparency, clearing the area.
 			shapeSub.ColorType = CanvasEditDrawColorType.Transparent;
 

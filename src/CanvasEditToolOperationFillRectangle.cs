@@ -76,9 +76,9 @@ internal class CanvasEditToolOperationFillRectangle : ICanvasEditToolOperation
 	private void setOptions()
 	{
 		idle.CursorType = GuiCursorType.Draw;
-		shape.ToolType = Tools.fill_rectangle;
+		shape.ToolType = Tools.FillRectangle;
 		shape.ColorType = CanvasEditDrawColorType.MainColor;
-		shapeSub.ToolType = Tools.fill_rectangle;
+		shapeSub.ToolType = Tools.FillRectangle;
 		// The right-button shape draws with the transparent color, so it clears pixels.
 		shapeSub.ColorType = CanvasEditDrawColorType.Transparent;
 		eyedropper.ReferCurrentLayerOnly = toolOptionEyedropper.ReferCurrentLayerOnly;

@@ -798,7 +798,7 @@ namespace SpriteEditor
 				// pasted selection.
 				if (!this.uiStateManager.ToolMenu.CanCurrentToolMoveMarquee())
 				{
-					this.uiStateManager.ToolMenu.SetCurrentTool(Tools.rectangular_marquee);
+					this.uiStateManager.ToolMenu.SetCurrentTool(Tools.RectangularMarquee);
 				}
 			}
 		}

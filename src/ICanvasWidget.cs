@@ -3,7 +3,7 @@ namespace SpriteEditor;
 /// <summary>
 /// ウィジェットのインターフェイス
 /// </summary>
-internal interface ICanvasWidget : IDisposable {
+internal interface ICanvasWidget : ICanvasGraphicalWidget, ICanvasOperatableWidget, IDisposable {
     /// <summary>
     /// 操作の取得
     /// </summary>

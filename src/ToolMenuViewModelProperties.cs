@@ -100,21 +100,21 @@ namespace SpriteEditor
         private void setToolShortcuts()
             => this.ToolShortcuts.SetValue(new()
             {
-                Pen                  = shortcuts.GetKeyCodesString(Tools.pen                        ),
-                Eraser               = shortcuts.GetKeyCodesString(Tools.eraser                     ),
-                Line                 = shortcuts.GetKeyCodesString(Tools.line                       ),
-                DrawRectangle        = shortcuts.GetKeyCodesString(Tools.draw_rectangle             ),
-                FillRectangle        = shortcuts.GetKeyCodesString(Tools.fill_rectangle             ),
-                DrawEllipse          = shortcuts.GetKeyCodesString(Tools.draw_ellipse               ),
-                FillEllipse          = shortcuts.GetKeyCodesString(Tools.fill_ellipse               ),
-                Bucket               = shortcuts.GetKeyCodesString(Tools.bucket                     ),
-                Eyedropper           = shortcuts.GetKeyCodesString(Tools.eyedropper                 ),
-                Move                 = shortcuts.GetKeyCodesString(Tools.move                       ),
-                Hand                 = shortcuts.GetKeyCodesString(Tools.hand                       ),
-                Zoom                 = shortcuts.GetKeyCodesString(Tools.zoom                       ),
-                RectangularMarquee   = shortcuts.GetKeyCodesString(Tools.rectangular_marquee        ),
-                MagicWand            = shortcuts.GetKeyCodesString(Tools.magic_wand                 ),
-                MarqueePen           = shortcuts.GetKeyCodesString(Tools.marquee_pen                )
+                Pen                  = shortcuts.GetKeyCodesString(Tools.Pen                        ),
+                Eraser               = shortcuts.GetKeyCodesString(Tools.Eraser                     ),
+                Line                 = shortcuts.GetKeyCodesString(Tools.Line                       ),
+                DrawRectangle        = shortcuts.GetKeyCodesString(Tools.DrawRectangle             ),
+                FillRectangle        = shortcuts.GetKeyCodesString(Tools.FillRectangle             ),
+                DrawEllipse          = shortcuts.GetKeyCodesString(Tools.DrawEllipse               ),
+                FillEllipse          = shortcuts.GetKeyCodesString(Tools.FillEllipse               ),
+                Bucket               = shortcuts.GetKeyCodesString(Tools.Bucket                     ),
+                Eyedropper           = shortcuts.GetKeyCodesString(Tools.Eyedropper                 ),
+                Move                 = shortcuts.GetKeyCodesString(Tools.Move                       ),
+                Hand                 = shortcuts.GetKeyCodesString(Tools.Hand                       ),
+                Zoom                 = shortcuts.GetKeyCodesString(Tools.Zoom                       ),
+                RectangularMarquee   = shortcuts.GetKeyCodesString(Tools.RectangularMarquee        ),
+                MagicWand            = shortcuts.GetKeyCodesString(Tools.MagicWand                 ),
+                MarqueePen           = shortcuts.GetKeyCodesString(Tools.MarqueePen                )
             });
 
         #endregion

@@ -42,9 +42,9 @@ namespace SpriteEditor
         /// </summary>
         public static Tools GetTool(string name)
         {
-            // Lookup is case-sensitive. An unknown name falls back to Tools.none.
+            // Lookup is case-sensitive. An unknown name falls back to Tools.None.
             if (str2tool.ContainsKey(name)) { return str2tool[name]; }
-            return Tools.none;
+            return Tools.None;
         }
 
         /// <summary>

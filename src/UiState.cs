@@ -266,7 +266,7 @@ class UiStateToolMenu
 	{
 		this.Enabled = new EmittingObject<bool>(false);
 		this.IsOperationInProgress = new EmittingObject<bool>(false);
-		this.CurrentTool = new EmittingObject<Tools>(Tools.pen);
+		this.CurrentTool = new EmittingObject<Tools>(Tools.Pen);
 	}
 }
 
