@@ -1,6 +1,7 @@
 namespace SpriteEditor.Application
 {
     using System.Drawing;
+    using Domain;
     using Domain.CanvasBoard;
 
     /// <summary>

@@ -1,8 +1,9 @@
 namespace SpriteEditor.Domain.CanvasBoard;
 
 /// <summary>
-/// The widgets on a board. A widget that draws (ICanvasGraphicalWidget) is listed for painting,
-/// one that takes input (ICanvasOperatableWidget) for input; a widget may be both. Painting runs
+/// The widgets on a board. A widget with graphics is listed for painting, one with an operation
+/// for input; a widget may be both (every ICanvasWidget is both kinds, with null for a part it
+/// lacks). Painting runs
 /// from the lowest ZIndex up, input from the highest down, so the widget drawn on top is asked
 /// first. Among widgets of equal ZIndex the later one is painted over the earlier one and so is
 /// asked first.
@@ -21,7 +22,7 @@ internal class CanvasWidgetCollection : IDisposable
     {
         if (widget == null || widgets.Contains(widget)) return;
         widgets.Add(widget);
-        if (widget is ICanvasGraphicalWidget g) EvGraphicWidgetAdded?.Invoke(g);
+        if (widget is ICanvasGraphicalWidget g && g.Graphics != null) EvGraphicWidgetAdded?.Invoke(g);
     }
 
     /// <summary>
@@ -31,14 +32,14 @@ internal class CanvasWidgetCollection : IDisposable
     public void Remove(ICanvasWidget widget)
     {
         if (widget == null || !widgets.Remove(widget)) return;
-        if (widget is ICanvasGraphicalWidget g) EvGraphicWidgetRemoved?.Invoke(g);
+        if (widget is ICanvasGraphicalWidget g && g.Graphics != null) EvGraphicWidgetRemoved?.Invoke(g);
     }
 
     public ICanvasGraphicalWidget[] GetGraphicWidgetArray_09()
-        => widgets.OfType<ICanvasGraphicalWidget>().OrderBy(x => x.ZIndex).ToArray();
+        => widgets.OfType<ICanvasGraphicalWidget>().Where(x => x.Graphics != null).OrderBy(x => x.ZIndex).ToArray();
 
     public ICanvasOperatableWidget[] GetOperatableWidgetArray_90()
-        => widgets.OfType<ICanvasOperatableWidget>().Reverse().OrderByDescending(x => x.ZIndex).ToArray();
+        => widgets.OfType<ICanvasOperatableWidget>().Where(x => x.Operation != null).Reverse().OrderByDescending(x => x.ZIndex).ToArray();
 
     /// <summary>
     /// Takes every widget off the board, so their graphics let go of the board's sources.
