@@ -3,6 +3,19 @@ using System;
 namespace SpriteEditor
 {
     /// <summary>
+    /// Kind of data on the clipboard. Other is the first member and so the default value.
+    /// </summary>
+    internal enum ClipboardContentType
+    {
+        Other,
+        Image,
+        Palette,
+        Frames,
+        Layers,
+        Sprites,
+    }
+
+    /// <summary>
     /// Mouse button that started an action. None is the default value, meaning no button.
     /// </summary>
     internal enum DeviceButtonType
