@@ -12,7 +12,7 @@ namespace SpriteEditor
         /// <summary>
         /// Text colour goes to the label and border colour to the line.
         /// </summary>
-        public SqStyleBox Style
+        public SqStylePlainBox Style
         {
             set
             {
