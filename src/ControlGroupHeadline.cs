@@ -32,7 +32,7 @@ namespace SpriteEditor
             Border = new AdvancedBorder(Orientation.Horizontal);
             Controls = new Control[] { Label, Border };
 
-            Height = DpiRound(20);
+            Height = DpiRound(16);
         }
 
         /// <summary>
