@@ -2,7 +2,7 @@ using System;
 
 namespace SpriteEditor;
 
-class ClipboardService
+partial class ClipboardService
 {
 	public ClipboardServiceSpriteCopy Sprite = new();
 	public ClipboardServicePaletteCopy Palette = new();
