@@ -174,6 +174,7 @@ class CanvasWidgetDragEventTranslateMarquee : ICanvasWidgetDragEvent
 
     private SpriteEditor.Application.CanvasWidgetArgs args;
     private DragAndDrop drag = new DragAndDrop();
+    private bool moved;
 
     public CanvasWidgetDragEventTranslateMarquee(SpriteEditor.Application.CanvasWidgetArgs args)
     {
@@ -186,6 +187,7 @@ class CanvasWidgetDragEventTranslateMarquee : ICanvasWidgetDragEvent
 
         e.Cursor.Type = GuiCursorType.SizeAll;
         idCount++;
+        moved = false;
         drag.Start(args.Grid.GetSnapPt(e.Canvas, e.CanvasPx));
     }
 
@@ -202,6 +204,7 @@ class CanvasWidgetDragEventTranslateMarquee : ICanvasWidgetDragEvent
             e.Canvas.Marquee.Location.X + drag.LastMotion.X,
             e.Canvas.Marquee.Location.Y + drag.LastMotion.Y);
         e.Canvas.Cmd.Marquee.SetLocation(p, "drag_translate_marquee" + idCount.ToString());
+        moved = true;
         e.Canvas.Refresh();
         args.StatusDisplay.SetEditInfoRect(e.CanvasPx, new Rectangle(p, e.Canvas.Marquee.Size));
     }
@@ -217,12 +220,12 @@ class CanvasWidgetDragEventTranslateMarquee : ICanvasWidgetDragEvent
     {
         if (e.Canvas is null) return;
 
-        // Nothing was moved when the pointer never left its start cell, so there is no entry of
-        // this drag to remove.
-        if (drag.Location != drag.BeginLocation)
+        // Without a move this drag made no undo entry, so there is nothing to remove.
+        if (moved)
         {
             e.Canvas.Cmd.DeleteNewestUndoEntry(true);
             e.Canvas.Refresh();
+            moved = false;
         }
         drag.End(drag.Location);
     }

@@ -70,7 +70,7 @@ namespace SpriteEditor.Application
             }
 
             context.EvModeChanged += onModeChanged;
-            registry.EvCurrentGroupChanged += setEnabled;
+            registry.EvCurrentGroupChanged += onModeChanged;
 
             onModeChanged();
         }
@@ -78,7 +78,7 @@ namespace SpriteEditor.Application
         public void Dispose()
         {
             context.EvModeChanged -= onModeChanged;
-            registry.EvCurrentGroupChanged -= setEnabled;
+            registry.EvCurrentGroupChanged -= onModeChanged;
             marquee.EvRequestToShowMarquee -= onRequestToShowMarqueeMenu;
 
             if (isBrowsing)
@@ -149,8 +149,9 @@ namespace SpriteEditor.Application
         {
             var mode = context.Mode;
 
-            // Playing frames cycles the canvas frames; every other mode follows the selected frame.
-            ICanvasBoardCameraControl next = mode == EditorModeType.PlayFrame ? cameraFrameAnimation : cameraNormal;
+            // Playing frames cycles the frames of the current group's canvas; every other board
+            // follows the selected frame.
+            ICanvasBoardCameraControl next = mode == EditorModeType.PlayFrame && registry.IsCurrentGroup(id) ? cameraFrameAnimation : cameraNormal;
             if (!ReferenceEquals(next, camera))
             {
                 camera = next;

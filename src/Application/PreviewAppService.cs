@@ -73,7 +73,7 @@ namespace SpriteEditor.Application
         }
 
         private static ICanvasWidget[] createWidgets(CanvasWidgetArgs args)
-            => [new CanvasWidgetTransparencyGrid(args), new CanvasWidgetPreviewBrowser(args)];
+            => [new CanvasWidgetTransparencyGrid(args), new CanvasWidgetCanvas(), new CanvasWidgetPreviewBrowser(args)];
     }
 
     /// <summary>
@@ -126,6 +126,6 @@ namespace SpriteEditor.Application
         }
 
         private static ICanvasWidget[] createWidgets(CanvasWidgetArgs args)
-            => [new CanvasWidgetTransparencyGrid(args), new CanvasWidgetSpriteBrowser(args)];
+            => [new CanvasWidgetTransparencyGrid(args), new CanvasWidgetCanvas(), new CanvasWidgetSpriteBrowser(args)];
     }
 }
