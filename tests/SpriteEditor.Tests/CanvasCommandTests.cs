@@ -1,0 +1,164 @@
+using SpriteEditor.Domain.Settings;
+using static SpriteEditor.Base.Brabenia;
+
+namespace SpriteEditor.Tests;
+
+[Collection("GL")]
+public class CanvasCommandTests
+{
+	readonly GLFixture gl;
+
+	public CanvasCommandTests(GLFixture gl)
+	{
+		this.gl = gl;
+	}
+
+	/// <summary>Two papers in one root, 4 by 1: top 2 2 0 0 over bottom 1 0 1 3.</summary>
+	static ICanvas twoPapers()
+	{
+		var med = TestCanvas.Data(4);
+		med.Layers.AddRange([TestCanvas.Paper(1, 0, 2, 2, 0, 0), TestCanvas.Paper(2, 0, 1, 0, 1, 3)]);
+		return TestCanvas.Open(med);
+	}
+
+	/// <summary>What an undo must give back: layer tree with states and pixels, the view, palette, marquee and sprites.</summary>
+	static string state(ICanvas canvas)
+	{
+		var s = new System.Text.StringBuilder();
+		foreach (var frame in canvas.Frames.GetFrameHashes())
+		{
+			var root = canvas.Frames.GetFrameInfoRootLayerID(frame);
+			s.Append($"[{canvas.Frames.GetFrameInfoName(frame)}]");
+			foreach (var h in canvas.Layers.GetLayerHashes(root))
+			{
+				var a = canvas.Layers.GetLayerInfoAddress(h);
+				s.Append($"{h}:{a.ParentID}/{a.Index} {canvas.Layers.GetLayerInfoName(h)} {canvas.Layers.GetLayerInfoAlpha(h)} {canvas.Layers.GetLayerInfoBlendMode(h)} {canvas.Layers.GetLayerInfoIsClipping(h)} {canvas.Layers.GetLayerInfoPaperIsTransparentLocked(h)}");
+				if (!canvas.Layers.IsFolder(h))
+				{
+					using var pixels = canvas.Layers.GetBaseTextureClone(h);
+					s.Append(" " + string.Join("", pixels.ToByteArray(true)));
+				}
+				s.Append("; ");
+			}
+		}
+		canvas.Refresh();
+		s.Append(TestCanvas.Row(canvas.ViewTexture) + " ");
+		s.Append(string.Join(",", canvas.Palette.GetRealColors().Take(8)));
+		s.Append($" marquee {canvas.Marquee.Enabled} {(canvas.Marquee.Enabled ? canvas.Marquee.Bounds : Rectangle.Empty)}");
+		s.Append(" palette marquee " + (canvas.Palette.Marquee.Enabled ? $"{canvas.Palette.Marquee.Location} {string.Join("", canvas.Palette.Marquee.Mask.Take(8).Select(x => x ? 1 : 0))}" : "off"));
+		s.Append(" sprites " + string.Join(",", Enumerable.Range(0, canvas.SpriteFrames.Count).Select(canvas.SpriteFrames.GetSpriteRectByIndex)));
+		return s.ToString();
+	}
+
+	/// <summary>Runs one edit, then checks that undo gives the state before and redo the state after.</summary>
+	static void undoRedo(ICanvas canvas, Action edit)
+	{
+		var before = state(canvas);
+		edit();
+		var after = state(canvas);
+		Assert.True(before != after, "the edit changed nothing: " + after);
+		canvas.Cmd.Undo();
+		Assert.Equal(before, state(canvas));
+		canvas.Cmd.Redo();
+		Assert.Equal(after, state(canvas));
+	}
+
+	static GLTexture8 mask(int width, int height) => new(new Size(width, height), Enumerable.Repeat((byte)255, width * height).ToArray());
+
+	[Fact]
+	public void LayerEditsUndoAndRedo() => gl.Run(() =>
+	{
+		var canvas = twoPapers();
+		var root = canvas.LayerSelector.CurrentRoot!;
+		undoRedo(canvas, () => canvas.Cmd.Layers.CreateNewPaperLayer());
+		undoRedo(canvas, () => canvas.Cmd.Layers.CreateNewFolderLayer());
+		root.SetCurrentLayer(1);
+		root.ClearCheckedLayers();
+		undoRedo(canvas, () => canvas.Cmd.Layers.MoveLayers(root.Hash, canvas.Layers.GetLayerChildrenHashes(root.Hash).Length));
+		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoAlpha(1, 0.25f));
+		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoBlendMode(1, BlendMode.Multiply));
+		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoIsClipping(2, true));
+		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoIsTransparentLocked(1, true));
+		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoName(1, "Ink"));
+		undoRedo(canvas, () => canvas.Cmd.Layers.TranslateBaseTexture(new Point(1, 0), "move"));
+		root.SetCurrentLayer(2);
+		undoRedo(canvas, () => canvas.Cmd.Layers.MergeDown());
+		undoRedo(canvas, () => canvas.Cmd.Layers.Delete());
+	});
+
+	[Fact]
+	public void MarqueeEditsUndoAndRedo() => gl.Run(() =>
+	{
+		var canvas = twoPapers();
+		canvas.LayerSelector.CurrentRoot!.SetCurrentLayer(2);
+		using var two = mask(2, 1);
+		using var one = mask(1, 1);
+		undoRedo(canvas, () => canvas.Cmd.Marquee.SetMask(two, new Point(0, 0)));
+		Assert.Equal(new Rectangle(0, 0, 2, 1), canvas.Marquee.Bounds);
+		undoRedo(canvas, () => canvas.Cmd.Marquee.AddMask(one, new Point(3, 0)));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.SubtractMask(one, new Point(3, 0)));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.ShiftColorIndex(4, "shift"));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.SetLocation(new Point(1, 0), "move"));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.Flip(true, false));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.Disable());
+		canvas.Cmd.Marquee.SetMask(two, new Point(2, 0));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.Delete());
+	});
+
+	[Fact]
+	public void PaletteEditsUndoAndRedo() => gl.Run(() =>
+	{
+		var canvas = twoPapers();
+		undoRedo(canvas, () => canvas.Cmd.Palette.SetColor(1, BrabeniaColor.FromARGB(255, 0, 255, 0)));
+		undoRedo(canvas, () => canvas.Cmd.Palette.SetColors([BrabeniaColor.White, BrabeniaColor.Black], 4));
+		// Swapping entries 1 and 2 swaps the pixels that use them too.
+		var map = Enumerable.Range(0, 256).Select(i => (byte)(i == 1 ? 2 : i == 2 ? 1 : i)).ToArray();
+		undoRedo(canvas, () => canvas.Cmd.Palette.Rearrange(map));
+		undoRedo(canvas, () => canvas.Cmd.Palette.SetMarquee([true, true], 2, "select"));
+		undoRedo(canvas, () => canvas.Cmd.Palette.DisableMarquee());
+	});
+
+	[Fact]
+	public void FrameAndSpriteEditsUndoAndRedo() => gl.Run(() =>
+	{
+		var canvas = twoPapers();
+		undoRedo(canvas, () => canvas.Cmd.Frames.CreateFrame());
+		undoRedo(canvas, () => canvas.Cmd.Frames.SetFrameInfoName(canvas.FrameSelector.CurrentFrame, "Walk"));
+		undoRedo(canvas, () => canvas.Cmd.Frames.Delete());
+
+		undoRedo(canvas, () => canvas.Cmd.SpriteFrames.SetFirstSprite(new Size(2, 1), new CanvasSpriteFrame { Location = new Point(0, 0) }));
+		canvas.SpriteFrameSelector.SetCurrentByIndex(0);
+		undoRedo(canvas, () => canvas.Cmd.SpriteFrames.AddSprite(new CanvasSpriteFrame { Location = new Point(2, 0) }));
+		canvas.SpriteFrameSelector.SetCurrentByIndex(1);
+		undoRedo(canvas, () => canvas.Cmd.SpriteFrames.MoveSprites(0));
+		undoRedo(canvas, () => canvas.Cmd.SpriteFrames.DeleteSprite());
+	});
+
+	[Fact]
+	public void UndoLimitDropsTheOldestAndANewEditClearsRedo() => gl.Run(() =>
+	{
+		var settings = new EditorSettings();
+		var registry = TestCanvas.Registry(settings);
+		var med = TestCanvas.Data(2);
+		med.Layers.Add(TestCanvas.Paper(1, 0, 1, 1));
+		var canvas = new CanvasGenerator().Generate(med)!;
+		registry.AddCanvas(canvas);
+		settings.CanvasEdit.UndoLimit = 2;
+
+		foreach (var name in new[] { "a", "b", "c" })
+		{
+			canvas.Cmd.Layers.SetLayerInfoName(1, name);
+		}
+		canvas.Cmd.Undo();
+		canvas.Cmd.Undo();
+		Assert.False(canvas.Cmd.CanUndo);
+		Assert.Equal("a", canvas.Layers.GetLayerInfoName(1));
+
+		canvas.Cmd.Redo();
+		Assert.True(canvas.Cmd.CanRedo);
+		canvas.Cmd.Layers.SetLayerInfoName(1, "d");
+		Assert.False(canvas.Cmd.CanRedo);
+		canvas.Cmd.Undo();
+		Assert.Equal("b", canvas.Layers.GetLayerInfoName(1));
+	});
+}
