@@ -4,7 +4,8 @@ namespace SpriteEditor.Application
 {
     /// <summary>
     /// Camera control of the preview: it shows the whole current frame at the canvas's preview
-    /// position and scale, never flipped.
+    /// scale, never flipped, centred where the main view is unless the preview is locked at its
+    /// own position.
     /// </summary>
     internal class CanvasBoardCameraControlPreview : ICanvasBoardCameraControl
     {
@@ -21,6 +22,8 @@ namespace SpriteEditor.Application
             this.slot.EvEmptied += this.setData;
             this.slot.EvPreviewPositionChanged += this.setData;
             this.slot.EvPreviewScaleChanged += this.setData;
+            this.slot.EvPreviewLockedChanged += this.setData;
+            this.slot.EvViewPositionChanged += this.setData;
             this.slot.EvCurrentFrameChanged += this.setData;
             this.slot.EvResized += this.setData;
             this.setData();
@@ -34,6 +37,8 @@ namespace SpriteEditor.Application
                 this.slot.EvEmptied -= this.setData;
                 this.slot.EvPreviewPositionChanged -= this.setData;
                 this.slot.EvPreviewScaleChanged -= this.setData;
+                this.slot.EvPreviewLockedChanged -= this.setData;
+                this.slot.EvViewPositionChanged -= this.setData;
                 this.slot.EvCurrentFrameChanged -= this.setData;
                 this.slot.EvResized -= this.setData;
                 this.slot = null;
@@ -49,7 +54,8 @@ namespace SpriteEditor.Application
             if (this.slot != null && this.slot.Canvas != null)
             {
                 var c = this.slot.Canvas;
-                this.Data = new CanvasBoardCameraControlData(c.PreviewPosition, c.PreviewScale, false, false, c.FrameSelector.CurrentFrame, new Rectangle(Point.Empty, c.Size));
+                // An unlocked preview follows the main view's position; a locked one keeps its own.
+                this.Data = new CanvasBoardCameraControlData(c.PreviewLocked ? c.PreviewPosition : c.ViewPosition, c.PreviewScale, false, false, c.FrameSelector.CurrentFrame, new Rectangle(Point.Empty, c.Size));
                 this.EvUpdated?.Invoke();
             }
             else if (this.Data != CanvasBoardCameraControlData.Empty)
