@@ -27,7 +27,7 @@ namespace SpriteEditor
         /// <summary>
         /// 脱フォーカスを担当するエージェントを取得します。
         /// </summary>
-		public DefocusAgent DefocusAgent { get; } = new DefocusAgent(soloMode: false);
+		public DefocusAgent DefocusAgent { get; } = new DefocusAgent(selectable: false);
 
         /// <summary>
         /// objを初期化します。

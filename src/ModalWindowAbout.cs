@@ -54,7 +54,7 @@ internal class ModalWindowAbout : AdvancedForm
         this.Controls.AddRange(this.group.Controls);
         // A visible defocus agent is added so that focus has a place to go other than the text
         // viewer or the button.
-        this.Controls.Add(new DefocusAgent(setVisible: true));
+        this.Controls.Add(new DefocusAgent(selectable: true));
 
         vm.Bind.Language(this, x =>
         {

@@ -48,7 +48,7 @@ internal class ModalWindowAnimationSpeed : AdvancedForm
         // controls of its own to add.
         this.Controls.AddRange(this.groupInputBox.Controls);
         this.Controls.AddRange(this.groupButtons.Controls);
-        this.Controls.Add(new DefocusAgent(setVisible: true));
+        this.Controls.Add(new DefocusAgent(selectable: true));
 
         vm.Bind.Language(this, x =>
         {

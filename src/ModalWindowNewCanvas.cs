@@ -90,7 +90,7 @@ namespace SpriteEditor
             // Only the child controls are added to the form; the group objects themselves are
             // layout helpers, not controls.
             Controls.AddRange(group.Controls);
-            Controls.Add(new DefocusAgent(isOnClickEmptyArea: true));
+            Controls.Add(new DefocusAgent(selectable: true));
 
             // 번역 바인딩 //
 

@@ -53,7 +53,7 @@ namespace SpriteEditor
             // the other windows.
             Controls.AddRange(groupTextBox.Controls);
             Controls.AddRange(groupButtons.Controls);
-            Controls.Add(new DefocusAgent(isOnClickEmptyArea: true));
+            Controls.Add(new DefocusAgent(selectable: true));
 
             // 번역 바인딩 //
 

@@ -85,7 +85,7 @@ namespace SpriteEditor
 
 
             Controls.AddRange(group.Controls);
-            Controls.Add(new DefocusAgent(isOnClickEmptyArea: true));
+            Controls.Add(new DefocusAgent(selectable: true));
 
 
             vm.Bind.Language(this, l =>

@@ -66,7 +66,7 @@ namespace SpriteEditor {
 
 			// Escape-enabled defocus agent; the footer is also built with escape enabled, so
 			// Escape is handled by this form's own controls.
-			this.Controls.Add(new DefocusAgent(escape: true));
+			this.Controls.Add(new DefocusAgent(selectable: true));
 
 			vm.Bind.Language(this, x => {
 				this.Text = Resources.Text.SubWinGridResize_Title;

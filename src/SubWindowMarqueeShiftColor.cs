@@ -54,7 +54,7 @@ namespace SpriteEditor {
 			this.group.Padding = this.DpiPadding(8);
 			this.group.Gap = this.DpiRound(8);
 			this.Controls.AddRange(this.group.Controls);
-			this.Controls.Add(new DefocusAgent(escape: true));
+			this.Controls.Add(new DefocusAgent(selectable: true));
 
 			vm.Bind.Language(this, x => {
 				this.Text = Resources.Text.Cmd_ShiftColorIndex;
