@@ -1,6 +1,7 @@
 using SpriteEditor.Application;
 using SpriteEditor.Application.Command;
 using SpriteEditor.DataTransferObject;
+using SpriteEditor.Domain;
 using SpriteEditor.Domain.Command;
 using SpriteEditor.ViewModel;
 
