@@ -85,14 +85,14 @@ internal class StatusDisplayService {
     /// with its opacity.
     /// </summary>
     private static IStatusDisplayItem[] paletteItem( int index, BrabeniaColor color ) {
-        var itemIndex = new StatusDisplayItemText( string.Format( Text.StatusBar_PaletteIndex, index ) );
+        var itemIndex = new StatusDisplayItemText( $"{Text.StatusBar_PaletteIndex} {index}" );
         if( index == 0 ) return [itemIndex, new StatusDisplayItemColorText( color, false, Text.StatusBar_Transparent )];
         return [itemIndex, colorItem( color )];
     }
 
     /// <summary>
-    /// The opacity is given in percent, e.g. alpha 128 gives 50.
+    /// The opacity is given in percent after its label, e.g. alpha 128 gives "Opacity 50%".
     /// </summary>
     private static IStatusDisplayItem colorItem( BrabeniaColor color ) =>
-        new StatusDisplayItemColorText( color, true, string.Format( Text.StatusBar_Opacity, Nztk.RoundI( color.A * 100 / 255f ) ) );
+        new StatusDisplayItemColorText( color, true, $"{Text.StatusBar_Opacity} {Nztk.RoundI( color.A * 100 / 255f )}%" );
 }
