@@ -21,46 +21,17 @@ public class CanvasCommandTests
 		return TestCanvas.Open(med);
 	}
 
-	/// <summary>What an undo must give back: layer tree with states and pixels, the view, palette, marquee and sprites.</summary>
-	static string state(ICanvas canvas)
-	{
-		var s = new System.Text.StringBuilder();
-		foreach (var frame in canvas.Frames.GetFrameHashes())
-		{
-			var root = canvas.Frames.GetFrameInfoRootLayerID(frame);
-			s.Append($"[{canvas.Frames.GetFrameInfoName(frame)}]");
-			foreach (var h in canvas.Layers.GetLayerHashes(root))
-			{
-				var a = canvas.Layers.GetLayerInfoAddress(h);
-				s.Append($"{h}:{a.ParentID}/{a.Index} {canvas.Layers.GetLayerInfoName(h)} {canvas.Layers.GetLayerInfoAlpha(h)} {canvas.Layers.GetLayerInfoBlendMode(h)} {canvas.Layers.GetLayerInfoIsClipping(h)} {canvas.Layers.GetLayerInfoPaperIsTransparentLocked(h)}");
-				if (!canvas.Layers.IsFolder(h))
-				{
-					using var pixels = canvas.Layers.GetBaseTextureClone(h);
-					s.Append(" " + string.Join("", pixels.ToByteArray(true)));
-				}
-				s.Append("; ");
-			}
-		}
-		canvas.Refresh();
-		s.Append(TestCanvas.Row(canvas.ViewTexture) + " ");
-		s.Append(string.Join(",", canvas.Palette.GetRealColors().Take(8)));
-		s.Append($" marquee {canvas.Marquee.Enabled} {(canvas.Marquee.Enabled ? canvas.Marquee.Bounds : Rectangle.Empty)}");
-		s.Append(" palette marquee " + (canvas.Palette.Marquee.Enabled ? $"{canvas.Palette.Marquee.Location} {string.Join("", canvas.Palette.Marquee.Mask.Take(8).Select(x => x ? 1 : 0))}" : "off"));
-		s.Append(" sprites " + string.Join(",", Enumerable.Range(0, canvas.SpriteFrames.Count).Select(canvas.SpriteFrames.GetSpriteRectByIndex)));
-		return s.ToString();
-	}
-
 	/// <summary>Runs one edit, then checks that undo gives the state before and redo the state after.</summary>
 	static void undoRedo(ICanvas canvas, Action edit)
 	{
-		var before = state(canvas);
+		var before = TestCanvas.State(canvas);
 		edit();
-		var after = state(canvas);
+		var after = TestCanvas.State(canvas);
 		Assert.True(before != after, "the edit changed nothing: " + after);
 		canvas.Cmd.Undo();
-		Assert.Equal(before, state(canvas));
+		Assert.Equal(before, TestCanvas.State(canvas));
 		canvas.Cmd.Redo();
-		Assert.Equal(after, state(canvas));
+		Assert.Equal(after, TestCanvas.State(canvas));
 	}
 
 	static GLTexture8 mask(int width, int height) => new(new Size(width, height), Enumerable.Repeat((byte)255, width * height).ToArray());

@@ -46,4 +46,35 @@ static class TestCanvas
 
 	public static string Row(IReadOnlyGLTexture32 texture) =>
 		string.Join(" ", Enumerable.Range(0, texture.Size.Width).Select(x => texture.GetPixel(x, 0).ToString()));
+
+	/// <summary>
+	/// What an undo or a file must give back: per frame its layer tree (depth, kind, name, alpha,
+	/// blend, clipping, lock, pixels), then the view, palette, marquee and sprites.
+	/// </summary>
+	public static string State(ICanvas canvas)
+	{
+		var s = new System.Text.StringBuilder();
+		foreach (var frame in canvas.Frames.GetFrameHashes())
+		{
+			var root = canvas.Frames.GetFrameInfoRootLayerID(frame);
+			s.Append($"[{canvas.Frames.GetFrameInfoName(frame)}]");
+			foreach (var h in canvas.Layers.GetLayerHashes(root))
+			{
+				s.Append($"{canvas.Layers.GetLayerInfoDepth(h)}/{canvas.Layers.GetLayerInfoAddress(h).Index} {canvas.Layers.GetLayerInfoLayerType(h)} {canvas.Layers.GetLayerInfoName(h)} {canvas.Layers.GetLayerInfoAlpha(h)} {canvas.Layers.GetLayerInfoBlendMode(h)} {canvas.Layers.GetLayerInfoIsClipping(h)} {canvas.Layers.GetLayerInfoPaperIsTransparentLocked(h)}");
+				if (!canvas.Layers.IsFolder(h))
+				{
+					using var pixels = canvas.Layers.GetBaseTextureClone(h);
+					s.Append(" " + string.Join("", pixels.ToByteArray(true)));
+				}
+				s.Append("; ");
+			}
+		}
+		canvas.Refresh();
+		s.Append(Row(canvas.ViewTexture) + " ");
+		s.Append(string.Join(",", canvas.Palette.GetRealColors().Take(8)));
+		s.Append($" marquee {canvas.Marquee.Enabled} {(canvas.Marquee.Enabled ? canvas.Marquee.Bounds : Rectangle.Empty)}");
+		s.Append(" palette marquee " + (canvas.Palette.Marquee.Enabled ? $"{canvas.Palette.Marquee.Location} {string.Join("", canvas.Palette.Marquee.Mask.Take(8).Select(x => x ? 1 : 0))}" : "off"));
+		s.Append(" sprites " + string.Join(",", Enumerable.Range(0, canvas.SpriteFrames.Count).Select(canvas.SpriteFrames.GetSpriteRectByIndex)));
+		return s.ToString();
+	}
 }
