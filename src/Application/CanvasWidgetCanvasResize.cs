@@ -366,7 +366,7 @@ internal class CanvasWidgetCanvasResizeHandleOperation : ICanvasWidgetOperation
         left.EvTranslated += onTranslated;
         IdleEvent = new CanvasWidgetIdleEventCanvasResizeHandle(args, direction);
         WheelEvent = new CanvasWidgetWheelEventScaling(args);
-        LeftDragEvent = left;
+        LeftDragEvent = new KeepCursorDragEvent(left);
         MiddleDragEvent = new CanvasWidgetDragEventScroll();
     }
 
@@ -390,5 +390,30 @@ internal class CanvasWidgetCanvasResizeHandleOperation : ICanvasWidgetOperation
     private void onTranslated(Point movement)
     {
         EvMoved?.Invoke(movement);
+    }
+
+    /// <summary>
+    /// Keeps the resize cursor the handle showed on hover while it is dragged.
+    /// </summary>
+    private class KeepCursorDragEvent : ICanvasWidgetDragEvent
+    {
+        private ICanvasWidgetDragEvent inner;
+
+        public KeepCursorDragEvent(ICanvasWidgetDragEvent inner)
+        {
+            this.inner = inner;
+        }
+
+        public void DragStart(CanvasWidgetDragEventArgs e)
+        {
+            var cursor = e.Cursor.Type;
+            inner.DragStart(e);
+            e.Cursor.Type = cursor;
+        }
+
+        public void DragMove(CanvasWidgetDragEventArgs e) => inner.DragMove(e);
+        public void DragEnd(CanvasWidgetDragEventArgs e) => inner.DragEnd(e);
+        public void DragCancel(CanvasWidgetDragEventArgs e) => inner.DragCancel(e);
+        public void Tick(CanvasWidgetDragEventArgs e, float delta) => inner.Tick(e, delta);
     }
 }
