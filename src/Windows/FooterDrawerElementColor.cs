@@ -11,10 +11,10 @@ namespace SpriteEditor.Windows
         public int Margin { get; }
         private BrabeniaColor color;
         
-        private SqStyleDuoColor bg;
+        private SqStyleDuoColor? bg;
         private bool rgbVisible;
 
-        public FooterDrawerElementColor(BrabeniaColor color, int margin, bool rgbVisible, int width, SqStyleDuoColor bg)
+        public FooterDrawerElementColor(BrabeniaColor color, int margin, bool rgbVisible, int width, SqStyleDuoColor? bg)
         {
             this.color = color;
             this.bg = bg;
