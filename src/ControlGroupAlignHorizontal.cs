@@ -54,7 +54,7 @@ namespace SpriteEditor
             padding.EvChanged += SetLayout;
         }
         // 登録した部品をリセットする
-        public void ResetComponents(IGroupableComponent[] components)
+        public void ResetComponents(params IGroupableComponent[] components)
         {
             this.components = components;
             List<Control> controlList = new List<Control>();

@@ -231,6 +231,21 @@ namespace SpriteEditor
 			vm.Bind.Release(this);
 		}
 
+        /// <summary>
+        /// Opens the save dialog on the current path; a chosen path replaces both the folder and
+        /// the file name.
+        /// </summary>
+        private void onFileNameButtonClicked()
+        {
+            var path = new FilePath(ctrlFullPath.Text);
+            path.SetFileName(ctrlFileName.Text);
+            var result = vm.ShowSaveDialog(path);
+            if(result != null)
+            {
+                setFilePath(result.Value);
+            }
+        }
+
         private void onScaleSelectedIndexChanged()
         {
             setScaleResultText();

@@ -53,7 +53,7 @@ namespace SpriteEditor {
 			}
 			// Selection is made before the handler is attached, so this initial selection never
 			// calls HighlightPanel.
-			this.menu.Select(index != -1 ? index : 0, forceEvent: true);
+			this.menu.Select(index != -1 ? index : 0, true);
 			this.menu.EvSelectedIndexChanged += this.onMenuSelectedIndexChanged;
 
 			this.groupFooter = new ControlGroupFooter1Button(buttonRight: true);
