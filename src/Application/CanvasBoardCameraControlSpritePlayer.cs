@@ -81,8 +81,19 @@ namespace SpriteEditor.Application
                 int i = playback.IsPlaying ? Nztk.Min(this.index, c.SpriteFrames.Count - 1) : Nztk.Clamp(c.SpriteFrameSelector.CurrentIndex, 0, c.SpriteFrames.Count - 1);
                 var rect = c.SpriteFrames.GetSpriteRectByIndex(i);
                 var center = new PointF(rect.X + rect.Width / 2f, rect.Y + rect.Height / 2f);
+                // The sprite is cut from the root layer it binds to; the frame that shows that root
+                // is the one to draw, or the current root when no frame does.
                 int rootLayerId = c.SpriteFrames.GetSpriteBindingRootLayerIdByIndex(i);
-                this.Data = new CanvasBoardCameraControlData(center, c.SpriteViewScale, false, false, rootLayerId, rect);
+                int frameId = -1;
+                foreach (var hash in c.Frames.GetFrameHashes())
+                {
+                    if (c.Frames.GetFrameInfoRootLayerID(hash) == rootLayerId)
+                    {
+                        frameId = hash;
+                        break;
+                    }
+                }
+                this.Data = new CanvasBoardCameraControlData(center, c.SpriteViewScale, false, false, frameId, rect);
                 this.EvUpdated?.Invoke();
             }
             else if (this.Data != CanvasBoardCameraControlData.Empty)

@@ -8,7 +8,7 @@ namespace SpriteEditor.Application
     /// <summary>
     /// Connects a board of its own, over the main canvas slot, to a view that shows the canvas
     /// through a camera control, and re-raises the board's events. The board shows the background
-    /// checks and takes the pointer through one browser widget.
+    /// checks and the canvas image, and takes the pointer through one browser widget.
     /// </summary>
     internal abstract class CanvasBoardInteractionAppService
     {
