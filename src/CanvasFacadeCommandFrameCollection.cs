@@ -89,6 +89,14 @@ internal class CanvasFacadeCommandFrameCollection
         return (copies[current].ID, copies.Where((x, i) => i != current).Select(x => x.ID).ToArray());
     }
 
+    /// <summary>
+    /// Moves the current and checked frames into the gap before index.
+    /// </summary>
+    public void MoveFrames(int index)
+    {
+        models.CommandExecutor.Do(new CanvasCommandMoveFrames(index, fc, fs));
+    }
+
     public void SetFrameInfoName(int frameHash, string name)
     {
         if (fc.GetFrame(frameHash).Name != name)
