@@ -108,7 +108,7 @@ public class CanvasFileTests : IDisposable
 		using var med = IntermediateDataGenerator.Generate_FromImage(images.LoadAsImage(file("in.png")));
 		var canvas = new CanvasGenerator().Generate(med)!;
 		Assert.Equal(new Size(3, 1), canvas.Size);
-		var paper = Assert.Single(canvas.Layers.GetAllLayerHashes().Where(x => !canvas.Layers.ContainsRootLayer(x)));
+		var paper = Assert.Single(canvas.Layers.GetAllLayerHashes(), x => !canvas.Layers.ContainsRootLayer(x));
 		var indexes = Enumerable.Range(0, 3).Select(x => canvas.Layers.GetPixelByBaseImage(paper, new Point(x, 0))).ToArray();
 		Assert.Equal(0, indexes[1]);
 		Assert.Equal(BrabeniaColor.FromColor(green), canvas.Palette.GetRealColor(indexes[0]));

@@ -1,6 +1,12 @@
+using SpriteEditor.Domain;
 using SpriteEditor.Domain.Command;
+using SpriteEditor.Infrastructure;
 using SpriteEditor.Domain.Settings;
 using SpriteEditor.Windows;
+
+// The settings file is found from the working directory, which these tests change and the editor
+// reads when it starts; the working directory is one for the whole process, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace SpriteEditor.Tests;
 
@@ -21,7 +27,7 @@ public class SettingsStorageTests : IDisposable
 		Directory.Delete(directory, true);
 	}
 
-	static string json(EditorSettings settings) =>
+	static string json<T>(T settings) =>
 		System.Text.Json.JsonSerializer.Serialize(settings, new System.Text.Json.JsonSerializerOptions { TypeInfoResolver = SqJsonContext.Default });
 
 	[Fact]
@@ -60,20 +66,32 @@ public class SettingsStorageTests : IDisposable
 		Assert.Equal("dark", loaded.Main.Theme);
 	}
 
+	static EditorSettings loadAsTheEditorStarts() =>
+		new EditorDomainFactory(new EditorLaunchArgs([]), new WindowsSettingsStorage()).Settings;
+
 	[Fact]
-	public void MissingOrMalformedFileIsNotLoaded()
+	public void MissingOrMalformedFileGivesTheDefaults()
 	{
 		var storage = new WindowsSettingsStorage();
 		Assert.False(storage.CanLoad());
 		Assert.Equal(SqExceptionID.NotFound, Assert.Throws<SqException>(() => storage.Load()).ID);
+		Assert.Equal(json(new EditorSettings()), json(loadAsTheEditorStarts()));
 
+		var file = Path.Combine("user_data", "settings.json");
 		Directory.CreateDirectory("user_data");
-		File.WriteAllText(Path.Combine("user_data", "settings.json"), "{ \"RecentFiles\": [ 1, ");
+		File.WriteAllText(file, "{ \"RecentFiles\": [ 1, ");
 		Assert.True(storage.CanLoad());
 		Assert.ThrowsAny<System.Text.Json.JsonException>(() => storage.Load());
+		Assert.Equal(json(new EditorSettings()), json(loadAsTheEditorStarts()));
 
-		File.WriteAllText(Path.Combine("user_data", "settings.json"), "null");
+		File.WriteAllText(file, "null");
 		Assert.Equal(SqExceptionID.NotFound, Assert.Throws<SqException>(() => storage.Load()).ID);
+
+		// A file that names only some sections keeps the defaults of the others.
+		File.WriteAllText(file, "{ \"Main\": { \"Theme\": \"dark\" } }");
+		var partial = loadAsTheEditorStarts();
+		Assert.Equal("dark", partial.Main.Theme);
+		Assert.Equal(json(new EditorSettings().Shortcuts), json(partial.Shortcuts));
 	}
 
 	[Fact]

@@ -1,0 +1,55 @@
+using SpriteEditor.Domain.Theme;
+
+namespace SpriteEditor.Tests;
+
+[Collection("GL")]
+public class DialogTests
+{
+	readonly GLFixture gl;
+
+	public DialogTests(GLFixture gl)
+	{
+		this.gl = gl;
+	}
+
+	[Fact]
+	public void NewCanvasFieldsClampAndReachTheViewModel() => gl.Run(() =>
+	{
+		var evm = TestApp.Create();
+		using var form = new ModalWindowNewCanvas(evm.SubWindowViewModelFactory.CreateNewCanvas());
+		form.Show();
+		System.Windows.Forms.Application.DoEvents();
+		var size = TestApp.Field<ControlGroupNumericFieldArray>(form, "groupCanvasSize").Inputs;
+		var grid = TestApp.Field<ControlGroupNumericFieldArray>(form, "groupGridSize").Inputs;
+		var gridVisible = TestApp.Field<ControlGroupHeadlineCheckBox>(form, "groupHeadlineGridSize").CheckBox;
+		Assert.Equal((256m, 256m), (size[0].Value, size[1].Value));
+
+		size[1].Value = 20000;
+		Assert.Equal(10000m, size[1].Value);
+		gridVisible.Checked = false;
+		Assert.False(grid[0].Enabled);
+
+		// Enter takes the typed width, clamped to 1, and confirms the dialog.
+		TestApp.Type(size[0].NumericUpDown.Body, "-5", '\r');
+		Assert.Equal(1m, size[0].Value);
+		var next = evm.SubWindowViewModelFactory.CreateNewCanvas();
+		Assert.Equal(new Size(1, 10000), next.InitialCanvasSize);
+		Assert.False(next.InitialGridVisible);
+	});
+
+	[Fact]
+	public void ThemeSwitchReachesBoundControls() => gl.Run(() =>
+	{
+		var evm = TestApp.Create();
+		using var form = new ModalWindowNewCanvas(evm.SubWindowViewModelFactory.CreateNewCanvas());
+		var light = form.BackColor;
+		var settings = evm.SubWindowViewModelFactory.CreateEditorSettings().GeneralViewModel;
+
+		settings.SetTheme(ThemeId.Dark);
+		var dark = form.BackColor;
+		Assert.NotEqual(light, dark);
+		Assert.True(dark.GetBrightness() < light.GetBrightness());
+		settings.Cancel();
+		Assert.Equal(light, form.BackColor);
+	});
+}
