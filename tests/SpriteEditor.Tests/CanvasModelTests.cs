@@ -101,6 +101,11 @@ public class CanvasModelTests
 		root.ClearCheckedLayers();
 		Assert.False(canvas.LayerSelector.IsCurrentPaper());
 		Assert.Empty(checkedSeen!);
+
+		// Deleting the current layer selects the one that takes its place.
+		canvas.Cmd.Layers.Delete();
+		Assert.False(canvas.Layers.ContainsLayer(inner));
+		Assert.Equal(bottom, root.CurrentLayer);
 	});
 
 	[Fact]
