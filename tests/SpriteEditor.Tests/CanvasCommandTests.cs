@@ -24,11 +24,11 @@ public class CanvasCommandTests
 	/// <summary>What an undo must give back: layer tree with states and pixels, the view, palette, marquee and sprites.</summary>
 	static string state(ICanvas canvas)
 	{
-		var s = new System.Text.StringBuilder();
+		var s = new System.Text.StringBuilder($"{canvas.Size} {canvas.AnimationType} ");
 		foreach (var frame in canvas.Frames.GetFrameHashes())
 		{
 			var root = canvas.Frames.GetFrameInfoRootLayerID(frame);
-			s.Append($"[{canvas.Frames.GetFrameInfoName(frame)}]");
+			s.Append($"[{canvas.Frames.GetFrameInfoName(frame)} {canvas.Frames.GetFrameInfoIsLinked(frame)}]");
 			foreach (var h in canvas.Layers.GetLayerHashes(root))
 			{
 				var a = canvas.Layers.GetLayerInfoAddress(h);
@@ -43,9 +43,10 @@ public class CanvasCommandTests
 		}
 		canvas.Refresh();
 		s.Append(TestCanvas.Row(canvas.ViewTexture) + " ");
-		s.Append(string.Join(",", canvas.Palette.GetRealColors().Take(8)));
-		s.Append($" marquee {canvas.Marquee.Enabled} {(canvas.Marquee.Enabled ? canvas.Marquee.Bounds : Rectangle.Empty)}");
-		s.Append(" palette marquee " + (canvas.Palette.Marquee.Enabled ? $"{canvas.Palette.Marquee.Location} {string.Join("", canvas.Palette.Marquee.Mask.Take(8).Select(x => x ? 1 : 0))}" : "off"));
+		s.Append(string.Join(",", canvas.Palette.GetRealColors()) + " " + string.Join(",", canvas.Palette.GetSurfaceColors()));
+		var m = canvas.Marquee;
+		s.Append($" marquee {m.Enabled} {m.Status} {m.Location} {m.Bounds} {(m.Mask == null ? "" : string.Join("", m.Mask.ToByteArray(true)))}");
+		s.Append(" palette marquee " + (canvas.Palette.Marquee.Enabled ? $"{canvas.Palette.Marquee.IsFloating} {canvas.Palette.Marquee.Location} {string.Join("", canvas.Palette.Marquee.Mask.Select(x => x ? 1 : 0))}" : "off"));
 		s.Append(" sprites " + string.Join(",", Enumerable.Range(0, canvas.SpriteFrames.Count).Select(canvas.SpriteFrames.GetSpriteRectByIndex)));
 		return s.ToString();
 	}
@@ -61,6 +62,14 @@ public class CanvasCommandTests
 		Assert.Equal(before, state(canvas));
 		canvas.Cmd.Redo();
 		Assert.Equal(after, state(canvas));
+	}
+
+	/// <summary>Paints as the pen does: into the temporary image, then onto the layer.</summary>
+	static void paint(ICanvas canvas, int layer, Rectangle rect, byte index)
+	{
+		canvas.TemporaryImage.FillRectangle(rect);
+		canvas.Cmd.Layers.CopyTextureFromTemporaryToMain(layer, rect, index);
+		canvas.TemporaryImage.Clear(rect);
 	}
 
 	static GLTexture8 mask(int width, int height) => new(new Size(width, height), Enumerable.Repeat((byte)255, width * height).ToArray());
@@ -80,6 +89,7 @@ public class CanvasCommandTests
 		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoIsClipping(2, true));
 		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoIsTransparentLocked(1, true));
 		undoRedo(canvas, () => canvas.Cmd.Layers.SetLayerInfoName(1, "Ink"));
+		undoRedo(canvas, () => paint(canvas, 1, new Rectangle(2, 0, 2, 1), 3));
 		undoRedo(canvas, () => canvas.Cmd.Layers.TranslateBaseTexture(new Point(1, 0), "move"));
 		root.SetCurrentLayer(2);
 		undoRedo(canvas, () => canvas.Cmd.Layers.MergeDown());
@@ -100,9 +110,16 @@ public class CanvasCommandTests
 		undoRedo(canvas, () => canvas.Cmd.Marquee.ShiftColorIndex(4, "shift"));
 		undoRedo(canvas, () => canvas.Cmd.Marquee.SetLocation(new Point(1, 0), "move"));
 		undoRedo(canvas, () => canvas.Cmd.Marquee.Flip(true, false));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.Transform(new Point(1, 0), new Point(4, 0), new Point(1, 1), new Point(4, 1), "transform"));
+		undoRedo(canvas, () => canvas.Cmd.Marquee.FinishFloating());
 		undoRedo(canvas, () => canvas.Cmd.Marquee.Disable());
 		canvas.Cmd.Marquee.SetMask(two, new Point(2, 0));
 		undoRedo(canvas, () => canvas.Cmd.Marquee.Delete());
+		// With no paper selected only the outline moves.
+		canvas.Cmd.Marquee.SetMask(two, new Point(0, 0));
+		canvas.Cmd.Layers.CreateNewFolderLayer();
+		undoRedo(canvas, () => canvas.Cmd.Marquee.SetLocation(new Point(2, 0), "outline"));
+		Assert.Equal(MarqueeStatus.Selected, canvas.Marquee.Status);
 	});
 
 	[Fact]
@@ -115,7 +132,10 @@ public class CanvasCommandTests
 		var map = Enumerable.Range(0, 256).Select(i => (byte)(i == 1 ? 2 : i == 2 ? 1 : i)).ToArray();
 		undoRedo(canvas, () => canvas.Cmd.Palette.Rearrange(map));
 		undoRedo(canvas, () => canvas.Cmd.Palette.SetMarquee([true, true], 2, "select"));
+		undoRedo(canvas, () => canvas.Cmd.Palette.SetFloatingMarqueeLocation(5, "float"));
 		undoRedo(canvas, () => canvas.Cmd.Palette.DisableMarquee());
+		canvas.Cmd.Palette.SetMarquee([true], 5, "select");
+		undoRedo(canvas, () => canvas.Cmd.Palette.DeleteMarquee());
 	});
 
 	[Fact]
@@ -124,7 +144,10 @@ public class CanvasCommandTests
 		var canvas = twoPapers();
 		undoRedo(canvas, () => canvas.Cmd.Frames.CreateFrame());
 		undoRedo(canvas, () => canvas.Cmd.Frames.SetFrameInfoName(canvas.FrameSelector.CurrentFrame, "Walk"));
+		undoRedo(canvas, () => canvas.Cmd.Frames.DuplicateLinked());
 		undoRedo(canvas, () => canvas.Cmd.Frames.Delete());
+		undoRedo(canvas, () => canvas.Cmd.Basis.Resize(1, 0, 2, 1));
+		undoRedo(canvas, () => canvas.Cmd.Basis.SetAnimationType(CanvasAnimationType.Sprite));
 
 		undoRedo(canvas, () => canvas.Cmd.SpriteFrames.SetFirstSprite(new Size(2, 1), new CanvasSpriteFrame { Location = new Point(0, 0) }));
 		canvas.SpriteFrameSelector.SetCurrentByIndex(0);
@@ -158,7 +181,20 @@ public class CanvasCommandTests
 		Assert.True(canvas.Cmd.CanRedo);
 		canvas.Cmd.Layers.SetLayerInfoName(1, "d");
 		Assert.False(canvas.Cmd.CanRedo);
+		var undone = new List<Type[]>();
+		canvas.Cmd.EvUndoExecutedWithType += (c, types) => undone.Add(types);
 		canvas.Cmd.Undo();
 		Assert.Equal("b", canvas.Layers.GetLayerInfoName(1));
+		Assert.Equal([typeof(CanvasCommandSetLayerName)], Assert.Single(undone));
+
+		// The steps of one gesture (one id) make one undo entry.
+		using var one = mask(1, 1);
+		canvas.Cmd.Marquee.SetMask(one, Point.Empty);
+		var beforeMove = state(canvas);
+		canvas.Cmd.Marquee.SetLocation(new Point(1, 0), "move");
+		canvas.Cmd.Marquee.SetLocation(new Point(2, 0), "move");
+		Assert.Equal(new Point(2, 0), canvas.Marquee.Location);
+		canvas.Cmd.Undo();
+		Assert.Equal(beforeMove, state(canvas));
 	});
 }
