@@ -145,7 +145,8 @@ namespace SpriteEditor.Application
             info.Alpha = c.Layers.GetLayerInfoAlpha(hash);
             info.BlendMode = c.Layers.GetLayerInfoBlendMode(hash);
             info.Clipping = c.Layers.GetLayerInfoIsClipping(hash);
-            info.FolderIsOpen = c.Layers.GetLayerInfoFolderIsOpen(hash);
+            // Only a folder has an open state.
+            info.FolderIsOpen = info.Type == LayerType.Folder && c.Layers.GetLayerInfoFolderIsOpen(hash);
             info.PaperIsTransparentLocked = c.Layers.GetLayerInfoPaperIsTransparentLocked(hash);
             info.Selected = c.LayerSelector.CurrentRoot!.CurrentLayer == hash;
             info.Checked = c.LayerSelector.CurrentRoot.CheckedLayers.Contains(hash);
