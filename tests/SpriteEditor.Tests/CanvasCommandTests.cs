@@ -21,34 +21,15 @@ public class CanvasCommandTests
 		return TestCanvas.Open(med);
 	}
 
-	/// <summary>What an undo must give back: layer tree with states and pixels, the view, palette, marquee and sprites.</summary>
+	/// <summary>The shared canvas state, with what only edits change: size, animation type, linked frames, the whole palette
+	/// as stored and as shown, the marquee's status, location and mask, and whether the palette selection floats.</summary>
 	static string state(ICanvas canvas)
 	{
-		var s = new System.Text.StringBuilder($"{canvas.Size} {canvas.AnimationType} ");
-		foreach (var frame in canvas.Frames.GetFrameHashes())
-		{
-			var root = canvas.Frames.GetFrameInfoRootLayerID(frame);
-			s.Append($"[{canvas.Frames.GetFrameInfoName(frame)} {canvas.Frames.GetFrameInfoIsLinked(frame)}]");
-			foreach (var h in canvas.Layers.GetLayerHashes(root))
-			{
-				var a = canvas.Layers.GetLayerInfoAddress(h);
-				s.Append($"{h}:{a.ParentID}/{a.Index} {canvas.Layers.GetLayerInfoName(h)} {canvas.Layers.GetLayerInfoAlpha(h)} {canvas.Layers.GetLayerInfoBlendMode(h)} {canvas.Layers.GetLayerInfoIsClipping(h)} {canvas.Layers.GetLayerInfoPaperIsTransparentLocked(h)}");
-				if (!canvas.Layers.IsFolder(h))
-				{
-					using var pixels = canvas.Layers.GetBaseTextureClone(h);
-					s.Append(" " + string.Join("", pixels.ToByteArray(true)));
-				}
-				s.Append("; ");
-			}
-		}
-		canvas.Refresh();
-		s.Append(TestCanvas.Row(canvas.ViewTexture) + " ");
-		s.Append(string.Join(",", canvas.Palette.GetRealColors()) + " " + string.Join(",", canvas.Palette.GetSurfaceColors()));
 		var m = canvas.Marquee;
-		s.Append($" marquee {m.Enabled} {m.Status} {m.Location} {m.Bounds} {(m.Mask == null ? "" : string.Join("", m.Mask.ToByteArray(true)))}");
-		s.Append(" palette marquee " + (canvas.Palette.Marquee.Enabled ? $"{canvas.Palette.Marquee.IsFloating} {canvas.Palette.Marquee.Location} {string.Join("", canvas.Palette.Marquee.Mask.Select(x => x ? 1 : 0))}" : "off"));
-		s.Append(" sprites " + string.Join(",", Enumerable.Range(0, canvas.SpriteFrames.Count).Select(canvas.SpriteFrames.GetSpriteRectByIndex)));
-		return s.ToString();
+		var pm = canvas.Palette.Marquee;
+		return TestCanvas.State(canvas) + $" {canvas.Size} {canvas.AnimationType} linked {string.Join("", canvas.Frames.GetFrameHashes().Select(f => canvas.Frames.GetFrameInfoIsLinked(f) ? 1 : 0))}"
+			+ $" {string.Join(",", canvas.Palette.GetRealColors())} {string.Join(",", canvas.Palette.GetSurfaceColors())}"
+			+ $" marquee {m.Status} {m.Location} {(m.Mask == null ? "" : string.Join("", m.Mask.ToByteArray(true)))} floating {pm.IsFloating} {string.Join("", pm.Mask?.Select(x => x ? 1 : 0) ?? [])}";
 	}
 
 	/// <summary>Runs one edit, then checks that undo gives the state before and redo the state after.</summary>
