@@ -203,7 +203,7 @@ namespace SpriteEditor {
 			} else if (item is StatusDisplayItemColorText colorText) {
 				// The swatch is twice the content height wide, and it uses the transparent pattern
 				// so alpha shows through.
-				ls.Add(new FooterDrawerElementColor(colorText.Color, this.DpiRound(4), colorText.RgbVisible, height * 2, this.transparentPattern!));
+				ls.Add(new FooterDrawerElementColor(colorText.Color, this.DpiRound(4), colorText.RgbVisible, height * 2, this.transparentPattern!.Value));
 				ls.Add(new FooterDrawerElementText(colorText.Text, 0, this.Font, this.style!.Text, g));
 			}
 			return new FooterDrawerContent(ls);
