@@ -1,0 +1,51 @@
+using SpriteEditor.Windows;
+
+namespace SpriteEditor.Tests;
+
+[Collection("GL")]
+public class ListViewTests
+{
+	readonly GLFixture gl;
+
+	public ListViewTests(GLFixture gl)
+	{
+		this.gl = gl;
+	}
+
+	[Fact]
+	public void LayerListSelectsChecksAndReorders() => gl.Run(() =>
+	{
+		var evm = TestApp.Create();
+		var layers = evm.ViewModels.LayerList;
+		using var view = new LayerListListView(layers.ListViewModel, new UiStateService()) { Size = new Size(240, 400) };
+		evm.SubWindowViewModelFactory.CreateNewCanvas().OK(new Size(8, 8), false, new Size(8, 8));
+		layers.MenuViewModel.CreateNewLayer();
+		layers.MenuViewModel.CreateNewLayer();
+		LayerListListViewItem[] items() => TestApp.Field<LayerListListViewItemCollection>(view, "collection").ToArray();
+		int[] order() => items().Select(x => x.Hash).ToArray();
+		string marks() => string.Join("", items().Select(x => x.StateSelect.Selected ? "S" : x.StateSelect.Checked ? "C" : "-"));
+
+		var (a, b, c) = (order()[0], order()[1], order()[2]);
+		Assert.Equal("S--", marks());
+		items()[1].ActionSelect.ExclusiveSelect();
+		Assert.Equal("-S-", marks());
+		items()[2].ActionSelect.SwitchCheck();
+		Assert.Equal("-SC", marks());
+		items()[2].ActionSelect.SwitchCheck();
+		items()[0].ActionSelect.ContiguousCheck();
+		Assert.Equal("CS-", marks());
+
+		// The selected two are dragged below the lowest row's middle.
+		var top = items()[0];
+		var drag = new DragAndDrop();
+		drag.Start(new Point(20, 5));
+		top.ActionDrag.DragStart(drag);
+		var last = items()[2].StateBase.Bounds;
+		drag.Update(new Point(20, last.Bottom - 2 - top.StateBase.Y));
+		top.ActionDrag.DragMove(drag);
+		drag.End(drag.Location);
+		top.ActionDrag.DragEnd(drag);
+		Assert.Equal([c, a, b], order());
+		Assert.Equal("-CS", marks());
+	});
+}
