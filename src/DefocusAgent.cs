@@ -34,7 +34,7 @@ namespace SpriteEditor
         /// When selectable is true the agent takes focus itself, pulling it off whichever control
         /// held it. Zero size keeps it invisible.
         /// </summary>
-        public DefocusAgent(bool selectable)
+        public DefocusAgent(bool selectable = false)
         {
             this.selectable = selectable;
             Size = Size.Empty;

@@ -192,19 +192,19 @@ namespace SpriteEditor {
 		private FooterDrawerContent generateDrawerContent(Graphics g, IStatusDisplayItem item, int height) {
 			var ls = new List<IFooterDrawerElement>();
 			if (item is StatusDisplayItemText text) {
-				ls.Add(new FooterDrawerElementText(text.Text, 0, this.Font, this.style!.Text, height));
+				ls.Add(new FooterDrawerElementText(text.Text, 0, this.Font, this.style!.Text, g));
 			} else if (item is StatusDisplayItemIconText iconText) {
 				ls.Add(new FooterDrawerElementIcon(this.icons[iconText.Icon], this.DpiRound(2), iconText.Icon, this.DpiScale));
-				ls.Add(new FooterDrawerElementText(iconText.Text, 0, this.Font, this.style!.Text, height));
+				ls.Add(new FooterDrawerElementText(iconText.Text, 0, this.Font, this.style!.Text, g));
 			} else if (item is StatusDisplayItemIconTextText iconTextText) {
 				ls.Add(new FooterDrawerElementIcon(this.icons[iconTextText.Icon], this.DpiRound(2), iconTextText.Icon, this.DpiScale));
-				ls.Add(new FooterDrawerElementText(iconTextText.Text0, 0, this.Font, this.style!.Text, height));
-				ls.Add(new FooterDrawerElementText(iconTextText.Text1, 0, this.Font, this.style!.Text, height));
+				ls.Add(new FooterDrawerElementText(iconTextText.Text0, 0, this.Font, this.style!.Text, g));
+				ls.Add(new FooterDrawerElementText(iconTextText.Text1, 0, this.Font, this.style!.Text, g));
 			} else if (item is StatusDisplayItemColorText colorText) {
 				// The swatch is twice the content height wide, and it uses the transparent pattern
 				// so alpha shows through.
 				ls.Add(new FooterDrawerElementColor(colorText.Color, this.DpiRound(4), colorText.RgbVisible, height * 2, this.transparentPattern!));
-				ls.Add(new FooterDrawerElementText(colorText.Text, 0, this.Font, this.style!.Text, height));
+				ls.Add(new FooterDrawerElementText(colorText.Text, 0, this.Font, this.style!.Text, g));
 			}
 			return new FooterDrawerContent(ls);
 		}
