@@ -48,4 +48,33 @@ public class ListViewTests
 		Assert.Equal([c, a, b], order());
 		Assert.Equal("-CS", marks());
 	});
+
+	[Fact]
+	public void PaletteListPicksColoursAndMarqueeSelects() => gl.Run(() =>
+	{
+		var evm = TestApp.Create();
+		var palette = evm.ViewModels.Palette;
+		using var view = new PaletteListView(palette.ListViewModel, new UiStateService()) { Size = new Size(200, 400) };
+		evm.SubWindowViewModelFactory.CreateNewCanvas().OK(new Size(8, 8), false, new Size(8, 8));
+		PaletteListViewItem[] items() => TestApp.Field<PaletteListViewItemCollection>(view, "collection").ToArray();
+		string marks(Func<PaletteListViewItem, bool> on) => string.Join("", items().Take(10).Select(x => on(x) ? "1" : "0"));
+
+		Assert.Equal(256, items().Length);
+		items()[5].ActionPalette.MainColorSelect();
+		items()[7].ActionPalette.SubColorSelect();
+		Assert.Equal("0000010000", marks(x => x.StateMainColor.Selected));
+		Assert.Equal("0000000100", marks(x => x.StateSubColor.Selected));
+
+		palette.HeaderViewModel.SetCurrentTool(SpriteEditor.Domain.Palette.PaletteToolType.Marquee);
+		var from = items()[3];
+		var to = items()[6].StateBase.Bounds;
+		var drag = new DragAndDrop();
+		drag.Start(new Point(2, 2));
+		from.ActionMarqueeSelectDrag.SelectDragStart(drag, false, false);
+		drag.Update(new Point(to.X + to.Width / 2 - from.StateBase.X, to.Y + to.Height / 2 - from.StateBase.Y));
+		from.ActionMarqueeSelectDrag.SelectDragMove(drag);
+		drag.End(drag.Location);
+		from.ActionMarqueeSelectDrag.SelectDragEnd(drag);
+		Assert.Equal("0001111000", marks(x => x.StateMarquee.Selected));
+	});
 }
