@@ -5,8 +5,8 @@ namespace SpriteEditor.Tests;
 
 /// <summary>
 /// The one GL context of the test run, made as the main window makes it: a form holding a zero-size
-/// AdvancedGLControl (the first one becomes GLPaint's main control), then GLPaint.Init(). A GL context
-/// is current on one thread only, so every GL test runs its body through Run, on the fixture's thread.
+/// AdvancedGLControlForCanvas (the first GL control becomes GLPaint's main control), then GLPaint.Init().
+/// A GL context is current on one thread only, so every GL test runs its body through Run, on the fixture's thread.
 /// Tests that touch GL join the "GL" collection: [Collection("GL")] and a constructor taking GLFixture.
 /// </summary>
 public sealed class GLFixture : IDisposable
@@ -22,7 +22,7 @@ public sealed class GLFixture : IDisposable
 		Run(() =>
 		{
 			form = new Form();
-			form.Controls.Add(new AdvancedGLControl { Size = Size.Empty });
+			form.Controls.Add(new AdvancedGLControlForCanvas { Size = Size.Empty });
 			form.CreateControl();
 			GLPaint.Init();
 		});
