@@ -52,4 +52,54 @@ public class DialogTests
 		settings.Cancel();
 		Assert.Equal(light, form.BackColor);
 	});
+
+	[Fact]
+	public void EveryWindowOpensAndCloses() => gl.Run(() =>
+	{
+		var evm = TestApp.Create(out var modal, out var sub);
+		evm.SubWindowViewModelFactory.CreateNewCanvas().OK(new Size(16, 16), true, new Size(8, 8));
+		var opened = new List<string>();
+		EventHandler closeDialog = (s, e) =>
+		{
+			var form = System.Windows.Forms.Application.OpenForms.Cast<Form>().LastOrDefault(x => x.Modal);
+			if (form != null)
+			{
+				opened.Add(form.GetType().Name);
+				form.Close();
+			}
+		};
+		System.Windows.Forms.Application.Idle += closeDialog;
+		try
+		{
+			modal.ShowNewCanvas();
+			modal.ShowExportImage();
+			modal.ShowExportImageSequence();
+			foreach (var page in Enum.GetValues(typeof(EditorSettingsPageType)).Cast<EditorSettingsPageType>())
+			{
+				modal.ShowEditorSettings(page);
+			}
+			modal.ShowRenameLayer();
+			modal.ShowRenameFrame();
+			modal.ShowAnimationSpeed();
+			modal.ShowAbout();
+		}
+		finally
+		{
+			System.Windows.Forms.Application.Idle -= closeDialog;
+		}
+		Assert.Equal(13, opened.Count);
+
+		sub.ShowCanvasResize();
+		sub.ShowGridResize();
+		sub.ShowMarqueeShiftColor();
+		sub.ShowMarqueeTransform();
+		sub.ShowLayoutSettings(EditorPanelType.Palette);
+		var windows = System.Windows.Forms.Application.OpenForms.Cast<Form>().ToArray();
+		Assert.Equal(5, windows.Length);
+		foreach (var window in windows)
+		{
+			window.Close();
+		}
+		Assert.Empty(System.Windows.Forms.Application.OpenForms);
+	});
 }

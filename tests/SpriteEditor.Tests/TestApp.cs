@@ -10,14 +10,16 @@ namespace SpriteEditor.Tests;
 /// </summary>
 static class TestApp
 {
-	public static EditorViewModel Create()
+	public static EditorViewModel Create() => Create(out _, out _);
+
+	public static EditorViewModel Create(out WindowsModalWindow modalWindow, out WindowsSubWindow subWindow)
 	{
 		var dialog = new WindowsDialog();
 		var errorDialog = new WindowsErrorDialog();
 		var openDialog = new WindowsOpenDialog();
 		var saveDialog = new WindowsSaveDialog();
-		var modalWindow = new WindowsModalWindow();
-		var subWindow = new WindowsSubWindow();
+		modalWindow = new WindowsModalWindow();
+		subWindow = new WindowsSubWindow();
 		var di = new DiContainer(new WindowsImageStorage(), new WindowsSettingsStorage(), new WindowsCanvasStorage(), new WindowsClipboard(),
 			dialog, errorDialog, openDialog, saveDialog, modalWindow, subWindow, new WindowsTextRenderer());
 		var evm = new EditorViewModel(new EditorLaunchArgs([]), di);
