@@ -3,9 +3,9 @@ using System.Drawing;
 namespace SpriteEditor.Application
 {
     /// <summary>
-    /// Camera control of the preview: it shows the whole current frame at the canvas's preview
-    /// scale, never flipped, centred where the main view is unless the preview is locked at its
-    /// own position.
+    /// Camera control of the preview: it shows the current frame at the preview scale, never
+    /// flipped. While the preview is unlocked it follows the canvas view's position; locked, it
+    /// keeps its own preview position.
     /// </summary>
     internal class CanvasBoardCameraControlPreview : ICanvasBoardCameraControl
     {
@@ -20,10 +20,10 @@ namespace SpriteEditor.Application
             this.slot = slot;
             this.slot.EvChanged += this.setData;
             this.slot.EvEmptied += this.setData;
+            this.slot.EvViewPositionChanged += this.setData;
             this.slot.EvPreviewPositionChanged += this.setData;
             this.slot.EvPreviewScaleChanged += this.setData;
             this.slot.EvPreviewLockedChanged += this.setData;
-            this.slot.EvViewPositionChanged += this.setData;
             this.slot.EvCurrentFrameChanged += this.setData;
             this.slot.EvResized += this.setData;
             this.setData();
@@ -35,10 +35,10 @@ namespace SpriteEditor.Application
             {
                 this.slot.EvChanged -= this.setData;
                 this.slot.EvEmptied -= this.setData;
+                this.slot.EvViewPositionChanged -= this.setData;
                 this.slot.EvPreviewPositionChanged -= this.setData;
                 this.slot.EvPreviewScaleChanged -= this.setData;
                 this.slot.EvPreviewLockedChanged -= this.setData;
-                this.slot.EvViewPositionChanged -= this.setData;
                 this.slot.EvCurrentFrameChanged -= this.setData;
                 this.slot.EvResized -= this.setData;
                 this.slot = null;
@@ -54,8 +54,8 @@ namespace SpriteEditor.Application
             if (this.slot != null && this.slot.Canvas != null)
             {
                 var c = this.slot.Canvas;
-                // An unlocked preview follows the main view's position; a locked one keeps its own.
-                this.Data = new CanvasBoardCameraControlData(c.PreviewLocked ? c.PreviewPosition : c.ViewPosition, c.PreviewScale, false, false, c.FrameSelector.CurrentFrame, new Rectangle(Point.Empty, c.Size));
+                var position = c.PreviewLocked ? c.PreviewPosition : c.ViewPosition;
+                this.Data = new CanvasBoardCameraControlData(position, c.PreviewScale, false, false, c.FrameSelector.CurrentFrame, new Rectangle(Point.Empty, c.Size));
                 this.EvUpdated?.Invoke();
             }
             else if (this.Data != CanvasBoardCameraControlData.Empty)
