@@ -183,7 +183,13 @@ internal class AdvancedMenuStripFilter : AdvancedPanel
             mainImage = new System.Drawing.Bitmap(Size.Width, Size.Height);
         }
 
+        // DrawToBitmap paints the strip again, which raises this handler once more (it does
+        // under Mono); the nested call is skipped.
+        if (isCapturing) return;
+        isCapturing = true;
         body.DrawToBitmap(mainImage, new System.Drawing.Rectangle(System.Drawing.Point.Empty, body.Size));
+        isCapturing = false;
         Invalidate();
     }
+    private bool isCapturing;
 }
