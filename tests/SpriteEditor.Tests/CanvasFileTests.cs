@@ -114,6 +114,24 @@ public class CanvasFileTests : IDisposable
 		Assert.Equal(BrabeniaColor.FromColor(green), canvas.Palette.GetRealColor(indexes[0]));
 		Assert.Equal(BrabeniaColor.FromColor(red), canvas.Palette.GetRealColor(indexes[2]));
 
+		// An image of more colours than a palette holds gets the nearest palette colours.
+		using (var bitmap = new Bitmap(32, 32))
+		{
+			for (int i = 0; i < 1024; i++) bitmap.SetPixel(i % 32, i / 32, Color.FromArgb(255, i % 32 * 8, i / 32 * 8, 128));
+			bitmap.Save(file("many.png").FullPath);
+		}
+		using var many = IntermediateDataGenerator.Generate_FromImage(images.LoadAsImage(file("many.png")));
+		var reduced = new CanvasGenerator().Generate(many)!;
+		var colours = reduced.Palette.GetRealColors().ToHashSet();
+		var worst = 0;
+		for (int i = 0; i < 1024; i++)
+		{
+			var c = reduced.ViewTexture.GetPixel(i % 32, i / 32);
+			Assert.Contains(c, colours);
+			worst = Math.Max(worst, Math.Abs(c.R - i % 32 * 8) + Math.Abs(c.G - i / 32 * 8) + Math.Abs(c.B - 128));
+		}
+		Assert.InRange(worst, 0, 24);
+
 		images.Save(canvas.ViewTexture, file("out.PNG"));
 		using var saved = new Bitmap(file("out.PNG").FullPath);
 		Assert.Equal(new[] { green.ToArgb(), 0, red.ToArgb() }, Enumerable.Range(0, 3).Select(x => saved.GetPixel(x, 0).ToArgb()));
