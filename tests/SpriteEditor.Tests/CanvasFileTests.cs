@@ -138,30 +138,38 @@ public class CanvasFileTests : IDisposable
 	});
 
 	[Fact]
-	public void CopiedLayersPasteThroughTheirByteForm() => gl.Run(() =>
+	public void CopiedLayersAndColoursPasteThroughTheClipboard() => gl.Run(() =>
 	{
 		var source = framedCanvas();
 		var root = source.LayerSelector.CurrentRoot!;
 		root.SetCurrentLayer(1);
 		root.ClearCheckedLayers();
-		byte[] bytes;
-		using (var med = IntermediateDataGenerator.Generate_ForLayerCopy(source, true))
-		{
-			bytes = CanvasBinaryEncoder.Encode(med)!.SelectMany(x => x).ToArray();
-		}
+		var clipboard = new ClipboardService(new WindowsClipboard(), new CanvasGenerator());
+		clipboard.CopyLayers(source);
+		Assert.True(clipboard.ContainsLayers);
 
-		var decoded = CanvasBinaryDecoder.Decode(bytes);
-		var copy = LayerCopyObjectGenerator.Generate(decoded.IntermediateData!)!;
 		var target = TestCanvas.Open(TestCanvas.Data(4));
 		target.Cmd.Layers.CreateNewPaperLayer();
-		new PasteAppHelper(new CurrentTool()).PasteLayers(target, copy);
-
-		var targetRoot = target.LayerSelector.CurrentRoot!.Hash;
-		var pasted = target.Layers.GetLayerHashes(targetRoot);
+		var paste = new PasteAppHelper(new CurrentTool());
+		paste.PasteLayers(target, clipboard.PasteLayers()!);
+		var pasted = target.Layers.GetLayerHashes(target.LayerSelector.CurrentRoot!.Hash);
 		Assert.Equal(["Body", "P2", "P3"], pasted.Take(3).Select(target.Layers.GetLayerInfoName));
 		Assert.Equal(pasted[0], target.LayerSelector.GetCurrentLayer());
 		Assert.Equal((0.5f, BlendMode.Multiply), (target.Layers.GetLayerInfoAlpha(pasted[1]), target.Layers.GetLayerInfoBlendMode(pasted[1])));
-		using var pixels = target.Layers.GetBaseTextureClone(pasted[2]);
-		Assert.Equal(new byte[] { 1, 0, 3, 3 }, pixels.ToByteArray(true));
+		using (var pixels = target.Layers.GetBaseTextureClone(pasted[2]))
+		{
+			Assert.Equal(new byte[] { 1, 0, 3, 3 }, pixels.ToByteArray(true));
+		}
+
+		// Colours 4 and 5 of the source float over the target's palette until the selection ends.
+		source.Cmd.Palette.SetMarquee([true, true], 4, "select");
+		clipboard.CopyColors(source);
+		Assert.False(clipboard.ContainsLayers);
+		paste.PasteColors(target, clipboard.PasteColors()!);
+		Assert.True(target.Palette.Marquee.IsFloating);
+		Assert.Equal(BrabeniaColor.FromARGB(200, 1, 2, 3), target.Palette.GetSurfaceColor(5));
+		target.Cmd.Palette.DisableMarquee();
+		Assert.Equal(source.Palette.GetRealColors().Skip(4).Take(2), target.Palette.GetRealColors().Skip(4).Take(2));
+		Assert.Equal(BrabeniaColor.FromARGB(200, 1, 2, 3), target.Palette.GetRealColor(5));
 	});
 }
