@@ -194,8 +194,8 @@ namespace SpriteEditor
 					currentLayer = children[children.Length - 1];
 				currentLayerChanged = true;
 			}
-			// A HashSet is modified while it is being enumerated here.
-			foreach (int layerHash2 in checkedLayers)
+			// A copy is enumerated, since removing from the HashSet while enumerating it throws.
+			foreach (int layerHash2 in checkedLayers.ToArray())
 				if (lc.ContainsLayer(layerHash2) == false)
 				{
 					checkedLayers.Remove(layerHash2);
