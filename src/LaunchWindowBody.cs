@@ -24,29 +24,32 @@ namespace SpriteEditor
 
             btNew = new AdvancedButton(true);
             btNew.Text = "新規作成...";
-            btNew.Style = EditorStyleReactiveBox.CreateTestStyle();
 
             btOpen = new AdvancedButton(true);
             btOpen.Text = "開く...";
-            btOpen.Style = EditorStyleReactiveBox.CreateTestStyle();
 
             btOpenRecent = new AdvancedButton(true);
             btOpenRecent.Text = "テスト";
-            btOpenRecent.Style = EditorStyleReactiveBox.CreateTestStyle();
+            // The recent area opens the most recent file, and names it when there is one.
+            if (vm.RecentFiles.Length > 0) btOpenRecent.Text = vm.RecentFiles[0];
+            btOpenRecent.EvClicked += () => vm.OpenRecent(vm.RecentFiles.FirstOrDefault());
 
             btClipboard = new AdvancedButton(true);
             btClipboard.Text = "クリップボードから新規作成";
-            btClipboard.Style = EditorStyleReactiveBox.CreateTestStyle();
 
             btSkip = new AdvancedButton(true);
             btSkip.Text = "続行";
-            btSkip.Style = EditorStyleReactiveBox.CreateTestStyle();
 
             Controls.Add(btNew);
             Controls.Add(btOpen);
             Controls.Add(btClipboard);
             Controls.Add(btOpenRecent);
             Controls.Add(btSkip);
+
+            vm.Bind.Theme.Common(this, x => {
+                foreach (var button in new[] { btNew, btOpen, btClipboard, btOpenRecent, btSkip })
+                    button.Style = x.Components.TextButton;
+            });
         }
 
         /// <summary>
@@ -55,6 +58,7 @@ namespace SpriteEditor
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            vm.Bind.Release(this);
             vm.Dispose();
             base.Dispose(disposing);
         }

@@ -20,6 +20,10 @@ namespace SpriteEditor
 
             window = new LaunchWindow(vm);
             window.Body.SkipButton.EvClicked += this.onSkipClicked;
+            window.Body.NewButton.EvClicked += vm.New;
+            window.Body.OpenButton.EvClicked += vm.Open;
+            window.Body.ClipboardButton.EvClicked += vm.NewFromClipboard;
+            vm.EvCanvasOpened += this.onSkipClicked;
 
             window.FormClosed += this.onWindowClosed;
         }

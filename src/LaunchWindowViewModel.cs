@@ -1,4 +1,8 @@
 using System;
+using SpriteEditor.Application;
+using SpriteEditor.Application.Command;
+using SpriteEditor.Domain.Command;
+using SpriteEditor.ViewModel;
 
 namespace SpriteEditor;
 
@@ -8,19 +12,23 @@ namespace SpriteEditor;
 class LaunchWindowViewModel : IDisposable
 {
     public event Action? EvCanvasOpened;
+    public readonly BindManager Bind;
 
-    private GeneralMethodProvider methods;
-    private EditorActionProvider actions;
-    private UiStateManager uiStateManager;
+    private CommandExecutorAppService cmd;
+    private CanvasOpenAppService canvasOpen;
+    private SettingsProvidingAppService settings;
+    private ReadOnlyCanvasSlot slot;
 
-    public LaunchWindowViewModel(ModelProvider models, ServiceProvider services)
+    public LaunchWindowViewModel(ViewModelArgs args)
     {
-        this.methods = services.GeneralMethods;
-        this.actions = services.EditorActions;
-        this.uiStateManager = services.UiStateManager;
+        this.Bind = args.BindManager;
+        this.cmd = args.App.Command.Executor;
+        this.canvasOpen = args.App.Canvas.Open;
+        this.settings = args.App.Settings.SettingsProvider;
+        this.slot = args.App.Canvas.Registry.MainSlot;
 
         // Any change to the current canvas slot counts as opened, whatever caused it.
-        uiStateManager.CurrentCanvas.Slot.EvChanged += onCurrentCanvasChanged;
+        slot.EvChanged += onCurrentCanvasChanged;
     }
 
     /// <summary>
@@ -28,17 +36,21 @@ class LaunchWindowViewModel : IDisposable
     /// </summary>
     public void Dispose()
     {
-        uiStateManager.CurrentCanvas.Slot.EvChanged -= onCurrentCanvasChanged;
+        slot.EvChanged -= onCurrentCanvasChanged;
     }
 
-    public void New() => actions.Do(Actions.new_canvas);
-    public void NewFromClipboard() => actions.Do(Actions.new_canvas_from_clipboard);
-    public void Open() => actions.Do(Actions.open_canvas);
+    public string[] RecentFiles => settings.RecentFiles;
+
+    public void New() => cmd.Execute(CmdName.CanvasNew, null);
+    public void NewFromClipboard() => cmd.Execute(CmdName.CanvasNewFromClipboard, null);
+    public void Open() => cmd.Execute(CmdName.CanvasOpen, null);
     /// <summary>
-    /// Goes through the general methods directly instead of the action table, since it needs a
-    /// path.
+    /// Goes through the open service directly instead of a command, since it needs a path.
     /// </summary>
-    public void OpenRecent(string? filePath) => methods.OpenCanvas(filePath);
+    public void OpenRecent(string? filePath)
+    {
+        if (filePath != null) canvasOpen.Open(new FilePath(filePath));
+    }
 
     private void onCurrentCanvasChanged()
     {

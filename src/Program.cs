@@ -1,3 +1,4 @@
+using SpriteEditor.Domain.Launch;
 using SpriteEditor.Infrastructure;
 using SpriteEditor.ViewModel;
 using SpriteEditor.Windows;
@@ -63,6 +64,17 @@ static class Program
 		var handler = new MainWindowHandler(evm.ViewModels.MainWindow, form, header, body, footer);
 		handler.Start();
 		evm.StartEditor();
+
+		// Without files to open, the launch window comes first, over the main window; skipping
+		// it or opening a canvas from it closes it.
+		if(evm.LaunchType == EditorLaunchType.Normal) {
+			var launch = new LaunchWindowManager(evm.ViewModels.LaunchWindow);
+			// Closed once the message that completed it is done: a canvas is opened from inside
+			// the new-canvas or open dialog, and a close while that dialog is up is lost.
+			launch.EvCompleted += () => launch.Window.BeginInvoke(new Action(launch.Close));
+			launch.Window.Owner = form;
+			launch.Show();
+		}
 		return handler;
 	}
 }

@@ -26,6 +26,7 @@ namespace SpriteEditor.ViewModel
         public SpriteAnimationViewModel SpriteAnimation => new(args);
         public SpritePlayerViewModel SpritePlayer => new(args);
         public PreviewViewModel Preview => new(args);
+        public LaunchWindowViewModel LaunchWindow => new(args);
 
         public ViewModelFactory(ViewModelArgs args)
         {
