@@ -172,4 +172,29 @@ public class CanvasFileTests : IDisposable
 		Assert.Equal(source.Palette.GetRealColors().Skip(4).Take(2), target.Palette.GetRealColors().Skip(4).Take(2));
 		Assert.Equal(BrabeniaColor.FromARGB(200, 1, 2, 3), target.Palette.GetRealColor(5));
 	});
+
+	[Fact]
+	public void CopiedFramesPasteAfterTheCurrentOneOrMakeACanvas() => gl.Run(() =>
+	{
+		var source = framedCanvas();
+		var frames = source.Frames.GetFrameHashes();
+		source.FrameSelector.SetCurrentFrame(frames[2]);
+		source.FrameSelector.SetCheckedFrames([frames[1]]);
+		var clipboard = new ClipboardService(new WindowsClipboard(), new CanvasGenerator());
+		clipboard.CopyFrames(source);
+
+		var target = framedCanvas();
+		target.FrameSelector.SetCurrentFrameIndex(0);
+		new PasteAppHelper(new CurrentTool()).PasteFrames(target, clipboard.PasteFrames()!);
+		var names = target.Frames.GetFrameHashes().Select(target.Frames.GetFrameInfoName);
+		Assert.Equal(["Idle", "Step", "Jump", "Step", "Jump"], names);
+		Assert.Equal(1, target.FrameSelector.CurrentIndex);
+		Assert.Equal([target.Frames.GetFrameIdByIndex(2)], target.FrameSelector.CheckedFrames);
+		Assert.Equal(TestCanvas.Row(source.Layers.GetViewTexture(source.Frames.GetFrameInfoRootLayerID(frames[2]))),
+			TestCanvas.Row(target.Layers.GetViewTexture(target.Frames.GetFrameInfoRootLayerID(target.Frames.GetFrameIdByIndex(2)))));
+
+		var made = clipboard.CreateCanvasFromFrames()!;
+		Assert.Equal(["Step", "Jump"], made.Frames.GetFrameHashes().Select(made.Frames.GetFrameInfoName));
+		Assert.Equal(source.Palette.GetRealColors(), made.Palette.GetRealColors());
+	});
 }
