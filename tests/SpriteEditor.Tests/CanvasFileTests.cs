@@ -197,4 +197,23 @@ public class CanvasFileTests : IDisposable
 		Assert.Equal(["Step", "Jump"], made.Frames.GetFrameHashes().Select(made.Frames.GetFrameInfoName));
 		Assert.Equal(source.Palette.GetRealColors(), made.Palette.GetRealColors());
 	});
+
+	[Fact]
+	public void CopiedSpritesPasteIntoAnotherCanvas() => gl.Run(() =>
+	{
+		var source = TestCanvas.New(32, 16);
+		source.Cmd.SpriteFrames.SetFirstSprite(new Size(8, 8), new CanvasSpriteFrame { Location = new Point(0, 0) });
+		source.SpriteFrameSelector.SetCurrentByIndex(0);
+		source.Cmd.SpriteFrames.AddSprite(new CanvasSpriteFrame { Location = new Point(8, 0) });
+		source.Cmd.SpriteFrames.AddSprite(new CanvasSpriteFrame { Location = new Point(16, 8) });
+		source.SpriteFrameSelector.SetCurrentByIndex(1);
+		source.SpriteFrameSelector.SetCheckedSpriteIndexes([2]);
+		var clipboard = new ClipboardService(new WindowsClipboard(), new CanvasGenerator());
+		clipboard.CopySprites(source);
+
+		var target = TestCanvas.New(32, 16);
+		new PasteAppHelper(new CurrentTool()).PasteSprites(target, clipboard.PasteSprites()!);
+		Assert.Equal(new[] { new Rectangle(8, 0, 8, 8), new Rectangle(16, 8, 8, 8) }, Enumerable.Range(0, target.SpriteFrames.Count).Select(target.SpriteFrames.GetSpriteRectByIndex));
+		Assert.All(Enumerable.Range(0, 2), i => Assert.Equal(target.LayerSelector.CurrentRoot!.Hash, target.SpriteFrames.GetSpriteBindingRootLayerIdByIndex(i)));
+	});
 }
