@@ -4,7 +4,7 @@
 set -u
 cd "$(dirname "$0")/.."
 export MONO_IOMAP=all
-dotnet build tests/SpriteEditor.Tests/SpriteEditor.Tests.csproj -nologo -v q -clp:NoSummary || { echo "0 passed, 1 failed"; exit 1; }
+dotnet build tests/SpriteEditor.Tests/SpriteEditor.Tests.csproj -nologo -v q "-clp:NoSummary;ErrorsOnly" || { echo "0 passed, 1 failed"; exit 1; }
 out=tests/SpriteEditor.Tests/bin/Debug/net48
 runner=$(ls ~/.nuget/packages/xunit.runner.console/2.9.3/tools/net48*/xunit.console.exe | head -n 1)
 rm -f "$out/results.xml"

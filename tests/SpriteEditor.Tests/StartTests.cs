@@ -1,0 +1,39 @@
+using SpriteEditor.Windows;
+
+namespace SpriteEditor.Tests;
+
+[Collection("GL")]
+public class StartTests
+{
+	readonly GLFixture gl;
+
+	public StartTests(GLFixture gl) => this.gl = gl;
+
+	[Fact]
+	public void StartOpensTheGivenCanvasAndQuitWritesTheSettings() => gl.Run(() =>
+	{
+		var previous = Environment.CurrentDirectory;
+		var directory = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(directory);
+		Environment.CurrentDirectory = directory;
+		try
+		{
+			var path = Path.Combine(directory, "walk.spcv");
+			new WindowsCanvasStorage().Save(TestCanvas.New(8, 8), new FilePath(path));
+
+			var handler = Program.Start([path]);
+			Assert.True(handler.Form.Visible);
+			Assert.StartsWith(path + " - ", handler.Form.Text);
+
+			handler.Form.Close();
+			Assert.True(handler.Form.IsDisposed);
+			var settings = File.ReadAllText(Path.Combine(directory, "user_data", "settings.json"));
+			Assert.Contains(path.Replace("\\", "\\\\"), settings);
+		}
+		finally
+		{
+			Environment.CurrentDirectory = previous;
+			Directory.Delete(directory, true);
+		}
+	});
+}
