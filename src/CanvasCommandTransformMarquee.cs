@@ -36,7 +36,7 @@ internal class CanvasCommandTransformMarquee : ICanvasCommand
 
     public bool Init(ICanvasCommand prev)
     {
-        if (prev is CanvasCommandTransformMarquee c && id == c.id)
+        if (prev is CanvasCommandTransformMarquee c && id != "" && id == c.id)
         {
             // The originals now belong to this command; the merged one is disposed.
             original = c.original;

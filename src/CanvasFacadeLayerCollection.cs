@@ -68,6 +68,15 @@ internal class CanvasFacadeLayerCollection
     public LayerBaseImageArgs GetBaseTexture(int layerHash) => lc.GetPaperLayer(layerHash).BaseImage.GetOriginalTexture();
 
     /// <summary>
+    /// The pixels a marquee has lifted off the paper and holds floating; null when none float.
+    /// </summary>
+    public LayerBaseImageArgs? GetMarqueeTexture(int layerHash)
+    {
+        var marquee = lc.GetPaperLayer(layerHash).MarqueeImage;
+        return marquee.Texture != null ? new LayerBaseImageArgs(marquee.Texture, marquee.Location) : null;
+    }
+
+    /// <summary>
     /// A canvas-sized copy of the paper's pixels, placed as they are shown.
     /// </summary>
     public GLTexture8 GetBaseTextureClone(int layerHash)

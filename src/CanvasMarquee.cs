@@ -132,6 +132,9 @@ internal class CanvasMarquee : IDisposable
                 var pt = new Point(isRight ? cur.X - 1 : cur.X, isBottom ? cur.Y - 1 : cur.Y);
                 points.Add(new MarqueeBorderPoint(pt, isRight, isBottom));
             }
+            // The border is drawn as a line strip, so the loop ends where it began.
+            if (points.Count > 0)
+                points.Add(points[0]);
             if (points.Count > 0)
                 blocks.Add(new MarqueeBorderBlock(points.ToArray()));
         }

@@ -130,6 +130,12 @@ internal static class IntermediateDataGenerator {
             foreach (int id in tree.GetDescendants(rootID).Where(x => ids.Contains(x))) {
                 if (canvas.Layers.GetLayerInfoLayerType(id) != LayerType.Paper) continue;
                 var layer = createLayer(canvas, id, rootID);
+                // Floating pixels have left the paper, so they are the ones selected.
+                if (canvas.Layers.GetMarqueeTexture(id) is LayerBaseImageArgs floating) {
+                    layer.Location = floating.Location;
+                    layer.PixelsSize = floating.Texture.Size;
+                    layer.Pixels = floating.Texture.ToByteArray(true);
+                }
                 cutOut(layer, rect, mask);
                 med.Layers.Add(layer);
             }
