@@ -77,4 +77,37 @@ public class ListViewTests
 		from.ActionMarqueeSelectDrag.SelectDragEnd(drag);
 		Assert.Equal("0001111000", marks(x => x.StateMarquee.Selected));
 	});
+
+	[Fact]
+	public void FrameListSelectsChecksAndReorders() => gl.Run(() =>
+	{
+		var evm = TestApp.Create();
+		var frames = evm.ViewModels.FrameAnimation;
+		using var view = new FrameAnimationListView(frames.ListViewModel, new UiStateService()) { Size = new Size(240, 400) };
+		evm.SubWindowViewModelFactory.CreateNewCanvas().OK(new Size(8, 8), false, new Size(8, 8));
+		frames.MenuViewModel.NewFrame();
+		frames.MenuViewModel.NewFrame();
+		FrameAnimationListViewItem[] items() => TestApp.Field<FrameAnimationListViewItemCollection>(view, "collection").ToArray();
+		int[] order() => items().Select(x => x.Hash).ToArray();
+		string marks() => string.Join("", items().Select(x => x.StateSelect.Selected ? "S" : x.StateSelect.Checked ? "C" : "-"));
+
+		var (a, b, c) = (order()[0], order()[1], order()[2]);
+		Assert.Equal("--S", marks());
+		items()[0].ActionSelect.ExclusiveSelect();
+		items()[1].ActionSelect.SwitchCheck();
+		Assert.Equal("SC-", marks());
+
+		// The two selected frames are dropped below the last one.
+		var first = items()[0];
+		var drag = new DragAndDrop();
+		drag.Start(new Point(20, 5));
+		first.ActionDrag.DragStart(drag);
+		var last = items()[2].StateBase.Bounds;
+		drag.Update(new Point(20, last.Bottom - 2 - first.StateBase.Y));
+		first.ActionDrag.DragMove(drag);
+		drag.End(drag.Location);
+		first.ActionDrag.DragEnd(drag);
+		Assert.Equal([c, a, b], order());
+		Assert.Equal("-SC", marks());
+	});
 }
