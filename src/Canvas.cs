@@ -115,6 +115,8 @@ internal class Canvas : ICanvas
         {
             if (filePath == value) return;
             filePath = value;
+            // A canvas opened from a file is stored there already, so Save writes it in place.
+            if (System.IO.File.Exists(value.FullPath)) HasBeenSaved = true;
             EvFilePathChanged(this);
         }
     }

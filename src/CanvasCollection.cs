@@ -53,6 +53,8 @@ internal class CanvasCollection
         // New pictures take the current shared settings; later changes arrive through
         // onSettingsUpdated.
         canvas.Settings.Set(settings.Data);
+        // A canvas never saved shows the default display name in its tab and prompts.
+        if (canvas.FilePath.FullPath == "") canvas.FilePath = new FilePath(settings.DefaultName);
 
         canvases.Add(id, canvas);
     }

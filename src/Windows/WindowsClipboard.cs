@@ -99,6 +99,8 @@ namespace SpriteEditor.Windows
 
             // データオブジェクトをクリップボードに設定
             Clipboard.SetDataObject(dataObject, true);
+            // Mono sends no WM_CLIPBOARDUPDATE, so the editor's own writes are reported here.
+            onClipboardChanged();
         }
 
         // 画像データをImageとして書き込む
@@ -120,6 +122,8 @@ namespace SpriteEditor.Windows
 
             // データオブジェクトをクリップボードに設定
             Clipboard.SetDataObject(dataObject, true);
+            // Mono sends no WM_CLIPBOARDUPDATE, so the editor's own writes are reported here.
+            onClipboardChanged();
         }
 
         // クリップボードの各種類の形式文字列を得る
