@@ -54,7 +54,8 @@ static class JobsApp
 	/// <summary>Selects a rectangle as the rectangular marquee tool leaves it.</summary>
 	public static void Select(ICanvas canvas, Rectangle rect)
 	{
-		using var mask = new GLTexture8(rect.Size, Enumerable.Repeat((byte)255, rect.Width * rect.Height).ToArray());
+		// Texture rows are padded to four bytes.
+		using var mask = new GLTexture8(rect.Size, Enumerable.Repeat((byte)255, (rect.Width + 3) / 4 * 4 * rect.Height).ToArray());
 		canvas.Cmd.Marquee.SetMask(mask, rect.Location);
 	}
 
