@@ -73,6 +73,8 @@ static class Program
 			// the new-canvas or open dialog, and a close while that dialog is up is lost.
 			launch.EvCompleted += () => launch.Window.BeginInvoke(new Action(launch.Close));
 			launch.Window.Owner = form;
+			// Keys go to the body again once the launch window is gone, as after a file opened at start.
+			launch.EvClosed += () => body.Panel.Focus();
 			launch.Show();
 		}
 		return handler;
