@@ -46,6 +46,8 @@ internal class Canvas : ICanvas
     {
         models = new CanvasModels(size, palette, animationType);
         services = new CanvasServices(models);
+        // The view position is the canvas point at the centre of the view: a new canvas shows centred.
+        viewPosition = previewPosition = new PointF(size.Width / 2f, size.Height / 2f);
 
         Settings = new CanvasFacadeSettings(models.Settings);
         Palette = new CanvasFacadePalette(this, models);
