@@ -529,8 +529,9 @@ namespace SpriteEditor
 
       void drawLine(int x, int y)
       {
-        // The end pixel is set explicitly, because line rasterization can leave out the last
-        // pixel.
+        // The end pixels are set explicitly, because line rasterization can leave out the last
+        // pixel (and some drivers the first, on lines drawn towards smaller y).
+        target.Texture8.SetPixel(new(pt1.X + x, pt1.Y + y), color);
         target.Texture8.SetPixel(new(pt2.X + x, pt2.Y + y), color);
         func.DrawLine8.Run(target, new(ptf1.X + x, ptf1.Y + y), new(ptf2.X + x, ptf2.Y + y), color);
       }
