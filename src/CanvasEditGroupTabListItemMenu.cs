@@ -27,7 +27,8 @@ internal class CanvasEditGroupTabListItemMenu : ContextMenuStrip
             {
                 // The /select option opens Explorer with the file highlighted; the path is quoted
                 // so spaces in it do not split the argument.
-                System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + info.FilePath.FullPath + "\"");
+                // A launch failure (no Explorer, as under Mono) is swallowed, as the manual command does.
+                try { System.Diagnostics.Process.Start("explorer.exe", "/select,\"" + info.FilePath.FullPath + "\""); } catch { }
             }
         };
         itemClose.Click += (x, y) =>

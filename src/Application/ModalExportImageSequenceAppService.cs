@@ -79,8 +79,9 @@ namespace SpriteEditor.Application {
     }
 
     private string formatDirectoryPath(string origin) {
-      if(origin.EndsWith("\\")) return origin;
-      return origin + "\\";
+      // The system's separator ("\\" on Windows): Mono takes a backslash as part of a file name.
+      if(origin.EndsWith(Path.DirectorySeparatorChar.ToString())) return origin;
+      return origin + Path.DirectorySeparatorChar;
     }
 
     private string getPrefix(string directoryPath, string fileBaseName, string separator) {

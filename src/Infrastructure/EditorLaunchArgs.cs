@@ -7,6 +7,7 @@ internal class EditorLaunchArgs {
     public readonly IReadOnlyList<FilePath> FilePaths;
 
     public EditorLaunchArgs( string[] args ) {
-        FilePaths = args.Select( x => new FilePath( x ) ).ToArray();
+        // Made absolute, so the recent list and later saves find the file from any working folder.
+        FilePaths = args.Select( x => new FilePath( System.IO.Path.GetFullPath( x ) ) ).ToArray();
     }
 }
