@@ -202,7 +202,7 @@ namespace SpriteEditor.Application {
           GLPaint.SetTarget32(dst);
           // Each sprite's rectangle is copied out of the shared view texture and stretched to the
           // scaled size.
-          GLPaint.CopyTexture32To32(tex, new Rectangle(Point.Empty, size), canvas.SpriteFrames.GetSpriteRectByIndex(ids[i]));
+          GLPaint.CopyTexture32To32(tex, new Rectangle(Point.Empty, size), canvas.SpriteFrames.GetSpriteRectByIndex(i));
           try {
             storage.Save(dst, new FilePath(path));
           } catch {
