@@ -207,6 +207,8 @@ namespace SpriteEditor
 
 		private void onRefreshed()
 		{
+			// The painter's border animation ticks on a worker thread; Mono's Invalidate must run on the UI thread.
+			if (InvokeRequired) { BeginInvoke(new Action(Invalidate)); return; }
 			Invalidate();
 		}
 

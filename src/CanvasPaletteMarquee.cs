@@ -26,10 +26,17 @@ internal class CanvasPaletteMarquee : IReadOnlyPaletteMarquee
     }
 
     /// <summary>
-    /// Sets the selection; null disables it. Floating colours are dropped.
+    /// Sets the selection; null disables it. Floating colours are dropped. The mask is cut to its
+    /// selected span, so Location is the first selected index, as IReadOnlyPaletteMarquee says.
     /// </summary>
     public void Set(bool[]? mask, int location)
     {
+        int first = mask == null ? -1 : Array.IndexOf(mask, true);
+        if (first >= 0)
+        {
+            mask = mask!.Skip(first).Take(Array.LastIndexOf(mask, true) + 1 - first).ToArray();
+            location += first;
+        }
         Mask = mask!;
         Location = location;
         IsFloating = false;

@@ -87,6 +87,7 @@ namespace SpriteEditor.Application
             slot.EvEmptied += update;
             slot.EvCurrentRootChanged += update;
             slot.EvSurfacePaletteColorsChanged += update;
+            slot.EvSurfacePaletteColorChanged += (index, color) => update();
             slot.EvMainColorIndexChanged += update;
             slot.EvSubColorIndexChanged += update;
             slot.EvPaletteMarqueeUpdated += update;
@@ -213,6 +214,7 @@ namespace SpriteEditor.Application
             slot.EvEmptied += onChanged;
             slot.EvMainColorIndexChanged += onChanged;
             slot.EvSurfacePaletteColorsChanged += onChanged;
+            slot.EvSurfacePaletteColorChanged += (index, color) => onChanged();
         }
 
         /// <summary>
