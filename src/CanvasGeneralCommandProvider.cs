@@ -40,7 +40,9 @@ internal class CanvasGeneralCommandProvider
         foreach (int id in root.GetMarqueeAttachedLayers())
         {
             var m = models.LayerCollection.GetPaperLayer(id).MarqueeImage;
-            list.Add(new CanvasCommandCopyTextureWithMaskToBase(models, id, m.Texture!, mask, models.Marquee.Location, new Rectangle(Point.Empty, mask.Size)));
+            // In transparent mode the floating pixels of index 0 leave the paper under them as it is.
+            using var landed = models.Settings.MarqueeTransparentMode ? m.CreateOpaqueMask(mask) : mask.Clone();
+            list.Add(new CanvasCommandCopyTextureWithMaskToBase(models, id, m.Texture!, landed, models.Marquee.Location, new Rectangle(Point.Empty, mask.Size)));
         }
         list.Add(new CanvasCommandDetachMarquee(models));
         return list.ToArray();

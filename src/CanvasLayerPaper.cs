@@ -58,13 +58,14 @@ internal class CanvasLayerPaper : ICanvasLayerPaper
     public void Refresh(CanvasLayerRefreshArgs args)
     {
         var baseTex = composed ?? BaseImage.Texture;
+        using var opaque = MarqueeImage.Texture != null && args.MarqueeMask != null && args.MarqueeTransparentMode ? MarqueeImage.CreateOpaqueMask(args.MarqueeMask) : null;
         GLPaint.SaveTarget("_canvas_layer_paper");
         GLPaint.SetTarget32(Images.Texture);
         GLPaint.Clear32();
         GLPaint.DrawTexture8To32(baseTex, BaseImage.Location.X, BaseImage.Location.Y, args.Palette);
         if (MarqueeImage.Texture != null && args.MarqueeMask != null)
         {
-            GLPaint.CopyTextureWithMask8To32(MarqueeImage.Texture, args.MarqueeMask, args.MarqueeLocation.X, args.MarqueeLocation.Y, args.Palette);
+            GLPaint.CopyTextureWithMask8To32(MarqueeImage.Texture, opaque ?? args.MarqueeMask, args.MarqueeLocation.X, args.MarqueeLocation.Y, args.Palette);
         }
         GLPaint.RestoreTarget("_canvas_layer_paper");
     }

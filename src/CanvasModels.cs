@@ -34,12 +34,18 @@ internal class CanvasModels : IDisposable
         FrameSelector = new FrameSelector(FrameCollection, LayerSelector);
         SpriteFrameCollection = new SpriteFrameCollection();
         SpriteFrameSelector = new SpriteFrameSelector(SpriteFrameCollection);
+        // A change of transparent mode redraws the floating pixels.
+        Settings.EvChanged += () =>
+        {
+            foreach (int id in LayerSelector.CurrentRoot?.GetMarqueeAttachedLayers() ?? Array.Empty<int>())
+                LayerCollection.GetPaperLayer(id).ReserveRefresh();
+        };
     }
 
     /// <summary>
     /// What the layers need to rebuild their pictures now.
     /// </summary>
-    public CanvasLayerRefreshArgs GetRefreshArgs() => new CanvasLayerRefreshArgs(Palette.Texture, Marquee.Mask, Marquee.Location);
+    public CanvasLayerRefreshArgs GetRefreshArgs() => new CanvasLayerRefreshArgs(Palette.Texture, Marquee.Mask, Marquee.Location, Settings.MarqueeTransparentMode);
 
     public void Dispose()
     {

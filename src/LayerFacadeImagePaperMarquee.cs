@@ -32,6 +32,21 @@ internal class LayerFacadeImagePaperMarquee : IDisposable
         return t;
     }
 
+    /// <summary>
+    /// The part of mask the floating pixels cover in transparent mode: mask less their pixels of
+    /// index 0. The caller owns the returned texture.
+    /// </summary>
+    public GLTexture8 CreateOpaqueMask(IReadOnlyGLTexture8 mask)
+    {
+        var result = mask.Clone();
+        var rect = new Rectangle(Point.Empty, mask.Size);
+        GLPaint.SaveTarget("_layer_marquee");
+        GLPaint.SetTarget8(result);
+        GLPaint.FillMaskWithSpecificColor8To8(Texture!, rect, rect, 0, 0);
+        GLPaint.RestoreTarget("_layer_marquee");
+        return result;
+    }
+
     public void SetLocation(Point location)
     {
         Location = location;

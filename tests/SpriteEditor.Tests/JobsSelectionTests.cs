@@ -106,7 +106,7 @@ public class JobsSelectionTests
 	});
 
 	[Fact]
-	public void MoveToolAndDraggingInsideASelection() => gl.Run(() =>
+	public void MoveToolAndDraggedSelectionsInTransparentMode() => gl.Run(() =>
 	{
 		var app = JobsApp.Create(out _);
 		var canvas = JobsApp.Open(app, "r.bw");
@@ -116,11 +116,20 @@ public class JobsSelectionTests
 		JobsApp.Undo(app, 1);
 		Assert.Equal("r.bw", JobsApp.View(canvas));
 
-		// Dragging inside a selection moves it with its pixels.
+		// Dragging a selection of a red and a clear pixel onto the white one: the clear one covers it only out of transparent mode.
 		JobsApp.Select(canvas, new Rectangle(0, 0, 2, 1));
 		canvas.Cmd.Marquee.SetLocation(new Point(2, 0), "drag");
-		Assert.Equal("..r", JobsApp.View(canvas).Substring(0, 3));
 		Assert.Equal("0011", JobsApp.Selected(canvas));
+		Assert.Equal("..rw", JobsApp.View(canvas));
+		app.Settings.ToolOptions.MarqueeTransparentMode = false;
+		Assert.Equal("..r.", JobsApp.View(canvas));
+		app.Command.Executor.Execute(CmdName.MarqueeDisable);
+		Assert.Equal("..r.", JobsApp.View(canvas));
+		JobsApp.Undo(app, 1);
+		app.Settings.ToolOptions.MarqueeTransparentMode = true;
+		app.Command.Executor.Execute(CmdName.MarqueeDisable);
+		Assert.Equal("..rw", JobsApp.View(canvas));
+		JobsApp.Undo(app, 2);
 		JobsApp.Undo(app, 1);
 		Assert.Equal("r.bw", JobsApp.View(canvas));
 	});
