@@ -42,7 +42,16 @@ namespace OpenTK.GLControl
         {
             ensureContext();
             context!.SwapBuffers();
+            // Mesa's software GLX takes up a new window size only at a swap, so the first frame
+            // drawn at a new size is drawn once more.
+            if (swappedSize != ClientSize)
+            {
+                swappedSize = ClientSize;
+                Invalidate();
+            }
         }
+
+        private System.Drawing.Size swappedSize;
 
         private void ensureContext()
         {
