@@ -79,8 +79,9 @@ namespace SpriteEditor.Application {
     }
 
     private string formatDirectoryPath(string origin) {
-      if(origin.EndsWith("\\")) return origin;
-      return origin + "\\";
+      // The system's separator ("\\" on Windows): Mono takes a backslash as part of a file name.
+      if(origin.EndsWith(Path.DirectorySeparatorChar.ToString())) return origin;
+      return origin + Path.DirectorySeparatorChar;
     }
 
     private string getPrefix(string directoryPath, string fileBaseName, string separator) {
@@ -201,7 +202,7 @@ namespace SpriteEditor.Application {
           GLPaint.SetTarget32(dst);
           // Each sprite's rectangle is copied out of the shared view texture and stretched to the
           // scaled size.
-          GLPaint.CopyTexture32To32(tex, new Rectangle(Point.Empty, size), canvas.SpriteFrames.GetSpriteRectByIndex(ids[i]));
+          GLPaint.CopyTexture32To32(tex, new Rectangle(Point.Empty, size), canvas.SpriteFrames.GetSpriteRectByIndex(i));
           try {
             storage.Save(dst, new FilePath(path));
           } catch {
