@@ -178,12 +178,11 @@ internal class AdvancedCheckBox : CheckBox, IDefocusable, IGroupableComponent
     {
         if (AutoSize)
         {
-            using (Graphics g = CreateGraphics())
-            {
-                Size sz = TextRenderer.MeasureText(Text, Font);
-                // The 18 units leave room for the box and the gap before the text.
-                Width = sz.Width +DpiRound(18);
-            }
+            // No CreateGraphics here: it made the handle at the first width, and under Mono a late
+            // move message of that handle brought the first width back.
+            Size sz = TextRenderer.MeasureText(Text, Font);
+            // The 18 units leave room for the box and the gap before the text.
+            Width = sz.Width +DpiRound(18);
         }
     } 
     
