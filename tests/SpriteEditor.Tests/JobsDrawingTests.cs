@@ -9,18 +9,16 @@ namespace SpriteEditor.Tests;
 /// A new canvas in the editor's wiring, with its workspace board fed mouse events as the panel feeds it.
 /// The viewport is the canvas size at scale 1, so device points are canvas pixels. Call only on the GL thread.
 /// </summary>
-sealed class Board
+sealed class DrawingBoard
 {
 	public readonly EditorViewModel Evm;
 	public readonly AppFactory App;
 	public readonly CanvasEditGroupWorkspaceViewModel Workspace;
-	public readonly SpriteEditor.Windows.WindowsSubWindow Sub;
 	public ICanvas Canvas => App.Canvas.Registry.MainSlot.Canvas!;
 
-	public Board(int width, int height)
+	public DrawingBoard(int width, int height)
 	{
-		Evm = TestApp.Create(out var modal, out var sub);
-		Sub = sub;
+		Evm = TestApp.Create();
 		App = TestApp.Field<AppFactory>(Evm, "factory");
 		CanvasGroupId? id = null;
 		App.Canvas.Registry.EvGroupAdded += x => id = x;
@@ -68,7 +66,7 @@ public class JobsDrawingTests
 	[Fact]
 	public void ToolsByButtonAndByASharedShortcutThatCycles() => gl.Run(() =>
 	{
-		var b = new Board(4, 4);
+		var b = new DrawingBoard(4, 4);
 		var menu = b.Evm.ViewModels.ToolMenu;
 		menu.SelectTool(Tools.Bucket);
 		Assert.Equal(Tools.Bucket, b.App.CurrentTool.Current);
@@ -81,7 +79,7 @@ public class JobsDrawingTests
 	[Fact]
 	public void PenAndEraserWithWidthSmoothingAndTheRightButton() => gl.Run(() =>
 	{
-		var b = new Board(8, 8);
+		var b = new DrawingBoard(8, 8);
 		var options = b.Evm.ViewModels.ToolOption;
 		Point[] stairs = [new(0, 0), new(1, 0), new(1, 1), new(2, 1), new(2, 2), new(3, 2), new(3, 3)];
 		b.Drag(SqButtonType.Left, stairs);
@@ -111,7 +109,7 @@ public class JobsDrawingTests
 	{
 		string draw(Tools tool, int width)
 		{
-			var b = new Board(8, 8);
+			var b = new DrawingBoard(8, 8);
 			b.Evm.ViewModels.ToolOption.Line_SetLineWidth(width);
 			b.Evm.ViewModels.ToolOption.Shape_SetLineWidth(width);
 			b.Tool(tool);
@@ -130,7 +128,7 @@ public class JobsDrawingTests
 	{
 		string fill(bool outline, bool currentOnly, out byte picked)
 		{
-			var b = new Board(8, 8);
+			var b = new DrawingBoard(8, 8);
 			b.Tool(Tools.DrawRectangle);
 			b.Drag(SqButtonType.Left, new Point(1, 1), new Point(7, 7));
 			b.Run(CmdName.NewLayer);
@@ -154,7 +152,7 @@ public class JobsDrawingTests
 	[Fact]
 	public void PanAndZoomByToolsWheelScrollBarsAndFooter() => gl.Run(() =>
 	{
-		var b = new Board(16, 16);
+		var b = new DrawingBoard(16, 16);
 		var c = b.Canvas;
 		Assert.Equal((new PointF(8, 8), 1f), (c.ViewPosition, c.ViewScale));
 		b.Tool(Tools.Hand);
@@ -183,8 +181,91 @@ public class JobsDrawingTests
 		Assert.Equal(new PointF(0, 1), b.Workspace.GetViewData().Scroll.Position);
 	});
 
+	bool gridShown(DrawingBoard b) => b.Workspace.GetViewData().Graphics.Data.Any(g => g.Type == CanvasWidgetGraphicsType.Grid);
+
 	[Fact]
-	public void Scratch() => gl.Run(() =>
+	public void ViewFlipsGridVisibilityAndGridSnap() => gl.Run(() =>
 	{
+		var b = new DrawingBoard(16, 16);
+		b.Run(CmdName.ViewFlipH);
+		b.Run(CmdName.ViewFlipV);
+		b.Click(0, 0);
+		b.Click(14, 1);
+		Assert.Equal("0100000000000000", b.Pixels()[14]);
+		Assert.Equal("0000000000000001", b.Pixels()[15]);
+		b.Run(CmdName.ViewFlipH);
+		b.Run(CmdName.ViewFlipV);
+		b.Run(CmdName.Undo);
+		b.Run(CmdName.Undo);
+
+		Assert.True(gridShown(b));
+		b.Run(CmdName.GridSnap);
+		b.Run(CmdName.GridVisible);
+		Assert.False(b.Canvas.GridVisible || gridShown(b));
+		b.Tool(Tools.FillRectangle);
+		b.Drag(SqButtonType.Left, new Point(2, 2), new Point(5, 4));
+		Assert.Equal("0011100000000000", b.Pixels()[3]);
+		b.Run(CmdName.Undo);
+		b.Run(CmdName.GridVisible);
+		b.Drag(SqButtonType.Left, new Point(2, 2), new Point(5, 4));
+		Assert.Equal(Enumerable.Repeat("1111111100000000", 8).Concat(Enumerable.Repeat("0000000000000000", 8)), b.Pixels());
+	});
+
+	static T window<T>() where T : Form
+	{
+		System.Windows.Forms.Application.DoEvents();
+		return System.Windows.Forms.Application.OpenForms.OfType<T>().Single();
+	}
+
+	[Fact]
+	public void GridSizeWindowShowsLiveAndKeepsOnlyOnOk() => gl.Run(() =>
+	{
+		var b = new DrawingBoard(16, 16);
+		b.Run(CmdName.ResizeGrid);
+		var form = window<SubWindowGridResize>();
+		var size = TestApp.Field<ControlGroupNumericFieldArray>(form, "groupSize").Inputs;
+		Assert.Equal(8m, size[0].Value);
+		size[0].Value = 4;
+		Assert.Equal(new Size(4, 8), b.Canvas.GridSize);
+		var grid = (CanvasHostPainterDataGrid)b.Workspace.GetViewData().Graphics.Data.First(g => g.Type == CanvasWidgetGraphicsType.Grid).PaintData;
+		Assert.Equal((4f, 5, 8f, 3), (grid.VerticalGap, grid.VerticalCount, grid.HorizontalGap, grid.HorizontalCount));
+		form.Close();
+		Assert.Equal(new Size(8, 8), b.Canvas.GridSize);
+
+		b.Run(CmdName.ResizeGrid);
+		form = window<SubWindowGridResize>();
+		size = TestApp.Field<ControlGroupNumericFieldArray>(form, "groupSize").Inputs;
+		TestApp.Field<ControlGroupHeadlineCheckBox>(form, "groupHeadlineSize").CheckBox.Checked = false;
+		size[1].Value = 0;
+		TestApp.Type(size[0].NumericUpDown.Body, "2", '\r');
+		Assert.True(form.IsDisposed);
+		Assert.Equal((new Size(2, 1), false), (b.Canvas.GridSize, b.Canvas.GridVisible));
+	});
+
+	[Fact]
+	public void CanvasSizeWindowResizesAroundTheAnchorWithPreviewAndHandles() => gl.Run(() =>
+	{
+		var b = new DrawingBoard(32, 32);
+		b.Click(0, 0);
+		b.Click(31, 31);
+		b.Run(CmdName.ResizeCanvas);
+		var form = window<SubWindowCanvasResize>();
+		var size = TestApp.Field<ControlGroupNumericFieldArrayPlus>(form, "groupSize").Inputs;
+		Assert.Equal((32m, 32m), (size[0].Value, size[1].Value));
+		var types = b.Workspace.GetViewData().Graphics.Data.Select(g => g.Type).ToList();
+		Assert.Contains(CanvasWidgetGraphicsType.CanvasResizePreview, types);
+		Assert.Equal(8, types.Count(t => t == CanvasWidgetGraphicsType.CanvasResizeHandle));
+
+		// The bottom right handle pulled out by 2 and 4 grows the fields; too large or zero is held within 1..10000.
+		b.Drag(SqButtonType.Left, new Point(32, 32), new Point(33, 33), new Point(34, 36));
+		Assert.Equal((34m, 36m), (size[0].Value, size[1].Value));
+		TestApp.Field<AnchorGrid>(form, "anchorGrid").SelectedCoords = new Point(-1, -1);
+		size[1].Value = 20000;
+		Assert.Equal(10000m, size[1].Value);
+		size[1].Value = 5;
+		TestApp.Type(size[0].NumericUpDown.Body, "0", '\r');
+		Assert.True(form.IsDisposed);
+		Assert.Equal(new Size(1, 5), b.Canvas.Size);
+		Assert.Equal(["1", "0", "0", "0", "0"], b.Pixels());
 	});
 }

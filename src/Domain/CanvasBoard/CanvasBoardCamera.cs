@@ -122,7 +122,8 @@ internal class CanvasBoardCamera : ICanvasBoardCamera, IDisposable
     }
 
     /// <summary>
-    /// Floors rather than rounds, so every device pixel inside one canvas cell maps to that cell. A
+    /// Floors rather than rounds, so every device pixel inside one canvas cell maps to that cell;
+    /// when flipped, a device pixel spans back from Right - X, so it starts one pixel further in. A
     /// zero ViewScale would divide by zero, so it yields Point.Empty instead.
     /// </summary>
     public Point DevicePxToCanvasPx(Point pt)
@@ -134,7 +135,7 @@ internal class CanvasBoardCamera : ICanvasBoardCamera, IDisposable
         float cx;
         if (FlipH)
         {
-            cx = (DstRect.Right - pt.X) / (float)(ViewScale);
+            cx = (DstRect.Right - pt.X - 1) / (float)(ViewScale);
         }
         else
         {
@@ -143,7 +144,7 @@ internal class CanvasBoardCamera : ICanvasBoardCamera, IDisposable
         float cy;
         if (FlipV)
         {
-            cy = (DstRect.Bottom - pt.Y) / (float)(ViewScale);
+            cy = (DstRect.Bottom - pt.Y - 1) / (float)(ViewScale);
         }
         else
         {
