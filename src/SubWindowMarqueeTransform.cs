@@ -177,7 +177,9 @@ namespace SpriteEditor
         private void setLayout()
         {
             this.groupAngle.Width = this.groupAngle.ContentsWidth;
-            this.groupFlips.Height = Brabenia.Max(((Control)this.ctrlFlipH).Height, ((Control)this.ctrlFlipV).Height);
+            // The check boxes' own height, as they are made: the padding set in the constructor lays
+            // the groups out before this runs, which leaves the boxes as high as the empty group.
+            this.groupFlips.Height = this.DpiRound(16f);
             this.groupOrientation.Height = this.groupOrientation.ContentHeight;
             this.group.UpdateLayout(new Rectangle(Point.Empty, this.ClientSize));
         }
