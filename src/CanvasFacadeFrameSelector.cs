@@ -13,7 +13,9 @@ internal class CanvasFacadeFrameSelector
     public CanvasFacadeFrameSelector(ICanvas canvas, CanvasModels models)
     {
         fs = models.FrameSelector;
-        fs.EvCurrentFrameChanged += () => EvCurrentFrameChanged();
+        // A frame whose root was just added (new, pasted, restored by undo) has no current layer
+        // yet; its top layer is selected before anyone hears of the change.
+        fs.EvCurrentFrameChanged += () => { canvas.SelectSomethings(); EvCurrentFrameChanged(); };
         fs.EvCheckedFramesChanged += () => EvCheckedFramesChanged();
     }
 

@@ -44,6 +44,8 @@ namespace SpriteEditor.Application
             slot.EvChanged += updateList;
             slot.EvEmptied += updateList;
             slot.EvFirstSpriteFrameAdded += updateList;
+            slot.EvSpriteFrameAdded += (id, index) => updateList();
+            slot.EvSpriteFrameRemoved += (id, index) => updateList();
             slot.EvSpriteFrameEmptied += updateList;
             slot.EvSpriteFrameRearranged += updateList;
             slot.EvSpriteThumbnailsRefreshed += updateItems;

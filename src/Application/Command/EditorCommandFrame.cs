@@ -47,6 +47,8 @@ namespace SpriteEditor.Application.Command
         public EditorCommandFramePlayPause(EditorContext context)
         {
             this.context = context;
+            // Playback holds nothing that needs closing, so a request to end it is always accepted.
+            context.EvRequestToDeactivateMode += args => { if (args.Mode == EditorModeType.PlayFrame) args.AcceptRequest(); };
         }
 
         public void Execute(EditorCommandArgs args)
