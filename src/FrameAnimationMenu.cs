@@ -37,6 +37,9 @@ namespace SpriteEditor {
 			this.ctrlNewFrame.EvClicked += vm.NewFrame;
 			this.ctrlDeleteFrames = new AdvancedButton(false);
 			this.ctrlDeleteFrames.EvClicked += vm.DeleteFrames;
+			// Deleting acts on the frames selected in the list, so the click leaves the focus (and
+			// with it the frame command target) where it is.
+			this.ctrlDeleteFrames.ClickDefocus = false;
 
 			this.border = new AdvancedBorder(Orientation.Vertical);
 			this.border.Margin = this.DpiPadding(4, 0, 4, 0);

@@ -42,6 +42,9 @@ class SpriteAnimationMenu : AdvancedPanel, IDefocusablePanel
         btDeleteSpriteFrames = new AdvancedButton(false);
         btDeleteSpriteFrames.Size = DpiSize(24, 24);
         btDeleteSpriteFrames.EvClicked += vm.DeleteSprites;
+        // Deleting acts on the sprites selected in the list, so the click leaves the focus (and
+        // with it the sprite command target) where it is.
+        btDeleteSpriteFrames.ClickDefocus = false;
 
         btPlayPause = new AdvancedButton(false);
         btPlayPause.Size = DpiSize(24, 24);
