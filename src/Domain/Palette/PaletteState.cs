@@ -10,14 +10,8 @@ internal class PaletteState
     /// </summary>
     public int Column { get; private set; }
 
-    public event Action? EvColumnChanged;
-
     public void SetColumn(int column)
     {
-        if (Column != column)
-        {
-            Column = column;
-            EvColumnChanged?.Invoke();
-        }
+        Column = column;
     }
 }
