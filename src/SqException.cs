@@ -21,16 +21,13 @@ internal enum SqExceptionCode {
 }
 
 /// <summary>
-/// The editor's exception. It carries either a numeric code that marks the place it was thrown
-/// from, an SqExceptionID or an SqExceptionCode; the message names whichever it carries.
+/// The editor's exception. Its message names the numeric code that marks the place it was thrown
+/// from, the SqExceptionID or the SqExceptionCode it was made with.
 /// </summary>
 internal class SqException : Exception {
-    public readonly int Number;
     public readonly SqExceptionID? ID;
-    public readonly SqExceptionCode? Code;
 
     public SqException(int number) : base($"Error {number}") {
-        Number = number;
     }
 
     public SqException(SqExceptionID id) : base(id.ToString()) {
@@ -38,6 +35,5 @@ internal class SqException : Exception {
     }
 
     public SqException(SqExceptionCode code) : base(code.ToString()) {
-        Code = code;
     }
 }
