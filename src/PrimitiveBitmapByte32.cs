@@ -14,14 +14,10 @@ internal class PrimitiveBitmapByte32 : IPrimitiveBitmapByte32
 
     public byte[] Pixels { get; }
 
-    public PrimitiveBitmapByte32(Size size) : this(size, new byte[size.Width * size.Height * 4])
-    {
-    }
-
-    public PrimitiveBitmapByte32(Size size, byte[] pixels)
+    public PrimitiveBitmapByte32(Size size)
     {
         width = size.Width;
         height = size.Height;
-        Pixels = pixels;
+        Pixels = new byte[size.Width * size.Height * 4];
     }
 }

@@ -13,7 +13,6 @@ namespace System
         public static float Log(float x) => (float)Math.Log(x);
         public static float Max(float x, float y) => Math.Max(x, y);
         public static float Min(float x, float y) => Math.Min(x, y);
-        public static float Round(float x) => (float)Math.Round(x);
         public static float Round(float x, int digits) => (float)Math.Round(x, digits);
         public static float Sin(float x) => (float)Math.Sin(x);
         public static float Sqrt(float x) => (float)Math.Sqrt(x);
