@@ -29,7 +29,6 @@ internal class CanvasFacadeSpriteFrameCollection
         sfc.EvAdded += (id, i) => EvAdded(id, i);
         sfc.EvRemoved += (id, i) => EvRemoved(id, i);
         sfc.EvRearranged += () => EvRearranged();
-        sfc.EvThumbnailsResized += () => EvThumbnailsResized();
         // Thumbnails are cut from the frames' roots, so they change whenever the canvas is rebuilt.
         canvas.EvRefreshed += c => { clearThumbnails(); EvThumbnailsRefreshed(); };
         models.Settings.EvChanged += () => { clearThumbnails(); EvThumbnailsResized(); };

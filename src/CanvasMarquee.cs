@@ -134,9 +134,10 @@ internal class CanvasMarquee : IDisposable
             }
             // The border is drawn as a line strip, so the loop ends where it began.
             if (points.Count > 0)
+            {
                 points.Add(points[0]);
-            if (points.Count > 0)
                 blocks.Add(new MarqueeBorderBlock(points.ToArray()));
+            }
         }
         return new MarqueeBorder(blocks.ToArray());
     }

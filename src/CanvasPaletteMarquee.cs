@@ -62,16 +62,6 @@ internal class CanvasPaletteMarquee : IReadOnlyPaletteMarquee
         EvUpdated();
     }
 
-    /// <summary>
-    /// Ends floating and keeps the selection.
-    /// </summary>
-    public void Unfloat()
-    {
-        IsFloating = false;
-        Colors = Array.Empty<NztkColor>();
-        EvUpdated();
-    }
-
     public (bool[]? mask, int location, bool isFloating, NztkColor[] colors) Save() => (Mask, Location, IsFloating, Colors);
 
     public void Restore((bool[]? mask, int location, bool isFloating, NztkColor[] colors) s)

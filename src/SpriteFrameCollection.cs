@@ -11,7 +11,6 @@ internal class SpriteFrameCollection
     public event Action EvRearranged = () => { };
     public event Action EvFirstSpriteAdded = () => { };
     public event Action EvEmptied = () => { };
-    public event Action EvThumbnailsResized = () => { };
 
     private readonly List<CanvasSpriteFrame> sprites = new();
 
@@ -70,6 +69,4 @@ internal class SpriteFrameCollection
         sprites.AddRange(order);
         EvRearranged();
     }
-
-    internal void RaiseThumbnailsResized() => EvThumbnailsResized();
 }
