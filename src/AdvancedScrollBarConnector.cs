@@ -12,14 +12,8 @@ internal class AdvancedScrollBarConnector
 
     public event Action EvThumbPositionsChanged = () => { };
 
-    private AdvancedScrollBarH scrollBarH;
-    private AdvancedScrollBarV scrollBarV;
-
     public AdvancedScrollBarConnector(AdvancedScrollBarH scrollBarH, AdvancedScrollBarV scrollBarV)
     {
-        this.scrollBarH = scrollBarH;
-        this.scrollBarV = scrollBarV;
-
         scrollBarH.EvThumbPositionChanged += x => EvThumbPositionsChanged();
         scrollBarV.EvThumbPositionChanged += x => EvThumbPositionsChanged();
 

@@ -38,8 +38,8 @@ namespace SpriteEditor
         }
 
         /// <summary>
-        /// Each row: label, input field, then the up-down buttons and the text after an 8 px
-        /// (scaled) gap each; the inputs line up after the widest label.
+        /// Each row: label, input field, then the up-down buttons after an 8 px (scaled) gap and
+        /// the text after a 4 px one; the inputs line up after the widest label.
         /// </summary>
         public override void UpdateLayout(Rectangle bounds)
         {
