@@ -19,7 +19,7 @@ internal class CanvasFacadeSpriteFrameSelector
 
     public int CurrentIndex => sfs.CurrentSpriteIndex;
     public bool HasCurrent => sfs.CurrentSpriteIndex != -1;
-    public bool IsCurrentPresent => sfs.CurrentSpriteIndex != -1;
+    public bool IsCurrentPresent => HasCurrent;
     public int[] CheckedSpriteIndexes => sfs.CheckedSpriteIndexes;
     public int[] GetSelectedIDs() => sfs.GetSelected().Select(x => x.ID).ToArray();
     public void SetCurrentByIndex(int index) => sfs.SetCurrentByIndex(index);
