@@ -5,7 +5,6 @@ namespace SpriteEditor
 	/// </summary>
 	internal interface IAdvancedListViewLayout
 	{
-		Padding Padding { get; set; }
 		Size ContentSize { get; }
 
 		event Action EvRefreshed;
