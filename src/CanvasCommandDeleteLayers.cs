@@ -25,7 +25,7 @@ internal class CanvasCommandDeleteLayers : ICanvasCommand
         if (isDone)
         {
             foreach (var r in removed)
-                r.layer.Dispose();
+                CanvasCommandRemoveFrame.DisposeTree(r.layer);
         }
     }
 
