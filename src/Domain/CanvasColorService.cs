@@ -47,11 +47,11 @@ internal class CanvasColorService {
     /// canvas, or outside that marquee, gives a disabled result. The caller owns the result.
     /// </summary>
     public GLBucketResult8 CreateBucketMask( ICanvas canvas, Point pt, bool referCurrentLayerOnly, bool limitToMarquee ) {
-        if( !new Rectangle( Point.Empty, canvas.Size ).Contains( pt ) ) return default;
+        var canvasRect = new Rectangle( Point.Empty, canvas.Size );
+        if( !canvasRect.Contains( pt ) ) return default;
         bool walled = limitToMarquee && canvas.Marquee.Enabled;
         if( walled && !canvas.Marquee.Contains( pt ) ) return default;
 
-        var canvasRect = new Rectangle( Point.Empty, canvas.Size );
         if( referCurrentLayerOnly ) {
             var layer = canvas.LayerSelector.CurrentRoot?.CurrentLayer ?? -1;
             if( layer == -1 ) return default;

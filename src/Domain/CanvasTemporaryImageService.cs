@@ -85,9 +85,7 @@ internal class CanvasTemporaryImageService {
     /// Hides the rendering and empties the drawing, which ends the operation.
     /// </summary>
     public void DisableRendering( ICanvas canvas ) {
-        var rect = canvas.TemporaryImage.TotalEditRect;
-        canvas.TemporaryImage.Clear( rect );
-        canvas.TemporaryImage.ClearRenderingImage( rect );
+        Clear( canvas );
         canvas.TemporaryImage.RenderRefresh( Rectangle.Empty );
     }
 
