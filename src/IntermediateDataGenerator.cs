@@ -14,9 +14,8 @@ internal static class IntermediateDataGenerator {
     /// </summary>
     public static IntermediateData Generate(ICanvas canvas) {
         var med = generateBase(canvas, IntermediateDataFormatType.Canvas);
-        var tree = new LayerTree(canvas);
-        foreach (int rootID in tree.Roots) {
-            addLayerTree(canvas, med, tree, rootID, -1);
+        foreach (int rootID in canvas.Layers.GetAllLayerHashes().Where(x => canvas.Layers.GetLayerInfoLayerType(x) == LayerType.Root)) {
+            addLayerTree(canvas, med, rootID, -1);
         }
         foreach (int frameHash in canvas.Frames.GetFrameHashes()) {
             med.Frames.Add(new IntermediateDataFrame() {
@@ -104,14 +103,13 @@ internal static class IntermediateDataGenerator {
             return med;
         }
         int rootID = current.Hash;
-        var tree = new LayerTree(canvas);
         med.Layers.Add(createLayer(canvas, rootID, -1));
 
         if (wholeLayers) {
             var ids = current.GetCheckedLayerHashesExceptInsideCheckedFolders(true);
             // Copied in list order, whatever order they were checked in.
-            foreach (int id in tree.GetDescendants(rootID).Where(x => ids.Contains(x))) {
-                addLayerTree(canvas, med, tree, id, rootID);
+            foreach (int id in canvas.Layers.GetLayerHashes(rootID).Where(x => ids.Contains(x))) {
+                addLayerTree(canvas, med, id, rootID);
             }
         } else {
             var rect = new Rectangle(Point.Empty, canvas.Size);
@@ -127,7 +125,7 @@ internal static class IntermediateDataGenerator {
             int[] ids = current.HasMarqueeAttachedLayer() ?
                 current.GetMarqueeAttachedLayers() :
                 new int[] { current.CurrentLayer };
-            foreach (int id in tree.GetDescendants(rootID).Where(x => ids.Contains(x))) {
+            foreach (int id in canvas.Layers.GetLayerHashes(rootID).Where(x => ids.Contains(x))) {
                 if (canvas.Layers.GetLayerInfoLayerType(id) != LayerType.Paper) continue;
                 var layer = createLayer(canvas, id, rootID);
                 // Floating pixels have left the paper, so they are the ones selected.
@@ -151,14 +149,13 @@ internal static class IntermediateDataGenerator {
     /// </summary>
     public static IntermediateData Generate_ForFrameCopy(ICanvas canvas) {
         var med = generateBase(canvas, IntermediateDataFormatType.FrameCopy);
-        var tree = new LayerTree(canvas);
         var current = canvas.FrameSelector.CurrentFrame;
         var checkedFrames = canvas.FrameSelector.CheckedFrames;
         foreach (int frameHash in canvas.Frames.GetFrameHashes()) {
             if (frameHash != current && !checkedFrames.Contains(frameHash)) continue;
             int rootID = canvas.Frames.GetFrameInfoRootLayerID(frameHash);
             if (med.GetLayer(rootID) == null) {
-                addLayerTree(canvas, med, tree, rootID, -1);
+                addLayerTree(canvas, med, rootID, -1);
             }
             med.Frames.Add(new IntermediateDataFrame() {
                 Name = canvas.Frames.GetFrameInfoName(frameHash),
@@ -269,10 +266,10 @@ internal static class IntermediateDataGenerator {
     /// <summary>
     /// Adds a layer and everything under it, parents first.
     /// </summary>
-    private static void addLayerTree(ICanvas canvas, IntermediateData med, LayerTree tree, int id, int parentID) {
+    private static void addLayerTree(ICanvas canvas, IntermediateData med, int id, int parentID) {
         med.Layers.Add(createLayer(canvas, id, parentID));
-        foreach (int child in tree.GetChildren(id)) {
-            addLayerTree(canvas, med, tree, child, id);
+        foreach (int child in canvas.Layers.GetLayerChildrenHashes(id)) {
+            addLayerTree(canvas, med, child, id);
         }
     }
 
@@ -338,49 +335,5 @@ internal static class IntermediateDataGenerator {
         colors[0] = NztkColor.Transparent;
         colors[2] = NztkColor.White;
         return colors;
-    }
-
-    /// <summary>
-    /// Parent and child links of all the canvas's layers, read once from their addresses.
-    /// </summary>
-    private class LayerTree {
-        public readonly List<int> Roots = new List<int>();
-        private readonly Dictionary<int, List<KeyValuePair<int, int>>> children = new Dictionary<int, List<KeyValuePair<int, int>>>();
-
-        public LayerTree(ICanvas canvas) {
-            foreach (int id in canvas.Layers.GetAllLayerHashes()) {
-                if (canvas.Layers.GetLayerInfoLayerType(id) == LayerType.Root) {
-                    Roots.Add(id);
-                    continue;
-                }
-                var address = canvas.Layers.GetLayerInfoAddress(id);
-                if (!children.ContainsKey(address.ParentID)) {
-                    children.Add(address.ParentID, new List<KeyValuePair<int, int>>());
-                }
-                children[address.ParentID].Add(new KeyValuePair<int, int>(address.Index, id));
-            }
-        }
-
-        /// <summary>
-        /// Direct children in index order.
-        /// </summary>
-        public int[] GetChildren(int parentID) {
-            if (!children.TryGetValue(parentID, out var list)) {
-                return Array.Empty<int>();
-            }
-            return list.OrderBy(x => x.Key).Select(x => x.Value).ToArray();
-        }
-
-        /// <summary>
-        /// Everything under a layer in list order, parents before their children.
-        /// </summary>
-        public List<int> GetDescendants(int parentID) {
-            var list = new List<int>();
-            foreach (int child in GetChildren(parentID)) {
-                list.Add(child);
-                list.AddRange(GetDescendants(child));
-            }
-            return list;
-        }
     }
 }
