@@ -83,7 +83,8 @@ class CanvasWidgetIdleEventDraw : ICanvasWidgetIdleEvent
         }
         args.StatusDisplay.SetEditInfoCursor(e.CanvasPx);
 
-        if (!CanvasWidgetIdleEventDrawable.IsDrawable(e.Canvas))
+        var root = e.Canvas.LayerSelector.CurrentRoot;
+        if (root == null || !e.Canvas.Layers.GetLayerInfoDrawable(root.CurrentLayer))
         {
             e.Cursor.Type = GuiCursorType.No;
             args.TemporaryImage.DisableRendering(e.Canvas);
@@ -257,17 +258,5 @@ class CanvasWidgetIdleEventEyedropper : ICanvasWidgetIdleEvent
     public void Leave(CanvasWidgetIdleChangeEventArgs e, CanvasWidgetIdleLeaveReason reason)
     {
         args.StatusDisplay.ClearEditInfo();
-    }
-}
-
-/// <summary>
-/// The drawable test of CanvasWidgetIdleChangeEventArgs, for the move arguments that lack it.
-/// </summary>
-static class CanvasWidgetIdleEventDrawable
-{
-    public static bool IsDrawable(ICanvas canvas)
-    {
-        return canvas.LayerSelector.CurrentRoot != null
-            && canvas.Layers.GetLayerInfoDrawable(canvas.LayerSelector.CurrentRoot.CurrentLayer);
     }
 }
