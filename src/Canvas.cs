@@ -57,7 +57,7 @@ internal class Canvas : ICanvas
         Frames = new CanvasFacadeFrameCollection(this, models);
         FrameSelector = new CanvasFacadeFrameSelector(this, models);
         SpriteFrames = new CanvasFacadeSpriteFrameCollection(this, models);
-        SpriteFrameSelector = new CanvasFacadeSpriteFrameSelector(this, models);
+        SpriteFrameSelector = new CanvasFacadeSpriteFrameSelector(models);
         Cmd = new CanvasFacadeCommand(this, models, services);
         TemporaryImage = new CanvasFacadeTemporaryImage(this, models);
         oldTemporaryImage = new oldCanvasFacadeTemporaryImage(this, models);

@@ -10,7 +10,7 @@ internal class CanvasFacadeSpriteFrameSelector
 
     private readonly SpriteFrameSelector sfs;
 
-    public CanvasFacadeSpriteFrameSelector(ICanvas canvas, CanvasModels models)
+    public CanvasFacadeSpriteFrameSelector(CanvasModels models)
     {
         sfs = models.SpriteFrameSelector;
         sfs.EvCurrentSpriteChanged += () => EvCurrentSpriteChanged();

@@ -39,7 +39,7 @@ internal class CanvasFacadeTemporaryImage
     public void ReverseFillMask(IReadOnlyGLTexture8 mask, Rectangle rect, Rectangle maskRect, byte color) => t.ReverseFillMask(mask, rect, maskRect, color);
     public void Clear(Rectangle rect) => t.Clear(rect);
     public void ClearRenderingImage(Rectangle rect) => t.ClearRenderingImage(rect);
-    public void RenderRefresh(Rectangle rect) => t.RenderRefresh(rect);
+    public void RenderRefresh(Rectangle rect) => t.RenderRefresh();
 
     /// <summary>
     /// Shows the root of the layer as it would look with the stroke written in color.

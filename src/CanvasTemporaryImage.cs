@@ -185,7 +185,7 @@ internal class CanvasTemporaryImage : IDisposable
     /// <summary>
     /// Tells the views the rendered picture changed.
     /// </summary>
-    public void RenderRefresh(Rectangle rect)
+    public void RenderRefresh()
     {
         EvRendered();
     }
