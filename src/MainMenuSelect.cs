@@ -53,8 +53,8 @@ internal class MainMenuSelect : ToolStripMenuItem
             this.Text = Resources.Text.HeaderMenu_Select;
             // The flip items reuse the view-flip caption keys, while their availability and
             // shortcuts come from the marquee commands.
-            itemFlipH.Text = Resources.Text.Cmd_ViewFlipH;
-            itemFlipV.Text = Resources.Text.Cmd_ViewFlipV;
+            itemFlipH.Text = Resources.Text.Cmd_FlipMarqueeH;
+            itemFlipV.Text = Resources.Text.Cmd_FlipMarqueeV;
             itemRotate.Text = Resources.Text.CmdCategory_Rotate;
             itemRotate90.Text = Resources.Text.Cmd_RotateMarquee90;
             itemRotate180.Text = Resources.Text.Cmd_RotateMarquee180;
