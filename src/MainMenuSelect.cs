@@ -51,8 +51,8 @@ internal class MainMenuSelect : ToolStripMenuItem
         vm.Bind.Language(this, x =>
         {
             this.Text = Resources.Text.HeaderMenu_Select;
-            // The flip items reuse the view-flip caption keys, while their availability and
-            // shortcuts come from the marquee commands.
+            // The flip items take their captions, availability and shortcuts from the marquee
+            // commands.
             itemFlipH.Text = Resources.Text.Cmd_FlipMarqueeH;
             itemFlipV.Text = Resources.Text.Cmd_FlipMarqueeV;
             itemRotate.Text = Resources.Text.CmdCategory_Rotate;
