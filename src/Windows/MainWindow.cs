@@ -45,7 +45,9 @@ namespace SpriteEditor.Windows
         protected override void Dispose(bool disposing)
         {
             // The listener is removed while the handle still exists, before base disposal.
-            RemoveClipboardFormatListener(Handle);
+            if(IsHandleCreated) {
+                RemoveClipboardFormatListener(Handle);
+            }
             base.Dispose(disposing);
         }
 

@@ -176,6 +176,18 @@ public class JobsFileTests : IDisposable
 	});
 
 	[Fact]
+	public void Job2_AnAnnouncedButUnreadableImageMakesNoCanvas() => gl.Run(() =>
+	{
+		// Another program's image: under Mono it is announced but cannot be read back.
+		Clipboard.SetImage(new Bitmap(2, 2));
+		Assert.True(Clipboard.ContainsImage() && Clipboard.GetImage() == null);
+		start(spcv("a.spcv"));
+		evm.StartEditor();
+		run(CmdName.CanvasNewFromClipboard);
+		Assert.Single(registry.GetAllCanvas());
+	});
+
+	[Fact]
 	public void Job3_OpenDialogTakesCanvasesAndImagesAndReportsBadFiles() => gl.Run(() =>
 	{
 		start();

@@ -188,17 +188,23 @@ namespace SpriteEditor.Application.Command
         public void Execute(EditorCommandArgs args)
         {
             ICanvas? canvas = null;
-            if(clipboard.ContainsFrames)
+            try
             {
-                canvas = clipboard.CreateCanvasFromFrames();
+                if(clipboard.ContainsFrames)
+                {
+                    canvas = clipboard.CreateCanvasFromFrames();
+                }
+                else if (clipboard.ContainsLayers)
+                {
+                    canvas = clipboard.CreateCanvasFromLayers();
+                }
+                else if(clipboard.ContainsImage)
+                {
+                    canvas = clipboard.CreateCanvasFromImage();
+                }
             }
-            else if (clipboard.ContainsLayers)
+            catch
             {
-                canvas = clipboard.CreateCanvasFromLayers();
-            }
-            else if(clipboard.ContainsImage)
-            {
-                canvas = clipboard.CreateCanvasFromImage();
             }
 
             if(canvas != null)
