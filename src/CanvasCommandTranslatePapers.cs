@@ -2,8 +2,9 @@ namespace SpriteEditor;
 
 /// <summary>
 /// 選択中の絵レイヤを平行移動するコマンド
-/// Moves the base of every selected paper by movement. Commands with the same id add up into one
-/// undo step that returns the papers to where the run started.
+/// Redraws the base of every selected paper, moved by movement, on a canvas-sized texture at the
+/// canvas origin, as the commands that write to a base expect. Commands with the same id add up
+/// into one undo step that puts back the pixels from before the run.
 /// </summary>
 internal class CanvasCommandTranslatePapers : ICanvasCommand
 {
@@ -11,7 +12,8 @@ internal class CanvasCommandTranslatePapers : ICanvasCommand
     private readonly LayerSelector ls;
     private Point movement;
     private readonly string id;
-    private Dictionary<int, Point> undoLocations = new();
+    private readonly Size size;
+    private Dictionary<int, (GLTexture8 texture, Point location)> undoImages = new();
 
     public CanvasCommandTranslatePapers(CanvasModels models, Point movement, string id)
     {
@@ -19,45 +21,58 @@ internal class CanvasCommandTranslatePapers : ICanvasCommand
         ls = models.LayerSelector;
         this.movement = movement;
         this.id = id;
+        size = models.State.Size;
     }
 
     public void Dispose()
     {
+        foreach (var i in undoImages.Values) i.texture.Dispose();
     }
 
     public bool Init(ICanvasCommand prev)
     {
         if (prev is CanvasCommandTranslatePapers c && id == c.id)
         {
-            undoLocations = c.undoLocations;
+            undoImages = c.undoImages;
+            c.undoImages = new();
             movement = new Point(c.movement.X + movement.X, c.movement.Y + movement.Y);
             return true;
         }
-        undoLocations = new Dictionary<int, Point>();
+        undoImages = new();
         if (ls.CurrentRoot != null)
         {
             foreach (int i in ls.CurrentRoot.GetCheckedLayerHashesIncludingInCheckedFolders(true).Where(lc.ContainsPaperLayer))
-                undoLocations[i] = lc.GetPaperLayer(i).BaseImage.Location;
+            {
+                var b = lc.GetPaperLayer(i).BaseImage;
+                undoImages[i] = (b.Texture.Clone(), b.Location);
+            }
         }
         return false;
     }
 
     public void Do()
     {
-        foreach (var pair in undoLocations)
+        foreach (var pair in undoImages)
         {
             var paper = lc.GetPaperLayer(pair.Key);
-            paper.BaseImage.SetLocation(new Point(pair.Value.X + movement.X, pair.Value.Y + movement.Y));
+            var tex = new GLTexture8(size);
+            GLPaint.SaveTarget("_canvas_command");
+            GLPaint.SetTarget8(tex);
+            GLPaint.CopyTexture8To8(pair.Value.texture, pair.Value.location.X + movement.X, pair.Value.location.Y + movement.Y);
+            GLPaint.RestoreTarget("_canvas_command");
+            paper.BaseImage.SwapTexture(tex).Dispose();
+            paper.BaseImage.SetLocation(Point.Empty);
             paper.ReserveRefresh();
         }
     }
 
     public void Undo()
     {
-        foreach (var pair in undoLocations)
+        foreach (var pair in undoImages)
         {
             var paper = lc.GetPaperLayer(pair.Key);
-            paper.BaseImage.SetLocation(pair.Value);
+            paper.BaseImage.SwapTexture(pair.Value.texture.Clone()).Dispose();
+            paper.BaseImage.SetLocation(pair.Value.location);
             paper.ReserveRefresh();
         }
     }

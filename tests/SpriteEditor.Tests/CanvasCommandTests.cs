@@ -104,6 +104,21 @@ public class CanvasCommandTests
 	});
 
 	[Fact]
+	public void FlipAfterANudgeMirrorsTheNudgedPixels() => gl.Run(() =>
+	{
+		var med = TestCanvas.Data(4);
+		med.Layers.Add(TestCanvas.Paper(1, 0, 1, 2, 0, 0));
+		var canvas = TestCanvas.Open(med);
+		canvas.Cmd.Layers.TranslateBaseTexture(new Point(1, 0), "move");
+		using var all = mask(4, 1);
+		canvas.Cmd.Marquee.SetMask(all, Point.Empty);
+		canvas.Cmd.Marquee.Flip(true, false);
+		canvas.Cmd.Marquee.Disable();
+		using var pixels = canvas.Layers.GetBaseTextureClone(1);
+		Assert.Equal("0210", string.Join("", pixels.ToByteArray(true)));
+	});
+
+	[Fact]
 	public void PaletteEditsUndoAndRedo() => gl.Run(() =>
 	{
 		var canvas = twoPapers();
