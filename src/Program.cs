@@ -1,3 +1,4 @@
+using System.IO.Pipes;
 using SpriteEditor.Domain.Launch;
 using SpriteEditor.Infrastructure;
 using SpriteEditor.ViewModel;
@@ -7,18 +8,67 @@ namespace SpriteEditor;
 
 /// <summary>
 /// The program's start: builds the platform services, the view models and the main window, then
-/// runs the message loop. The command-line arguments are files to open.
+/// runs the message loop. The command-line arguments are files to open. While the program runs, a
+/// later start of it by the same user on the same display hands its files over and ends.
 /// </summary>
 static class Program
 {
+	static readonly string PipeName = "SpriteEditor-" + Environment.UserName + Environment.GetEnvironmentVariable("DISPLAY");
+
 	[STAThread]
 	static void Main(string[] args)
 	{
+		if(Send(args)) {
+			return;
+		}
 		System.Windows.Forms.Application.EnableVisualStyles();
 		System.Windows.Forms.Application.SetCompatibleTextRenderingDefault(false);
 
 		var handler = Start(args);
+		Listen(handler);
 		System.Windows.Forms.Application.Run(handler.Form);
+	}
+
+	/// <summary>
+	/// Hands the files, made absolute, to the running program; false when none listens.
+	/// </summary>
+	public static bool Send(string[] args)
+	{
+		using var client = new NamedPipeClientStream(".", PipeName, PipeDirection.Out);
+		try {
+			client.Connect(100);
+		}
+		catch(TimeoutException) {
+			return false;
+		}
+		using var writer = new StreamWriter(client);
+		writer.Write(string.Join("\n", args.Select(Path.GetFullPath)));
+		return true;
+	}
+
+	/// <summary>
+	/// Passes what each later start sends to the handler, on a background thread, until the main
+	/// window closes. Each message is read and its pipe closed before its files open.
+	/// </summary>
+	public static void Listen(MainWindowHandler handler)
+	{
+		NamedPipeServerStream? server = null;
+		handler.Form.FormClosed += (_, _) => server?.Dispose();
+		new Thread(() => {
+			try {
+				while(true) {
+					string text;
+					using(server = new NamedPipeServerStream(PipeName, PipeDirection.In)) {
+						server.WaitForConnection();
+						text = new StreamReader(server).ReadToEnd();
+					}
+					handler.ReceiveMessage(text.Split(['\n'], StringSplitOptions.RemoveEmptyEntries));
+				}
+			}
+			catch(ObjectDisposedException) {
+				// The main window closed.
+			}
+		}) { IsBackground = true }.Start();
 	}
 
 	/// <summary>

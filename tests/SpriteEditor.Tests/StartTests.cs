@@ -36,4 +36,37 @@ public class StartTests
 			Directory.Delete(directory, true);
 		}
 	});
+
+	[Fact]
+	public void ASecondStartHandsItsFilesToTheRunningProgram() => gl.Run(() =>
+	{
+		var previous = Environment.CurrentDirectory;
+		var directory = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(directory);
+		Environment.CurrentDirectory = directory;
+		try
+		{
+			var walk = Path.Combine(directory, "walk.spcv");
+			var run = Path.Combine(directory, "run.spcv");
+			new WindowsCanvasStorage().Save(TestCanvas.New(8, 8), new FilePath(walk));
+			new WindowsCanvasStorage().Save(TestCanvas.New(8, 8), new FilePath(run));
+			var handler = Program.Start([walk]);
+			Program.Listen(handler);
+
+			Assert.True(Program.Send(["run.spcv"]));
+			for(var i = 0; i < 100 && !handler.Form.Text.StartsWith(run); i++) {
+				Thread.Sleep(50);
+				System.Windows.Forms.Application.DoEvents();
+			}
+			Assert.StartsWith(run + " - ", handler.Form.Text);
+
+			handler.Form.Close();
+			Assert.False(Program.Send([]));
+		}
+		finally
+		{
+			Environment.CurrentDirectory = previous;
+			Directory.Delete(directory, true);
+		}
+	});
 }
