@@ -62,7 +62,7 @@ internal class CanvasLayerPaper : ICanvasLayerPaper
         GLPaint.SaveTarget("_canvas_layer_paper");
         GLPaint.SetTarget32(Images.Texture);
         GLPaint.Clear32();
-        GLPaint.DrawTexture8To32(baseTex, BaseImage.Location.X, BaseImage.Location.Y, args.Palette);
+        GLPaint.CopyTexture8To32(baseTex, BaseImage.Location.X, BaseImage.Location.Y, args.Palette);
         if (MarqueeImage.Texture != null && args.MarqueeMask != null)
         {
             GLPaint.CopyTextureWithMask8To32(MarqueeImage.Texture, opaque ?? args.MarqueeMask, args.MarqueeLocation.X, args.MarqueeLocation.Y, args.Palette);

@@ -123,6 +123,19 @@ public class JobsPaletteLayerTests
 		}
 	});
 
+	[Fact]
+	public void AHalfOpaqueEntryExportsAsTheEntrySays() => gl.Run(() =>
+	{
+		var (evm, cmd, canvas) = open(1);
+		canvas.Cmd.Palette.SetColor(4, BrabeniaColor.FromARGB(131, 1, 0, 255));
+		paint(canvas, canvas.LayerSelector.CurrentRoot!.CurrentLayer, 0, 4);
+		var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".png");
+		Assert.True(evm.SubWindowViewModelFactory.CreateExportImage().OK(new FilePath(file), 1f));
+		using (var saved = new Bitmap(file))
+			Assert.Equal(Color.FromArgb(131, 1, 0, 255).ToArgb(), saved.GetPixel(0, 0).ToArgb());
+		File.Delete(file);
+	});
+
 	static string colors(ICanvas canvas, int count) =>
 		string.Concat(canvas.Palette.GetSurfaceColors().Take(count).Select(c => c.A == 0 ? "_" : c == BrabeniaColor.White ? "W" : c == red ? "R" : "B"));
 
