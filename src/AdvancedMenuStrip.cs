@@ -72,6 +72,11 @@ internal class AdvancedMenuStripBody : System.Windows.Forms.MenuStrip
         OnMouseLeave(e);
         Update();
     }
+
+    public void DoEscape()
+    {
+        ProcessDialogKey(System.Windows.Forms.Keys.Escape);
+    }
 }
 
 /// <summary>

@@ -23,6 +23,12 @@ namespace SpriteEditor {
 			this.toolbar = new MainWindowHeaderToolbar(vm);
 			// Forwards the toolbar's defocus request so the window can handle it in one place.
 			this.toolbar.EvDefocus += () => { this.EvDefocus?.Invoke(); };
+			// The menu's closing is forwarded too. Under Mono, Escape on an open menu hands every key to
+			// the bar until a second Escape; once the menu has closed, the bar lets go as that Escape would.
+			this.menu.MenuStrip.MenuDeactivate += (s, e) => { this.EvDefocus?.Invoke(); };
+			foreach (ToolStripMenuItem item in this.menu.MenuStrip.Items) {
+				item.DropDownClosed += (s, e) => { this.BeginInvoke(new Action(this.menu.MenuStrip.DoEscape)); };
+			}
 			this.Controls.AddRange(new Control[] { this.menu, this.toolbar });
 
 			#region Bind

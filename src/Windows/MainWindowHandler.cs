@@ -68,6 +68,9 @@ namespace SpriteEditor.Windows
 
             header.EvDefocus += onReceiveDefocus;
             footer.DefocusAgent.EvDefocus += onReceiveDefocus;
+            // A modal window or dialog disables the form, and with it the body panel, while it is up;
+            // the body takes the focus back once it is enabled again.
+            body.Panel.EnabledChanged += (s, e) => onReceiveDefocus();
         }
         private void setBinding()
         {
@@ -157,7 +160,8 @@ namespace SpriteEditor.Windows
 
         private void onReceiveDefocus()
         {
-            // Defocus requests from the header or the footer return focus to the body panel.
+            // Defocus requests from the header or the footer, and the return from a modal window,
+            // give focus back to the body panel.
             body.Panel.Focus();
         }
     }

@@ -67,6 +67,20 @@ public class JobsWorkspaceTests : IDisposable
 
 	static void click(Control button) => typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)!.Invoke(button, [EventArgs.Empty]);
 
+	/// <summary>
+	/// A key pressed in the main window, handed on as Mono's message loop does: a menu that holds the
+	/// keyboard takes it and drops what it has no use for, else the focused body panel gets it.
+	/// </summary>
+	static void press(Control body, Keys key)
+	{
+		if (typeof(System.Windows.Forms.Application).GetProperty("KeyboardCapture", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static)!.GetValue(null) is ToolStrip menu)
+		{
+			var message = Message.Create(menu.Handle, 0x100, (IntPtr)(key & Keys.KeyCode), IntPtr.Zero);
+			menu.PreProcessControlMessage(ref message);
+		}
+		else if (body.Focused) invoke(body, "OnKeyDown", new KeyEventArgs(key));
+	}
+
 	static string docked(EditorViewModel evm) =>
 		string.Join("|", settings(evm).Layout.Preset.DockedContainers.Select(x => string.Join(",", x.Panels)));
 
@@ -172,6 +186,22 @@ public class JobsWorkspaceTests : IDisposable
 		Assert.Equal(Tools.Eraser, app(evm).CurrentTool.Current);
 		Assert.Equal(["ModalWindowEditorSettings"], withModal(() => command.Executor.ExecuteShortcut(Keys.Control | Keys.K), x => x.Close()));
 
+	});
+
+	[Fact]
+	public void KeysReachTheirCommandsAfterAMenuClosesWithEscape() => gl.Run(() =>
+	{
+		var path = Path.Combine(directory, "walk.spcv");
+		new WindowsCanvasStorage().Save(TestCanvas.New(8, 8), new FilePath(path));
+		var handler = Program.Start([path]);
+		var body = TestApp.Field<MainWindowBody>(handler, "body").Panel;
+		var file = (ToolStripMenuItem)TestApp.Field<MainWindowHeaderMenu>(TestApp.Field<MainWindowHeader>(handler, "header"), "menu").MenuStrip.Items[0];
+
+		file.ShowDropDown();
+		press(body, Keys.Escape);
+		System.Windows.Forms.Application.DoEvents();
+		Assert.Equal(["ModalWindowNewCanvas"], withModal(() => press(body, Keys.Control | Keys.N), x => x.Close()));
+		handler.Form.Close();
 	});
 
 	[Fact]
