@@ -70,6 +70,13 @@ namespace SpriteEditor
         }
 
 
+        /// <summary>
+        /// Mono measures an auto-size label with no width, so its height counted the hard line breaks
+        /// only; the width cap is handed on, so the height counts the wrapped lines too.
+        /// </summary>
+        public override Size GetPreferredSize(Size proposedSize) =>
+            base.GetPreferredSize(proposedSize.Width == 0 ? new Size(MaximumSize.Width, proposedSize.Height) : proposedSize);
+
         protected override void OnMouseDown(MouseEventArgs e)
         {
             base.OnMouseDown(e);

@@ -54,6 +54,18 @@ public class DialogTests
 	});
 
 	[Fact]
+	public void AboutLicencesScrollOverTheirWholeWrappedText() => gl.Run(() =>
+	{
+		using var form = new ModalWindowAbout(TestApp.Create().SubWindowViewModelFactory.CreateAbout());
+		form.Show();
+		System.Windows.Forms.Application.DoEvents();
+		var body = TestApp.Field<AdvancedTextViewerBody>(TestApp.Field<AdvancedTextViewer>(form, "ctrlLicenses"), "body");
+		var label = TestApp.Field<AdvancedLabel>(body, "label");
+		using var graphics = label.CreateGraphics();
+		Assert.True(body.Content.Height >= graphics.MeasureString(label.Text, label.Font, label.Width).Height);
+	});
+
+	[Fact]
 	public void EveryWindowOpensAndCloses() => gl.Run(() =>
 	{
 		var evm = TestApp.Create(out var modal, out var sub);
