@@ -16,6 +16,10 @@ public sealed class GLFixture : IDisposable
 
 	public GLFixture()
 	{
+		// Bodies that tests leave open keep their timer loops blocked on the pool until the GL thread pumps;
+		// enough pool threads that they can't starve what a test waits for (the second start's accept).
+		ThreadPool.GetMinThreads(out var workers, out var ports);
+		ThreadPool.SetMinThreads(Math.Max(workers, 64), ports);
 		var thread = new Thread(() => { foreach (var action in work.GetConsumingEnumerable()) action(); }) { IsBackground = true };
 		thread.SetApartmentState(ApartmentState.STA);
 		thread.Start();

@@ -44,13 +44,14 @@ public class StartTests
 		var directory = Path.Combine(Path.GetTempPath(), "start-" + Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(directory);
 		Environment.CurrentDirectory = directory;
+		MainWindowHandler? handler = null;
 		try
 		{
 			var walk = Path.Combine(directory, "walk.spcv");
 			var run = Path.Combine(directory, "run.spcv");
 			new WindowsCanvasStorage().Save(TestCanvas.New(8, 8), new FilePath(walk));
 			new WindowsCanvasStorage().Save(TestCanvas.New(8, 8), new FilePath(run));
-			var handler = Program.Start([walk]);
+			handler = Program.Start([walk]);
 			Program.Listen(handler);
 
 			Assert.True(Program.Send(["run.spcv"]));
@@ -65,6 +66,7 @@ public class StartTests
 		}
 		finally
 		{
+			if (handler?.Form.IsDisposed == false) handler.Form.Close();
 			Environment.CurrentDirectory = previous;
 			Directory.Delete(directory, true);
 		}
