@@ -1,8 +1,8 @@
 namespace SpriteEditor.Application
 {
   /// <summary>
-  /// Sends key events to the current canvas board. Each method depends on GetCurrentCanvasBoard
-  /// returning a board.
+  /// Sends key events to the current canvas board; with no canvas open there is no board, and the
+  /// keys do nothing.
   /// </summary>
   internal class CanvasKeyOperationAppService
   {
@@ -15,27 +15,27 @@ namespace SpriteEditor.Application
 
     public void ModifierKeyDown(EditorKeyEventArgs e)
     {
-      registry.GetCurrentCanvasBoard().ModifierKeyDown(e);
+      if (registry.ExistsCurrentGroup()) registry.GetCurrentCanvasBoard().ModifierKeyDown(e);
 
 
     }
 
     public void ModifierKeyUp(EditorKeyEventArgs e)
     {
-      registry.GetCurrentCanvasBoard().ModifierKeyUp(e);
+      if (registry.ExistsCurrentGroup()) registry.GetCurrentCanvasBoard().ModifierKeyUp(e);
 
 
 
     }
     public void NavigationKeyDown(EditorKeyEventArgs e)
     {
-      registry.GetCurrentCanvasBoard().NavigationKeyDown(e);
+      if (registry.ExistsCurrentGroup()) registry.GetCurrentCanvasBoard().NavigationKeyDown(e);
 
 
     }
     public void NavigationKeyUp(EditorKeyEventArgs e)
     {
-      registry.GetCurrentCanvasBoard().NavigationKeyUp(e);
+      if (registry.ExistsCurrentGroup()) registry.GetCurrentCanvasBoard().NavigationKeyUp(e);
 
 
     }

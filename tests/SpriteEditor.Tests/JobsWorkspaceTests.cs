@@ -205,6 +205,38 @@ public class JobsWorkspaceTests : IDisposable
 	});
 
 	[Fact]
+	public void NavigationKeysWithNoCanvasOpenDoNothing() => gl.Run(() =>
+	{
+		var handler = Program.Start([]);
+		System.Windows.Forms.Application.OpenForms.OfType<LaunchWindow>().Single().Close();
+		var body = TestApp.Field<MainWindowBody>(handler, "body");
+		void key(Keys key)
+		{
+			invoke(body.Panel, "OnKeyDown", new KeyEventArgs(key));
+			invoke(body.Panel, "OnKeyUp", new KeyEventArgs(key));
+		}
+		key(Keys.Right);
+		key(Keys.Space);
+		key(Keys.Enter);
+		key(Keys.ShiftKey);
+
+		var med = TestCanvas.Data(4);
+		med.Layers.Add(TestCanvas.Paper(1, 0, 1, 0, 0, 0));
+		var path = Path.Combine(directory, "dot.spcv");
+		new WindowsCanvasStorage().Save(TestCanvas.Open(med), new FilePath(path));
+		handler.ReceiveMessage([path]);
+		key(Keys.V);
+		key(Keys.Right);
+		var keyOp = TestApp.Field<CanvasKeyOperationAppService>(TestApp.Field<MainWindowBodyViewModel>(body, "vm"), "keyOp");
+		var canvas = TestApp.Field<CanvasRegistry>(keyOp, "registry").CurrentCanvas!;
+		using (var pixels = canvas.Layers.GetBaseTextureClone(canvas.LayerSelector.GetCurrentLayer()))
+		{
+			Assert.Equal("0100", string.Join("", pixels.ToByteArray(true)));
+		}
+		Assert.Equal(["DialogNormal"], withModal(handler.Form.Close, x => invoke(x, "onButton1Clicked")));
+	});
+
+	[Fact]
 	public void HelpOpensTheManualQuietlyAndAboutShowsTheNotices() => gl.Run(() =>
 	{
 		var evm = TestApp.Create();
