@@ -3,8 +3,8 @@ namespace SpriteEditor;
 /// <summary>
 /// 選択中の絵レイヤを平行移動するコマンド
 /// Redraws the base of every selected paper, moved by movement, on a canvas-sized texture at the
-/// canvas origin, as the commands that write to a base expect. Commands with the same id add up
-/// into one undo step that puts back the pixels from before the run.
+/// canvas origin, as the commands that write to a base expect. Commands with the same id on the same
+/// papers add up into one undo step that puts back the pixels from before the run.
 /// </summary>
 internal class CanvasCommandTranslatePapers : ICanvasCommand
 {
@@ -31,7 +31,8 @@ internal class CanvasCommandTranslatePapers : ICanvasCommand
 
     public bool Init(ICanvasCommand prev)
     {
-        if (prev is CanvasCommandTranslatePapers c && id == c.id)
+        var layers = ls.CurrentRoot?.GetCheckedLayerHashesIncludingInCheckedFolders(true).Where(lc.ContainsPaperLayer).ToArray() ?? [];
+        if (prev is CanvasCommandTranslatePapers c && id == c.id && c.undoImages.Keys.ToHashSet().SetEquals(layers))
         {
             undoImages = c.undoImages;
             c.undoImages = new();
@@ -39,13 +40,10 @@ internal class CanvasCommandTranslatePapers : ICanvasCommand
             return true;
         }
         undoImages = new();
-        if (ls.CurrentRoot != null)
+        foreach (int i in layers)
         {
-            foreach (int i in ls.CurrentRoot.GetCheckedLayerHashesIncludingInCheckedFolders(true).Where(lc.ContainsPaperLayer))
-            {
-                var b = lc.GetPaperLayer(i).BaseImage;
-                undoImages[i] = (b.Texture.Clone(), b.Location);
-            }
+            var b = lc.GetPaperLayer(i).BaseImage;
+            undoImages[i] = (b.Texture.Clone(), b.Location);
         }
         return false;
     }

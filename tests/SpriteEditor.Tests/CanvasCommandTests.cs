@@ -119,6 +119,25 @@ public class CanvasCommandTests
 	});
 
 	[Fact]
+	public void ANudgeAfterChoosingAnotherLayerMovesThatLayer() => gl.Run(() =>
+	{
+		var canvas = twoPapers();
+		var root = canvas.LayerSelector.CurrentRoot!;
+		string papers() => string.Join("|", new[] { 1, 2 }.Select(h => { using var t = canvas.Layers.GetBaseTextureClone(h); return string.Join("", t.ToByteArray(true)); }));
+		root.SetCurrentLayer(1);
+		root.ClearCheckedLayers();
+		canvas.Cmd.Layers.TranslateBaseTexture(new Point(1, 0), "move_tool_button_move");
+		root.SetCurrentLayer(2);
+		root.ClearCheckedLayers();
+		canvas.Cmd.Layers.TranslateBaseTexture(new Point(1, 0), "move_tool_button_move");
+		Assert.Equal("0220|0101", papers());
+		canvas.Cmd.Undo();
+		Assert.Equal("0220|1013", papers());
+		canvas.Cmd.Undo();
+		Assert.Equal("2200|1013", papers());
+	});
+
+	[Fact]
 	public void PaletteEditsUndoAndRedo() => gl.Run(() =>
 	{
 		var canvas = twoPapers();
