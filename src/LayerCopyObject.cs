@@ -111,11 +111,17 @@ internal class LayerCopyObject {
             return folder;
         }
 
-        var texture = source.Pixels != null && source.PixelsSize.Width > 0 && source.PixelsSize.Height > 0 ?
-            IntermediateDataGenerator.CreateTexture(source.PixelsSize, remap(source.Pixels, map)) :
-            new GLTexture8(canvasSize);
-        var location = source.Pixels != null ? source.Location : Point.Empty;
-        var paper = new CanvasLayerPaper(canvasSize, texture, location);
+        // The pixels go onto a canvas-sized texture at the origin, as the commands that write to a
+        // base expect; what lies beyond the canvas is cut off.
+        var texture = new GLTexture8(canvasSize);
+        if (source.Pixels != null && source.PixelsSize.Width > 0 && source.PixelsSize.Height > 0) {
+            using var pixels = IntermediateDataGenerator.CreateTexture(source.PixelsSize, remap(source.Pixels, map));
+            GLPaint.SaveTarget("_layer_copy");
+            GLPaint.SetTarget8(texture);
+            GLPaint.CopyTexture8To8(pixels, source.Location.X, source.Location.Y);
+            GLPaint.RestoreTarget("_layer_copy");
+        }
+        var paper = new CanvasLayerPaper(canvasSize, texture, Point.Empty);
         setActualState(paper, source);
         paper.PaperState.IsTransparentLocked = source.IsTransparentLocked;
         return paper;

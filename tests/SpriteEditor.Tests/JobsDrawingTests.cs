@@ -2,6 +2,7 @@ using SpriteEditor.Application;
 using SpriteEditor.Domain.Command;
 using SpriteEditor.Domain.Settings;
 using SpriteEditor.ViewModel;
+using SpriteEditor.Windows;
 
 namespace SpriteEditor.Tests;
 
@@ -102,6 +103,21 @@ public class JobsDrawingTests
 		b.App.Settings.EditorSettings.RightClickInDrawingTools = DrawingRightToolType.Eraser;
 		b.Drag(SqButtonType.Right, new Point(5, 6), new Point(5, 7));
 		Assert.Equal(["10000100", "01001110", "00000000", "00000000", "00000000", "00000000", "00000000", "00000000"], b.Pixels());
+	});
+
+	[Fact]
+	public void PenDrawsAcrossALayerPastedFromASmallerCanvas() => gl.Run(() =>
+	{
+		var b = new DrawingBoard(24, 8);
+		var med = TestCanvas.Data(16);
+		med.Layers.Add(TestCanvas.Paper(1, 0, 0, 1));
+		var source = TestCanvas.Open(med);
+		source.LayerSelector.CurrentRoot!.SetCurrentLayer(1);
+		var clipboard = new ClipboardService(new WindowsClipboard(), new CanvasGenerator());
+		clipboard.CopyLayers(source);
+		new PasteAppHelper(new Domain.Tool.CurrentTool()).PasteLayers(b.Canvas, clipboard.PasteLayers()!);
+		b.Click(20, 2);
+		Assert.Equal(["010000000000000000000000", "000000000000000000000000", "000000000000000000001000"], b.Pixels().Take(3));
 	});
 
 	[Fact]
