@@ -1,6 +1,7 @@
 using SpriteEditor.Application;
 using SpriteEditor.Domain.Command;
 using SpriteEditor.Domain.Settings;
+using SpriteEditor.Domain.Tool;
 using SpriteEditor.ViewModel;
 using SpriteEditor.Windows;
 
@@ -115,7 +116,7 @@ public class JobsDrawingTests
 		source.LayerSelector.CurrentRoot!.SetCurrentLayer(1);
 		var clipboard = new ClipboardService(new WindowsClipboard(), new CanvasGenerator());
 		clipboard.CopyLayers(source);
-		new PasteAppHelper(new Domain.Tool.CurrentTool()).PasteLayers(b.Canvas, clipboard.PasteLayers()!);
+		new PasteAppHelper(new CurrentTool()).PasteLayers(b.Canvas, clipboard.PasteLayers()!);
 		b.Click(20, 2);
 		Assert.Equal(["010000000000000000000000", "000000000000000000000000", "000000000000000000001000"], b.Pixels().Take(3));
 	});
