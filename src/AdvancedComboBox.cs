@@ -96,8 +96,9 @@ internal class AdvancedComboBox : AdvancedButton
             if (menu.Items[i] is ToolStripMenuItem item)
             {
                 item.Checked = (i == selectedIndex);
-                // This indexes by selectedIndex and would throw if that index is outside Items.
-                menu.Items[selectedIndex].Select();
+                // The selected item is highlighted only when selectedIndex lies inside Items.
+                if (selectedIndex >= 0 && selectedIndex < menu.Items.Count)
+                    menu.Items[selectedIndex].Select();
             }
 
         }
