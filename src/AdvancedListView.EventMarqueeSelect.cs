@@ -56,15 +56,16 @@ namespace SpriteEditor
 
         public bool MouseDown(AdvancedListViewMouseEventArgs e)
         {
-            // The drag starts on every press, double clicks too, so IsDragging holds until release
-            // or cancel.
+            // The drag starts on every press, double clicks too, so IsDragging holds until release,
+            // cancel or a double click.
             drag.Start(e.Location);
             EvMouseDown();
 
-            // A double click raises only the double-click event, with no drag start; later move
-            // and release still see IsDragging and report a select drag that never started.
+            // A double click raises only the double-click event, with no drag start, and ends the
+            // drag so later move and release report nothing.
             if (e.Clicks > 1)
             {
+                drag.End(e.Location);
                 EvMouseDoubleClick();
             }
             else if (e.ModifierKeys.HasFlag(Keys.Control) && e.ModifierKeys.HasFlag(Keys.Shift))
