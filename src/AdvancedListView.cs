@@ -23,6 +23,7 @@ namespace SpriteEditor
 		private System.Windows.Forms.Timer autoScrollTimer;
 		private SqStylePlainBox style = new SqStylePlainBox();
 		private Point autoScrollMovement;
+		private bool isPanning;
 
 		public AdvancedListViewBody(IAdvancedListViewItemCollection collection, IAdvancedListViewLayout layout, IAdvancedListViewOperation operation, IAdvancedListViewPainter painter, bool allowTabStop)
 		{
@@ -113,7 +114,8 @@ namespace SpriteEditor
 
 			// Middle button pans only when there is something to scroll; otherwise it goes to the
 			// operation like any other button.
-			if (e.Button == MouseButtons.Middle && isScrollBarShown())
+			isPanning = e.Button == MouseButtons.Middle && isScrollBarShown();
+			if (isPanning)
 			{
 				Cursor = WindowsGUI.Resources.GetCursorPalm();
 			}
@@ -138,7 +140,7 @@ namespace SpriteEditor
 
 		private void onMouseUp(MouseEventArgs e)
 		{
-			if (e.Button == MouseButtons.Middle)
+			if (e.Button == MouseButtons.Middle && isPanning)
 			{
 				Cursor = Cursors.Default;
 			}
@@ -151,7 +153,7 @@ namespace SpriteEditor
 
 		private void onMouseCancel(MouseButtons button)
 		{
-			if (button == MouseButtons.Middle)
+			if (button == MouseButtons.Middle && isPanning)
 			{
 				Cursor = Cursors.Default;
 			}
