@@ -190,6 +190,7 @@ namespace SpriteEditor.Application
             }
 
             context.DeactivateMode();
+            this.context.EvRequestToDeactivateMode -= this.onRequestToDeactivateMode;
         }
 
         private void setValuesToWidgets()
