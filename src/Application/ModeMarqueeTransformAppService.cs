@@ -37,6 +37,7 @@ namespace SpriteEditor.Application
         private bool flipH;
         private bool flipV;
         private Point totalMovement;
+        private bool transformed;
 
         public ModeMarqueeTransformAppService(EditorDomainFactory domains, EditorServiceFactory services, AppHelperFactory helpers, DiContainer di)
         {
@@ -72,6 +73,7 @@ namespace SpriteEditor.Application
             this.angle = angle;
             this.flipH = flipH;
             this.flipV = flipV;
+            this.transformed = true;
             // The transform always starts from the original rectangle with the accumulated
             // movement, so repeated calls replace one another rather than stacking.
             this.canvas.Cmd.Marquee.Transform(this.OriginalMarqueeRect, scaleX, scaleY, angle, flipH, flipV, totalMovement, ID_PREFIX + id.ToString());
@@ -83,7 +85,7 @@ namespace SpriteEditor.Application
             session.ShiftColorX = windowLocation.X;
             session.ShiftColorY = windowLocation.Y;
 
-            if (!execute)
+            if (!execute && this.transformed)
             {
                 this.canvas.Cmd.DeleteNewestUndoEntry(true);
                 this.canvas.Refresh();
@@ -106,6 +108,7 @@ namespace SpriteEditor.Application
             }
 
             totalMovement = new Point(totalMovement.X + movement.X, totalMovement.Y + movement.Y);
+            this.transformed = true;
             this.canvas.Cmd.Marquee.Transform(this.OriginalMarqueeRect, scaleX, scaleY, angle, flipH, flipV, totalMovement, ID_PREFIX + id.ToString());
             this.canvas.Refresh();
         }

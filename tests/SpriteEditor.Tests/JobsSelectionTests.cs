@@ -159,6 +159,11 @@ public class JobsSelectionTests
 		// The sub-window scales the selection about its centre to twice its width.
 		Assert.Equal("rgg.|b...", JobsApp.View(canvas));
 		Assert.Equal(new Rectangle(-1, 0, 4, 2), canvas.Marquee.Bounds);
+		// Cancelled with nothing changed, the window takes back no edit made before it.
+		transform = evm.SubWindowViewModelFactory.CreateMarqueeTransform();
+		transform.Init();
+		transform.End(false, Point.Empty);
+		Assert.Equal("rgg.|b...", JobsApp.View(canvas));
 		JobsApp.Undo(app, 6);
 		Assert.Equal("rg..|b...", JobsApp.View(canvas));
 	});
