@@ -195,6 +195,10 @@ namespace SpriteEditor
                             groupRect.Y += dy;
                             groupRect.Height -= dy;
                         }
+                        else if (target.Direction == CanvasEditTabMoveDirection.Bottom)
+                        {
+                            groupRect.Height -= dy;
+                        }
                     }
 
                     rectDic.Add(groupId, groupRect);
