@@ -84,8 +84,8 @@ namespace SpriteEditor
             float viewX = x * viewPositionLimits.XLength + viewPositionLimits.XMin;
             float viewY =  y * viewPositionLimits.YLength + viewPositionLimits.YMin;
 
-            viewX = uiStateGroup.Workspace.Scroll.ViewFlipH ? viewPositionLimits.XLength - viewX : viewX;
-            viewY = uiStateGroup.Workspace.Scroll.ViewFlipV ? viewPositionLimits.YLength - viewY : viewY;
+            viewX = uiStateGroup.Workspace.Scroll.ViewFlipH ? 2 * viewPositionLimits.XMin + viewPositionLimits.XLength - viewX : viewX;
+            viewY = uiStateGroup.Workspace.Scroll.ViewFlipV ? 2 * viewPositionLimits.YMin + viewPositionLimits.YLength - viewY : viewY;
 
             // A view without a canvas ignores scrolling. Otherwise the scrolled canvas also
             // becomes the current one.
