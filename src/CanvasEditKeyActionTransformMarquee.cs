@@ -30,12 +30,13 @@ namespace SpriteEditor
 					g = new Point(1, 1);
 				}
 
-				// Any key other than an arrow leaves g as the full step on both axes, so that step
-				// is still passed to Translate.
+				// Any key other than an arrow returns without calling Translate,
+				// so the selection stays in place.
 				if (e.KeyCode == Keys.Left) { g = new Point(-g.X, 0); }
 				else if (e.KeyCode == Keys.Right) { g = new Point(g.X, 0); }
 				else if (e.KeyCode == Keys.Up) { g = new Point(0, -g.Y); }
 				else if (e.KeyCode == Keys.Down) { g = new Point(0, g.Y); }
+				else { return; }
 
 				args.UiState.SubWindow.TransformMarquee.Translate(g);
 			}
