@@ -42,6 +42,10 @@ namespace SpriteEditor
 
 		public void Dispose()
 		{
+			groupState.EvModeChanged -= setOp;
+			groupState.Workspace.EvEnabledChanged -= setOp;
+			groupState.EvKeyDown -= onKeyDown;
+			groupState.EvKeyUp -= onKeyUp;
 
 		}
 
