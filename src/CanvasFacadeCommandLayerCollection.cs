@@ -70,6 +70,10 @@ namespace SpriteEditor {
 
 		public int CreateNewFolderLayer() {
 			int id = ls.CurrentRoot.CurrentLayer != -1 ? ls.CurrentRoot.CurrentLayer : ls.CurrentRoot.Hash;
+			// With no current layer, the new folder goes inside the root as its first child.
+			if (ls.CurrentRoot.CurrentLayer == -1) {
+				return createNewFolderLayer(id, 0);
+			}
 			var p = lc.GetLayerInfoAddress(id);
 
 			// A folder is always inserted as a sibling at the current index, even when the current
