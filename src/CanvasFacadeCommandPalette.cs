@@ -85,9 +85,9 @@ namespace SpriteEditor {
 						int location = palette.Marquee.Location;
 						int length = palette.Marquee.Mask.Length;
 
-						// Runs only when location plus length stays under 256, the palette size,
+						// Runs only when location plus length does not exceed 256, the palette size,
 						// so the Skip/Take slice is full length.
-						if (location + length < 256) {
+						if (location + length <= 256) {
 							NztkColor[] colors = new NztkColor[length];
 							NztkColor[] originalColors = palette.GetRealColors().Skip(location).Take(length).ToArray();
 							for (int i = 0; i < length; i++) {
