@@ -74,7 +74,7 @@ internal class CanvasPaintDataGridLarge
 			gridStartX += Brabenia.Max(0, clippedDisplayRect.X);
 			// Count is lines from the start to the right edge plus the first; e.g. width 100,
 			// start 10, gap 16 gives 1 + 90/16 = 6.
-			gridCountX = 1 + (clippedDisplayRect.Right - gridStartX) / Brabenia.RoundI(gridW * canvasScale);
+			gridCountX = 1 + (clippedDisplayRect.Right - gridStartX) / Brabenia.Max(1, Brabenia.RoundI(gridW * canvasScale));
 		}
 		else
 		{
@@ -82,7 +82,7 @@ internal class CanvasPaintDataGridLarge
 			// 22 pixels. The outer % makes an aligned start 0, not one full cell.
 			gridStartX = Brabenia.RoundI(((gridW - clippedSrcX % gridW) % gridW) * canvasScale);
 			gridStartX += Brabenia.Max(0, clippedDisplayRect.X);
-			gridCountX = 1 + (clippedDisplayRect.Right - gridStartX) / Brabenia.RoundI(gridW * canvasScale);
+			gridCountX = 1 + (clippedDisplayRect.Right - gridStartX) / Brabenia.Max(1, Brabenia.RoundI(gridW * canvasScale));
 		}
 
 		int gridStartY;
@@ -91,13 +91,13 @@ internal class CanvasPaintDataGridLarge
 		{
 			gridStartY = Brabenia.RoundI((clippedSrcY + clippedSrcH) % gridH * canvasScale) - 1;
 			gridStartY += Brabenia.Max(0, clippedDisplayRect.Y);
-			gridCountY = 1 + (clippedDisplayRect.Bottom - gridStartY) / Brabenia.RoundI(gridH * canvasScale);
+			gridCountY = 1 + (clippedDisplayRect.Bottom - gridStartY) / Brabenia.Max(1, Brabenia.RoundI(gridH * canvasScale));
 		}
 		else
 		{
 			gridStartY = Brabenia.RoundI(((gridH - clippedSrcY % gridH) % gridH) * canvasScale);
 			gridStartY += Brabenia.Max(0, clippedDisplayRect.Y);
-			gridCountY = 1 + (clippedDisplayRect.Bottom - gridStartY) / Brabenia.RoundI(gridH * canvasScale);
+			gridCountY = 1 + (clippedDisplayRect.Bottom - gridStartY) / Brabenia.Max(1, Brabenia.RoundI(gridH * canvasScale));
 		}
 
 		Visible = c.GridVisible;
