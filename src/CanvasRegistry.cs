@@ -85,7 +85,7 @@ internal class CanvasRegistry
             // Removing from the source may empty and dispose it, so the picture is fetched from
             // the collection beforehand.
             srcGroup.Remove(canvasId);
-            groupManager.GetGroup(dstGroupId).Add(canvas);
+            groupManager.GetGroup(dstGroupId).Insert(dstIndex, canvas);
 
             // The destination becomes current and the moved picture is selected, following the
             // user's drag.
@@ -94,7 +94,7 @@ internal class CanvasRegistry
             groupManager.CurrentGroup!.SetCurrent(canvas.Id);
         }
 
-        // dstIndex is reported as requested, even though a cross-group move always appends.
+        // A cross-group move inserts at dstIndex too, so views place the picture where the model has it.
         EvCanvasMoved?.Invoke(canvasId, srcGroup.Id, dstGroupId, dstIndex);
     }
 

@@ -369,7 +369,7 @@ public class JobsFileTests : IDisposable
 
 		edit.MoveCanvas(a, first, 0);
 		Assert.Equal(1, registry.GroupCount);
-		Assert.Equal(["b.png", "a.spcv"], tabs());
+		Assert.Equal(["a.spcv", "b.png"], tabs());
 	});
 
 	[Fact]
