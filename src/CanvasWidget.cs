@@ -496,7 +496,7 @@ class CanvasHostDragEventMarqueePen
       var rect = Rectangle.Intersect(e.Canvas.TemporaryImage.TotalEditRect, new Rectangle(Point.Empty, e.Canvas.Size));
 
       // Get result texture.
-      var texture = e.Canvas.TemporaryImage.Buffer.Clone(rect);
+      using var texture = e.Canvas.TemporaryImage.Buffer.Clone(rect);
 
       if (IsEraser == true)
       {
@@ -577,6 +577,7 @@ class CanvasHostDragEventMove
 
    private SpriteEditor.Application.CanvasWidgetArgs args;
    private DragAndDrop drag = new DragAndDrop();
+   private bool hasMoved;
 
    public CanvasHostDragEventMove(SpriteEditor.Application.CanvasWidgetArgs args)
    {
@@ -595,6 +596,7 @@ class CanvasHostDragEventMove
       // can fold into one undo entry, separate from earlier drags. The counter is static, so ids
       // stay unique across instances.
       idCount++;
+      hasMoved = false;
 
       // Track.
       drag.Start(args.Grid.GetSnapPt(e.Canvas, e.CanvasPx));
@@ -607,6 +609,7 @@ class CanvasHostDragEventMove
 
       // Update.
       drag.Update(args.Grid.GetSnapPt(e.Canvas, e.CanvasPx));
+      hasMoved = true;
 
       // With an active marquee only the floating selection moves. Otherwise the whole base texture
       // is shifted, and each step applies the snapped motion since the last update.
@@ -643,7 +646,7 @@ class CanvasHostDragEventMove
 
       // Cancelling drops the newest undo entry, which holds this drag's moves. This rolls the move
       // back rather than leaving a partial offset.
-      e.Canvas.Cmd.DeleteNewestUndoEntry(true);
+      if (hasMoved) e.Canvas.Cmd.DeleteNewestUndoEntry(true);
       e.Canvas.Refresh();
    }
 
@@ -1067,8 +1070,8 @@ class CanvasWidgetDragEventDrawLine
          var ft = new PointF(MathF.Cos(angle), MathF.Sin(angle));
          // On an axis the matching absolute delta keeps the cursor's distance along that axis, so
          // horizontal and vertical lines end under the cursor. Cos or sin of a snapped angle may
-         // come out tiny rather than exactly 0, and then the diagonal branch runs.
-         if (ft.X == 0f || ft.Y == 0f)
+         // come out tiny rather than exactly 0, so a component under one half counts as zero.
+         if (Math.Abs(ft.X) < 0.5f || Math.Abs(ft.Y) < 0.5f)
          {
             // Orthogonal.
             return new Point(

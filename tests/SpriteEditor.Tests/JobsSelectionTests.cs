@@ -132,6 +132,15 @@ public class JobsSelectionTests
 		JobsApp.Undo(app, 2);
 		JobsApp.Undo(app, 1);
 		Assert.Equal("r.bw", JobsApp.View(canvas));
+
+		// A Move drag that the other button cancels before it moves leaves the stroke drawn before it.
+		var b = new DrawingBoard(4, 4);
+		b.Click(1, 0);
+		b.Tool(Tools.Move);
+		b.Workspace.MouseMove(new Point(2, 0), SqButtonType.None, Keys.None, 0);
+		b.Workspace.MouseDown(new Point(2, 0), SqButtonType.Left, Keys.None, 0);
+		b.Workspace.MouseDown(new Point(2, 0), SqButtonType.Right, Keys.None, 0);
+		Assert.Equal("0100", b.Pixels()[0]);
 	});
 
 	[Fact]
