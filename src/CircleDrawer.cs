@@ -112,7 +112,7 @@ namespace SpriteEditor
 			// Keeps the edge row whose point lies farthest from the line through start in the
 			// angle direction; sin(acos) times the length gives that distance. The result is
 			// relative to Axis.
-			int bestPosi = -1;
+			int bestPosi = poses.Length / 2;
 			float bestLen = 0;
 
 			float ay = this.GetTopY() - start.Y;
