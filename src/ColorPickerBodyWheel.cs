@@ -174,9 +174,9 @@ sealed class ColorPickerBodyWheel : ColorPickerBody
 		EvMouseEnter();
 	}
 
-	protected override void OnLeave(EventArgs e)
+	protected override void OnMouseLeave(EventArgs e)
 	{
-		base.OnLeave(e);
+		base.OnMouseLeave(e);
 		EvMouseLeave();
 	}
 
