@@ -42,7 +42,7 @@ namespace SpriteEditor
         public int Gap { get; set; }
 
         // 要素が全て収まったときの横幅
-        public int ContentWidth => Padding.Horizontal + components.Sum(c => c.Width + c.Margin.Horizontal);
+        public int ContentWidth => Padding.Horizontal + components.Sum(c => c.Width + c.Margin.Horizontal) + (components.Length > 1 ? DpiRound(Gap) * (components.Length - 1) : 0);
         /// <summary>
         /// Components must be set before padding exists, because changing padding lays out again.
         /// </summary>
