@@ -229,7 +229,7 @@ internal class SqThemeSource : IDisposable {
             TitleBarBackSel = BrabeniaColor.FromRGB(0, 112, 192),
             TitleBarBackSelHvr = BrabeniaColor.FromRGB(12, 96, 162),
             TitleBarBackSelPrs = BrabeniaColor.FromRGB(24, 80, 132),
-            TitleBarText = BrabeniaColor.FromRGB(48, 48, 48),
+            TitleBarText = BrabeniaColor.FromRGB(224, 224, 224),
 
             CompBack = BrabeniaColor.FromRGB(56, 56, 56),
             CompBackHvr = BrabeniaColor.FromRGB(24, 80, 132),
