@@ -60,6 +60,7 @@ namespace SpriteEditor
 
 			// Separators split the commands into groups; item order here sets the menu order.
 			this.Items.Add(this.itemAnimationSpeed);
+			this.Items.Add(this.itemDisable);
 			this.Items.Add(new ToolStripSeparator());
 			this.Items.Add(this.itemEditorSettings);
 			this.Items.Add(this.itemLayoutSettings);
