@@ -714,6 +714,10 @@ namespace SpriteEditor
       {
         SetTarget32(savedTargets[key].Texture32);
       }
+      else if (savedTargets[key].Texture32Rg16i != null)
+      {
+        SetTarget32Rg16i(savedTargets[key].Texture32Rg16i);
+      }
       savedTargets.Remove(key);
     }
   }
