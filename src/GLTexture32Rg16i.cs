@@ -87,8 +87,8 @@ namespace SpriteEditor
 
         public void Dispose()
         {
-            // There is no disposed check here, so a second call deletes and unregisters the id
-            // again.
+            // A second call returns early, so the id is deleted and unregistered only once.
+            if (isDisposed) return;
             GL.DeleteTexture(id);
             this.isDisposed = true;
             GLPaint.DeactivateTexture(this.id); // 管理クラスに渡してテクスチャを破棄
