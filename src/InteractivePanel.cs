@@ -24,7 +24,7 @@ namespace SpriteEditor
         /// Modifier keys are compared by KeyCode, so Shift, Control and Alt are matched without
         /// their modifier flags.
         /// </summary>
-        private Keys[] modifierKeys = new Keys[] { Keys.Shift, Keys.Control, Keys.Alt, };
+        private Keys[] modifierKeys = new Keys[] { Keys.ShiftKey, Keys.ControlKey, Keys.Menu, };
         private Keys[] navigationKeys = new Keys[] { Keys.Enter, Keys.Space, Keys.Left, Keys.Right, Keys.Up, Keys.Down, };
         /// <summary>
         /// Holds keys that are down now; a KeyDown for a key already in the set is treated as
