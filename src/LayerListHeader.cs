@@ -181,6 +181,7 @@ class LayerListHeader : AdvancedPanel, IDefocusablePanel
 
 	private void onAlphaValueChanged()
 	{
+		if (isSuspendingUiEvent) return;
 		// The control shows percent (0 to 100) and the view model takes 0 to 1, so 50 becomes
 		// 0.5f.
 		vm.SetAlpha((float)cAlpha.Value / 100f);
