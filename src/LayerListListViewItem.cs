@@ -115,8 +115,8 @@ internal class LayerListListViewItem : IAdvancedListViewItem
     }
 
     /// <summary>
-    /// Hit regions depend on depth and size. They are rebuilt when the size changes, but SetInfo
-    /// does not rebuild them, so a depth change alone leaves the regions where they were.
+    /// Hit regions depend on depth and size. They are rebuilt when the size changes and whenever
+    /// SetInfo brings new info, so a depth change alone also moves the regions.
     /// </summary>
     private void resetSize()
     {
@@ -137,7 +137,7 @@ internal class LayerListListViewItem : IAdvancedListViewItem
         StateSelect.Selected = info.Selected;
         StateSelect.Checked = info.Checked;
 
-        ActionBase.Refreshed();
+        resetSize();
     }
 
     /// <summary>
