@@ -40,7 +40,7 @@ namespace SpriteEditor {
 
 
         public void Finalize(Point location) {
-			session.Windows.SubNewCanvas.Location = location;
+			session.Windows.SubFrameAnimationSpeed = location;
         }
 
 		public void SetFps(float fps) {
