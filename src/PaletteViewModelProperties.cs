@@ -22,7 +22,8 @@ namespace SpriteEditor
 
 				uiStateManager.MainWindow.EvFocusedPanelChanged += setFocused;
 
-				// Editable and every action availability change rebuild the whole enabled struct.
+				// Enabled, editable and every action availability change rebuild the whole enabled struct.
+				uiStateManager.Palette.EvEnabledChanged += setEnabled;
 				uiStateManager.Palette.EvEditableChanged += setEnabled;
 
 				actAvail = services.UiStateManager.EditorActionAvailability;
