@@ -40,8 +40,8 @@ namespace SpriteEditor
             
             this.uiStateManager = services.UiStateManager;
 
-            // Enabled is only set from slot events. The constructor does not call setEnabled, so
-            // it stays at its default until the slot first changes or empties.
+            // Enabled is set from slot events, and once below so it matches the slot's
+            // state at construction.
             this.uiStateManager.CurrentCanvas.Slot.EvChanged +=
                 this.setEnabled;
             this.uiStateManager.CurrentCanvas.Slot.EvEmptied +=
@@ -55,6 +55,7 @@ namespace SpriteEditor
                 this.setChecked;
 
             this.setLanguage();
+            this.setEnabled();
             this.setChecked();
         }
 
