@@ -13,6 +13,7 @@ namespace SpriteEditor
         {
             this.renderer = new MenuRenderer();
 
+            itemAnimationSpeed.Text = SpriteEditor.Resources.Text.Cmd_AnimationSpeed + "...";
             itemAnimationSpeed.Click += (x, y) => { vm.ShowAnimationSpeed(); };
 
             // The menu colours follow the theme. The renderer keeps the style that was bound last.
