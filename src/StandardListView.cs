@@ -90,11 +90,11 @@ namespace SpriteEditor {
 
 		void onItemActionDragStart(IAdvancedListViewItem sender, IReadOnlyDragAndDrop drag) {
 			if (sender is StandardListViewItem) {
-				// ghost is never assigned a value in this class, so this path dereferences null
-				// unless it is set elsewhere.
-				this.ghost.SetLocation(Cursor.Position);
+				// ghost is never assigned a value in this class, so it is only moved and shown
+				// when it is set elsewhere.
+				this.ghost?.SetLocation(Cursor.Position);
 
-				this.ghost.Show();
+				this.ghost?.Show();
 			}
 		}
 		void onItemActionDragMove(IAdvancedListViewItem sender, IReadOnlyDragAndDrop drag) {
