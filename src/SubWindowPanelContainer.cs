@@ -121,13 +121,13 @@ internal class SubWindowPanelContainer : AdvancedForm
         DoubleBuffered = true;
         Icon = WindowsGUI.Resources.GetIcon();
         // The saved bounds describe the body, so the window origin is moved back by the body
-        // offset and clamped at zero; the width and height are scaled by DPI and grown by padding
-        // and title bar height.
+        // offset and clamped at zero; the width and height are scaled by DPI and grown by padding,
+        // title bar height and title bar bottom margin.
         Bounds = new Rectangle(
             Brabenia.Max(0, layoutData.Bounds.X - InnerRect.X),
             Brabenia.Max(0, layoutData.Bounds.Y - InnerRect.Y),
             DpiRound(layoutData.Bounds.Width) + padding * 2,
-            DpiRound(layoutData.Bounds.Height) + padding * 2 + titleBarHeight);
+            DpiRound(layoutData.Bounds.Height) + padding * 2 + titleBarHeight + titleBarBottomMargin);
     }
     // フォームが表示された後に呼ばれるメソッド
     protected override void OnShown(EventArgs e)
