@@ -36,11 +36,11 @@ namespace SpriteEditor
                 setNumericUpDownStyle(x.Components.InputBox);
             });
 
-            // Only the current tool's controls are toggled, so after a tool switch the new
-            // controls keep whatever Enabled state they had from before.
+            // Every tool's controls are toggled, so after a tool switch the new controls
+            // already have the panel's Enabled state.
             vm.Enabled.Bind(b =>
             {
-                foreach (var c in ctrls.Get(vm.CurrentTool.Value))
+                foreach (Control c in ctrls.GetControls())
                     c.Enabled = b;
             });
             vm.CurrentTool.Bind(t =>
