@@ -27,8 +27,9 @@ internal class UiStateManagerCanvasCollection
         // one.
         canvasBaseSettings.EvChanged += resetAllCanvasSettings;
 
-        uiState.CanvasCollection.EvAdded += (ICanvas _) =>
+        uiState.CanvasCollection.EvAdded += (ICanvas canvas) =>
         {
+            setCanvasSettings(canvas);
             this.EvCanvasAdded?.Invoke();
         };
     }
