@@ -64,6 +64,9 @@ class UiStateManagerCanvasEditGroupWorkspaceScroll
 
     private void onAutoScrollTimerTick(object? sender, EventArgs e)
     {
+        if (groupState.Canvas == null)
+            return;
+
         var point = new PointF(
             groupState.Canvas.ViewPosition.X + autoScrollMovement.X, 
             groupState.Canvas.ViewPosition.Y + autoScrollMovement.Y);
