@@ -34,8 +34,10 @@ namespace SpriteEditor.ViewModel
 
 		public void Update(T pack)
 		{
+			this.pack.EvChanged -= this.onPackChanged;
 			this.pack.Dispose();
 			this.pack = pack;
+			this.pack.EvChanged += this.onPackChanged;
 		}
 
 		/// <summary>
