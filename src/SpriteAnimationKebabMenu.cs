@@ -62,8 +62,7 @@ internal class SpriteAnimationKebabMenu : ContextMenuStrip
 
         // Items
         this.Items.Add(this.itemAnimationSpeed);
-        // itemDisable gets text, enablement and a click handler but is not added to Items, so it
-        // never appears in the menu.
+        this.Items.Add(this.itemDisable);
         this.Items.Add(new ToolStripSeparator());
         this.Items.Add(this.itemEditorSettings);
         this.Items.Add(this.itemLayoutSettings);
