@@ -31,7 +31,7 @@ internal class CanvasBoardGraphics
     {
         return new CanvasBoardGraphicsData
         (
-            collection.GetGraphicWidgetArray_09()
+            collection.GetGraphicWidgetArrayBottomUp()
             .Where(x => x.Graphics.Visible)
             .Select(x => x.Graphics)
             .ToArray()
@@ -45,7 +45,7 @@ internal class CanvasBoardGraphics
     public void Tick(float delta)
     {
         bool updated = false;
-        foreach (ICanvasGraphicalWidget widget in collection.GetGraphicWidgetArray_09())
+        foreach (ICanvasGraphicalWidget widget in collection.GetGraphicWidgetArrayBottomUp())
         {
             if (widget.Graphics.PaintData.Tick(delta))
             {

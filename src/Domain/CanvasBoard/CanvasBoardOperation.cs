@@ -149,7 +149,7 @@ internal class CanvasBoardOperation : IDisposable
     /// </summary>
     public void NavigationKeyDown(EditorKeyEventArgs e)
     {
-        foreach (ICanvasOperatableWidget widget in collection.GetOperatableWidgetArray_90())
+        foreach (ICanvasOperatableWidget widget in collection.GetOperatableWidgetArrayTopDown())
         {
             if (widget.Operation.KeyEvent is not null)
             {
@@ -162,7 +162,7 @@ internal class CanvasBoardOperation : IDisposable
     }
     public void NavigationKeyUp(EditorKeyEventArgs e)
     {
-        foreach (ICanvasOperatableWidget widget in collection.GetOperatableWidgetArray_90())
+        foreach (ICanvasOperatableWidget widget in collection.GetOperatableWidgetArrayTopDown())
         {
             if (widget.Operation.KeyEvent is not null)
             {
@@ -201,7 +201,7 @@ internal class CanvasBoardOperation : IDisposable
     /// </summary>
     private ICanvasOperatableWidget? getCollidedWidget(SqMouseEventArgs args)
     {
-        foreach (ICanvasOperatableWidget widget in collection.GetOperatableWidgetArray_90())
+        foreach (ICanvasOperatableWidget widget in collection.GetOperatableWidgetArrayTopDown())
         {
             CanvasWidgetCollisionArgs collisionArgs = new(slot.Canvas, camera, args.Location, args.ModifierKeys);
             if (widget.Operation.IsCollided(collisionArgs))

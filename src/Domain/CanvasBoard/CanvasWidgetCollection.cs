@@ -35,10 +35,10 @@ internal class CanvasWidgetCollection : IDisposable
         if (widget is ICanvasGraphicalWidget g && g.Graphics != null) EvGraphicWidgetRemoved?.Invoke(g);
     }
 
-    public ICanvasGraphicalWidget[] GetGraphicWidgetArray_09()
+    public ICanvasGraphicalWidget[] GetGraphicWidgetArrayBottomUp()
         => widgets.OfType<ICanvasGraphicalWidget>().Where(x => x.Graphics != null).OrderBy(x => x.ZIndex).ToArray();
 
-    public ICanvasOperatableWidget[] GetOperatableWidgetArray_90()
+    public ICanvasOperatableWidget[] GetOperatableWidgetArrayTopDown()
         => widgets.OfType<ICanvasOperatableWidget>().Where(x => x.Operation != null).Reverse().OrderByDescending(x => x.ZIndex).ToArray();
 
     /// <summary>
