@@ -106,7 +106,7 @@ namespace SpriteEditor
 
             GLPaint.RestoreTarget("_gltx32rg16i");
 
-            return ((ushort)pixels[0], (ushort)pixels[1]);
+            return (pixels[0], pixels[1]);
         }
 
         public ushort[] ToUnsignedShortArray()
