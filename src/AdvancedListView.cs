@@ -129,7 +129,7 @@ namespace SpriteEditor
 
 		private void onMouseDragMove(MouseEventArgs e)
 		{
-			if (mouse.PressedButton == MouseButtons.Middle)
+			if (mouse.PressedButton == MouseButtons.Middle && isPanning)
 			{
 				// The motion is negated so the content follows the cursor, like dragging a page.
 				var pos = new Point(-mouse.Drag.LastMotion.X, -mouse.Drag.LastMotion.Y);
