@@ -111,7 +111,6 @@ internal class LayerListListViewItem : IAdvancedListViewItem
         MouseEvents.Events.Add(eventMenu);
 
         SetInfo(info);
-        resetSize();
     }
 
     /// <summary>
