@@ -37,6 +37,7 @@ namespace SpriteEditor
 
             tabList.Bounds = new Rectangle(0, height - tabList.Height, width, tabList.Height);
             workspace.Bounds = new Rectangle(0, 0, width, height - separatorRadius - tabList.Height);
+            placer.ClearAnimation();
         }
 
         /// <summary>

@@ -59,6 +59,15 @@ namespace SpriteEditor
             timer.Start();
         }
 
+        /// <summary>
+        /// Drops the frames still pending, so they do not overwrite bounds set after this.
+        /// </summary>
+        public void ClearAnimation()
+        {
+            frames.Clear();
+            timer.Stop();
+        }
+
         private void setBounds(Rectangle rect)
         {
             workspace.Bounds = rect;

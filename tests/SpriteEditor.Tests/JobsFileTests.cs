@@ -367,6 +367,18 @@ public class JobsFileTests : IDisposable
 		Assert.Equal(group.Id, registry.GetCurrentGroupId());
 		Assert.Equal(["b.png"], registry.GetCanvasListByGroupId(first).Select(x => x.FilePath.FileName));
 
+		// A resize while the drop preview still moves leaves the workspace at the new layout.
+		using (var panel = new CanvasEditGroupPanel(group, new UiStateService()) { Size = new Size(400, 300) })
+		{
+			var workspace = TestApp.Field<CanvasEditGroupWorkspacePanel>(panel, "workspace");
+			panel.SetTargetingLayout(null!, new CanvasEditTabMoveTarget(CanvasEditTabMoveDirection.Bottom, group.Id, -1), new Rectangle(0, 0, 400, 300));
+			panel.Size = new Size(500, 400);
+			var laidOut = workspace.Bounds;
+			for (var until = DateTime.Now.AddMilliseconds(300); DateTime.Now < until;)
+				System.Windows.Forms.Application.DoEvents();
+			Assert.Equal(laidOut, workspace.Bounds);
+		}
+
 		edit.MoveCanvas(a, first, 0);
 		Assert.Equal(1, registry.GroupCount);
 		Assert.Equal(["a.spcv", "b.png"], tabs());
