@@ -175,15 +175,16 @@ namespace SpriteEditor
 		}
 
 		/// <summary>
-		/// This runs for removals in every canvas. Once the current layer has gone, it falls to the
-		/// sibling now at the same index, or to the last sibling, or to the parent when no siblings
-		/// remain.
+		/// This runs for removals under every root of the collection. Once this root's current layer
+		/// has gone, it falls to the sibling now at the same index, or to the last sibling, or to
+		/// the parent when no siblings remain. A root with no current layer is left alone, since the
+		/// removed layer was not in its tree.
 		/// </summary>
 		private void onLayerRemoved(int layerHash, LayerAddress address)
 		{
 			bool currentLayerChanged = false;
 			bool checkedLayersChanged = false;
-			if (lc.ContainsLayer(currentLayer) == false)
+			if (currentLayer != -1 && lc.ContainsLayer(currentLayer) == false)
 			{
 				int[] children = lc.GetLayerChildrenIDs(address.ParentID);
 				if (children.Length == 0)

@@ -113,6 +113,21 @@ public class JobsAnimationTests
 		domains.Context.RequestToDeactivateMode();
 		Assert.Equal(EditorModeType.Normal, domains.Context.Mode);
 		Assert.Equal(frames[3], camera.FrameId);
+
+		// In the file opened again, a layer made and deleted in the first frame leaves the second
+		// frame's layers to it: a new layer there goes into the second frame.
+		var path = new FilePath(Path.Combine(Path.GetTempPath(), "jobs-" + Guid.NewGuid().ToString("N") + ".spcv"));
+		new SpriteEditor.Windows.WindowsCanvasStorage().Save(canvas, path);
+		Assert.True(app.Canvas.Open.Open(path));
+		File.Delete(path.FullPath);
+		var opened = domains.CanvasRegistry.CurrentCanvas!;
+		var layers = evm.ViewModels.LayerList.MenuViewModel;
+		layers.CreateNewLayer();
+		layers.DeleteLayers();
+		var openedFrames = opened.Frames.GetFrameHashes();
+		evm.ViewModels.FrameAnimation.ListViewModel.ExclusiveSelect(openedFrames[1]);
+		layers.CreateNewLayer();
+		Assert.Equal([1, 2], openedFrames.Take(2).Select(f => opened.Layers.GetLayerChildrenHashes(opened.Frames.GetFrameInfoRootLayerID(f)).Length));
 	});
 
 	[Fact]
