@@ -13,6 +13,10 @@ internal class EditorCommandArgs {
     public readonly IReadOnlyDictionary<CmdName, IEditorCommand> Commands;
     public readonly ICanvas? CurrentCanvas;
     public readonly object? Parameter;
+    /// <summary>
+    /// Set by a command whose work failed, so a command that runs it as a step, such as Cut, stops.
+    /// </summary>
+    public bool Failed;
 
     public EditorCommandArgs( CommandTargetType target, Keys key, IReadOnlyDictionary<CmdName, IEditorCommand> commands, ICanvas? currentCanvas, object? parameter ) {
         Target = target;

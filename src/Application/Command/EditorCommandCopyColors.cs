@@ -2,8 +2,8 @@ using SpriteEditor.Domain;
 
 namespace SpriteEditor.Application.Command {
     /// <summary>
-    /// Copies the selected palette colors; a clipboard failure is swallowed and leaves nothing
-    /// copied.
+    /// Copies the selected palette colors; a clipboard failure leaves nothing copied and marks
+    /// the args failed.
     /// </summary>
     internal class EditorCommandCopyColors : IEditorCommand {
         private ClipboardService clipboard;
@@ -20,6 +20,7 @@ namespace SpriteEditor.Application.Command {
             try {
                 clipboard.CopyColors(args.CurrentCanvas);
             } catch {
+                args.Failed = true;
             }
         }
     }

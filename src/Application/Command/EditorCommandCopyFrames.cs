@@ -2,7 +2,8 @@ using SpriteEditor.Domain;
 
 namespace SpriteEditor.Application.Command {
     /// <summary>
-    /// Copies the selected frames; a clipboard failure is swallowed and leaves nothing copied.
+    /// Copies the selected frames; a clipboard failure leaves nothing copied and marks the args
+    /// failed.
     /// </summary>
     internal class EditorCommandCopyFrames : IEditorCommand {
         private ClipboardService clipboard;
@@ -19,6 +20,7 @@ namespace SpriteEditor.Application.Command {
             try {
                 clipboard.CopyFrames(args.CurrentCanvas);
             } catch {
+                args.Failed = true;
             }
         }
     }

@@ -7,8 +7,8 @@ namespace SpriteEditor.Application.Command {
         }
         
         public void Execute(EditorCommandArgs args) {
-            // The delete still runs if the copy failed, because copy swallows its own errors.
             args.Commands[SpriteEditor.Domain.Command.CmdName.CopyColors].Execute(args);
+            if (args.Failed) return;
             args.Commands[SpriteEditor.Domain.Command.CmdName.DeleteColors].Execute(args);
         }
     }

@@ -1,6 +1,6 @@
 namespace SpriteEditor.Application.Command {
     /// <summary>
-    /// Copy runs first while the layers still exist; the delete follows even if the copy failed.
+    /// Copy runs first while the layers still exist; nothing is deleted when the copy failed.
     /// </summary>
     internal class EditorCommandCutLayers : IEditorCommand {
         public EditorCommandCutLayers() {
@@ -8,6 +8,7 @@ namespace SpriteEditor.Application.Command {
 
         public void Execute(EditorCommandArgs args) {
             args.Commands[SpriteEditor.Domain.Command.CmdName.CopyLayers].Execute(args);
+            if (args.Failed) return;
             args.Commands[SpriteEditor.Domain.Command.CmdName.DeleteLayers].Execute(args);
         }
     }
