@@ -1,9 +1,9 @@
+using System.Text.Json.Serialization;
 
 namespace SpriteEditor;
 
 /// <summary>
-/// Background, border and text colours. The private properties carry no JsonInclude, so
-/// System.Text.Json neither writes nor reads them and a loaded box keeps the defaults.
+/// Background, border and text colours, serialized through the private properties.
 /// </summary>
 internal class EditorStyleBox
 {
@@ -11,10 +11,13 @@ internal class EditorStyleBox
     public BrabeniaColor Border => this.border;
     public BrabeniaColor Text => this.text;
 
+    [JsonInclude]
     private BrabeniaColor back { get; set; } = BrabeniaColor.White;
     
+    [JsonInclude]
     private BrabeniaColor border { get; set; } = BrabeniaColor.Black;
     
+    [JsonInclude]
     private BrabeniaColor text { get; set; } = BrabeniaColor.Black;
 
     public EditorStyleBox(BrabeniaColor back, BrabeniaColor border, BrabeniaColor text)
