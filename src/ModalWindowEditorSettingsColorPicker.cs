@@ -82,7 +82,7 @@ internal class ModalWindowEditorSettingsColorPicker : AdvancedPanel, IDefocusabl
                 break;
         }
 
-        ctrlReverseLayout.Checked = false;
+        ctrlReverseLayout.Checked = vm.OriginalColorPickerReverseLayout;
     }
 
     protected override void Dispose(bool disposing)
