@@ -69,6 +69,9 @@ namespace SpriteEditor
                 this.setEnabled;
             uiStateManager.SpriteAnimation.EvEnabledChanged +=
                 this.setEnabled;
+            // Play/pause also needs a displayed sprite, so it refreshes when that changes.
+            uiStateManager.SpriteAnimationPlayer.EvDisplayedSpriteChanged +=
+                this.setEnabled;
             this.actAvail =
                 uiStateManager.EditorActionAvailability;
             this.actAvail.Get(Actions.add_sprite)
