@@ -35,6 +35,7 @@ namespace SpriteEditor
 		{
 			dragCanvasPx.Reset();
 			dragDevicePx.Reset();
+			tempCtx?.Dispose();
 			tempCtx = null;
 		}
 
