@@ -46,7 +46,7 @@ namespace SpriteEditor
 			groupState.Workspace.EvEnabledChanged -= setOp;
 			groupState.EvKeyDown -= onKeyDown;
 			groupState.EvKeyUp -= onKeyUp;
-
+			opTool.Dispose();
 		}
 
 		/// <summary>

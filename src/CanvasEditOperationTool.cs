@@ -7,7 +7,7 @@ namespace SpriteEditor
 	/// current tool. Switching tools reuses these instances, so their state persists between uses.
 	/// </summary>
 	internal class CanvasEditOperationTool
-		: ICanvasEditOperation
+		: ICanvasEditOperation, IDisposable
 	{
 	// Field
 		UiStateManager uiState;
@@ -98,6 +98,9 @@ namespace SpriteEditor
 			currentOp = operations[this.uiState.ToolMenu.CurrentTool];
 		}
 	// Method
+		public void Dispose()
+			=> this.uiState.ToolMenu.EvCurrentToolChanged -= onCurrentToolChanged;
+
 		public void MouseDown(CanvasEditMouseActionArgs e)
 			=> currentOp?.Actions.MouseDown(e);
 		public void MouseMove(CanvasEditMouseActionArgs e)
